@@ -724,7 +724,7 @@ public class arm : MonoBehaviour
                 this_zengyi.ballspeed -= 0.1f;
                 break;
             case 2:
-                this_zengyi.poison -= 1f;
+                this_zengyi.poison -= 1;
                 break;
             case 3:
                 this_zengyi.attack -= 0.1f;

@@ -1,10 +1,7 @@
-using newgamesetting;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using static weapon;
-using static objects;
 //格子item
 [AddComponentMenu("mycomponent/bag_item")]//菜单创建
 public class bag_item : Button

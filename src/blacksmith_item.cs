@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using newgamesetting;
-using static weapon;
 
 [AddComponentMenu("mycomponent/blacksmith_item")]
 //铁匠格子类型

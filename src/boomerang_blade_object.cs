@@ -487,7 +487,7 @@ public class boomerang_blade_object : MonoBehaviour
             gameobjects.launcherclass.extra_pain(r_enemyclass.creature_gameobject, play_s_script.this_extra_attack, gameobjects.launcher_form.player);
 
             // Enemy id 16 and bosses are never knocked back.
-            if (r_enemyclass.can_move_in_game && r_enemyclass.id != 16 && r_enemyclass.enemy_type != enemy_type.boss)
+            if (r_enemyclass.can_move_in_game && r_enemyclass.id != 16 && r_enemyclass.enemy_type != gameobjects.enemy_types.boss)
             {
                 collision.GetComponentInParent<enemy>().repel(gameobjects.arm_types.boomerang_blade);
             }

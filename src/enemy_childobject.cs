@@ -1,6 +1,5 @@
 using UnityEngine;
 using gameobjects;
-using UnityEngine.Rendering.Universal;
 /// <summary>
 /// Attached to an enemy's child sprite so its visibility callbacks decide whether the parent enemy
 /// is listed in the player's off-screen marker list.

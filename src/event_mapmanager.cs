@@ -3,11 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using gameobjects;
 using UnityEngine.UI;
-using DG.Tweening;
-using TMPro;
 using Newtonsoft.Json;
-using PlayFab;
-using PlayFab.ClientModels;
 using UnityEngine.SceneManagement;
 
 public class event_mapmanager : MonoBehaviour

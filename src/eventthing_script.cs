@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Rendering.Universal;
 
 public class eventthing_script : MonoBehaviour
 {

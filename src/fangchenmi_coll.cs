@@ -1,8 +1,6 @@
 using UnityEngine;
 using Plugins.AntiAddictionUIKit;
 using System.Net.NetworkInformation;
-using PlayFab;
-using PlayFab.ClientModels;
 using gameobjects;
 
 public class fangchenmi_coll : MonoBehaviour

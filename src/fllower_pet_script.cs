@@ -1,8 +1,6 @@
 using UnityEngine;
 using gameobjects;
 using UnityEngine.UI;
-using DG.Tweening;
-using TMPro;
 
 public class fllower_pet_script : MonoBehaviour
 {

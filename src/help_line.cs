@@ -1,8 +1,5 @@
-using PlayFab;
-using PlayFab.ClientModels;
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
 using gameobjects;
 
 public class help_line : MonoBehaviour

@@ -412,7 +412,7 @@ public class launcher : MonoBehaviour
                 if (arm.instance.this_armobject.arm_type == gameobjects.arm_types.bow)
                 {
                     // Knockback skips immobile enemies, enemy id 16 and bosses.
-                    if (collision.CompareTag("Enemy") && collision.gameObject.GetComponentInParent<enemy>().this_enemy.can_move_in_game && collision.gameObject.GetComponentInParent<enemy>().this_enemy.id != 16 && collision.gameObject.GetComponentInParent<enemy>().this_enemy.enemy_type != gameobjects.enemy_type.boss)
+                    if (collision.CompareTag("Enemy") && collision.gameObject.GetComponentInParent<enemy>().this_enemy.can_move_in_game && collision.gameObject.GetComponentInParent<enemy>().this_enemy.id != 16 && collision.gameObject.GetComponentInParent<enemy>().this_enemy.enemy_type != gameobjects.enemy_types.boss)
                     {
                         collision.gameObject.GetComponentInParent<enemy>().repel(gameobjects.arm_types.bow);
                     }
@@ -422,7 +422,7 @@ public class launcher : MonoBehaviour
                 }
                 else
                 {
-                    if (collision.CompareTag("Enemy") && collision.gameObject.GetComponentInParent<enemy>().this_enemy.can_move_in_game && collision.gameObject.GetComponentInParent<enemy>().this_enemy.id != 16 && collision.gameObject.GetComponentInParent<enemy>().this_enemy.enemy_type != gameobjects.enemy_type.boss)
+                    if (collision.CompareTag("Enemy") && collision.gameObject.GetComponentInParent<enemy>().this_enemy.can_move_in_game && collision.gameObject.GetComponentInParent<enemy>().this_enemy.id != 16 && collision.gameObject.GetComponentInParent<enemy>().this_enemy.enemy_type != gameobjects.enemy_types.boss)
                     {
                         collision.gameObject.GetComponentInParent<enemy>().repel(arm.instance.this_armobject.arm_type);
                     }

@@ -85,7 +85,7 @@ public class prop : item
         for(int i = 0; i < target.Length; i++)
         {
             // Enemies of type one_person are excluded from the instant kill.
-            if (target[i].GetComponent<enemy>().this_enemy.enemy_type != gameobjects.enemy_type.one_person)
+            if (target[i].GetComponent<enemy>().this_enemy.enemy_type != gameobjects.enemy_types.one_person)
             {
                 valid_enemy_list.Add(target[i]);
             }

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json;
-using Pathfinding.Util;
 using UnityEngine;
 using UnityEngine.Tilemaps;
 using UnityEngine.UI;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using static gameobjects;
+using gameobjects;
 
 /// <summary>
 /// One component for many map hazards. this_special_map_tag selects which trigger branches run.
@@ -102,7 +102,7 @@ public class water : MonoBehaviour
             }
             else if (collision.CompareTag("Enemy"))
             {
-                if(collision.GetComponentInParent<enemy>().this_enemy.enemy_type != enemy_type.boss)
+                if(collision.GetComponentInParent<enemy>().this_enemy.enemy_type != enemy_types.boss)
                 {
                     if (collision.GetComponentInParent<enemy>().ground_thorn_num == 0)
                     {
@@ -191,7 +191,7 @@ public class water : MonoBehaviour
                 {
                     case_element = this_arm_object.element;
                 }
-                if (collision.gameObject.GetComponentInParent<enemy>().this_enemy.enemy_type == enemy_type.boss && skill.instance.select_deskills.Contains(152) == true)
+                if (collision.gameObject.GetComponentInParent<enemy>().this_enemy.enemy_type == enemy_types.boss && skill.instance.select_deskills.Contains(152) == true)
                 {
                     multiplier += 0.1f;
                 }
@@ -330,7 +330,7 @@ public class water : MonoBehaviour
             }
             else if (collision.CompareTag("Enemy"))
             {
-                if(collision.GetComponentInParent<enemy>().this_enemy.enemy_type != enemy_type.boss)
+                if(collision.GetComponentInParent<enemy>().this_enemy.enemy_type != enemy_types.boss)
                 {
                     collision.GetComponentInParent<enemy>().ground_thorn_num--;
                     if (collision.GetComponentInParent<enemy>().ground_thorn_num == 0)

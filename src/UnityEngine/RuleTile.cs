@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine.Tilemaps;
 using System;
-using UnityEngine.Serialization;
 using Random = UnityEngine.Random;
 
 namespace UnityEngine

@@ -1,8 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using AOTScripts.CustomType;
-using static my_create_function;
+using static UnityEngine.Object;
+using static gameobjects.my_create_function;
 using gameobjects;
 using Pathfinding;
 using UnityEngine.SceneManagement;

@@ -1,6 +1,5 @@
 using System.Diagnostics;
 using UnityEngine;
-using pathfind;
 using Debug = UnityEngine.Debug;
 
 

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;//导入List
 using UnityEngine;
-using util;
 
 namespace gameobjects
 {

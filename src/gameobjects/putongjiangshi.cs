@@ -1,6 +1,6 @@
 using Newtonsoft.Json.Serialization;
 using UnityEngine;
-using pathfind;
+using static UnityEngine.Object;
 using System.Collections;
 using Debug = UnityEngine.Debug;
 using UnityEngine.UI;

@@ -1,6 +1,6 @@
 using System.Diagnostics;
 using UnityEngine;
-using pathfind;
+using static UnityEngine.Object;
 using Debug = UnityEngine.Debug;
 
 

@@ -1,12 +1,10 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using AOTScripts.CustomType; 
 using gameobjects;
 using Pathfinding;
 using UnityEngine.SceneManagement;
-using static my_create_function;
-using static my_player_function;
+using static gameobjects.my_create_function;
 namespace gameobjects
 {
 

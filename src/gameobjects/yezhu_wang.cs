@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Pathfinding;
 using UnityEngine;
+using static UnityEngine.Object;
 namespace gameobjects
 {
     /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
-using AOTScripts.CustomType;
-using static my_create_function;
+using static gameobjects.my_create_function;
 using gameobjects;
 using Pathfinding;
 using UnityEngine.SceneManagement;

@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using static UnityEngine.Object;
 using Debug = UnityEngine.Debug;
 
 
