@@ -13,6 +13,7 @@ public static partial class world
         Engine.reset();
         Engine.register_scene(0, "menu", build_menu);
         Engine.register_scene(1, "select", build_select);
+        Engine.register_scene(2, "Home", build_hub);
         Engine.load_scene_now(0);
     }
 
@@ -85,6 +86,13 @@ public static partial class world
             return asset;
         }
         return null;
+    }
+
+    /// <summary>A text asset of data/ (copied beside the host), as the inspector hands it to a TextAsset field.</summary>
+    public static TextAsset data(string path)
+    {
+        string file = System.IO.Path.Combine(AppContext.BaseDirectory, "data", path);
+        return new TextAsset(System.IO.File.ReadAllText(file)) { name = System.IO.Path.GetFileNameWithoutExtension(path) };
     }
 
     public static Sprite[] sprites(string name, int count)
