@@ -62,6 +62,8 @@ public static partial class world
         button("关闭", transf.can_close_tips_plan, "关闭", transf.can_close_tips_plan_hide);
         transf.effect_audios = new AudioSource[4];
         for (int i = 0; i < transf.effect_audios.Length; i++) transf.effect_audios[i] = obj("effect_audio" + i, data).AddComponent<AudioSource>();
+        // The damage-number template launcher.pain_UI copies under the Canvas.
+        transf.pain_text = Engine.make_prefab(obj("pain_text", null, typeof(Text), typeof(pain_num)));
 
         object_pool pool = data.AddComponent<object_pool>();
         pool.phantom_object_perfab = pooled_prefab("phantom_object", gameobjects.object_type.phantom);

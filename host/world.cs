@@ -14,6 +14,7 @@ public static partial class world
         Engine.register_scene(0, "menu", build_menu);
         Engine.register_scene(1, "select", build_select);
         Engine.register_scene(2, "Home", build_hub);
+        register_run_scenes();
         Engine.load_scene_now(0);
     }
 
@@ -23,6 +24,20 @@ public static partial class world
         GameObject g = new GameObject(name);
         if (parent != null) g.transform.SetParent(parent.transform, false);
         foreach (Type t in components) g.AddComponent(t);
+        return g;
+    }
+
+    /// <summary>Adds the components the scripts get from an object the inspector wired.</summary>
+    public static GameObject with(GameObject g, params Type[] components)
+    {
+        foreach (Type t in components) if (g.GetComponent(t) == null) g.AddComponent(t);
+        return g;
+    }
+
+    /// <summary>Gives an object the numbered children the scripts reach by GetChild, each with the components named.</summary>
+    public static GameObject children(GameObject g, int count, params Type[] components)
+    {
+        for (int i = g.transform.childCount; i < count; i++) obj(g.name + "_" + i, g, components);
         return g;
     }
 
@@ -55,7 +70,7 @@ public static partial class world
     /// <summary>
     /// Fills each inspector reference of the script that the builder left empty, as a scene file has them all set:
     /// art and sound get blank placeholders; a GameObject, Transform or engine/UI component field gets a child
-    /// object named after the field, holding that component. References to other scripts and arrays stay the builder's.
+    /// object named after the field, holding that component (a field named as a prefab, "*perfab", gets a blank prefab). References to other scripts and arrays stay the builder's.
     /// </summary>
     public static T wire<T>(T script) where T : Component
     {
@@ -64,6 +79,12 @@ public static partial class world
             foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
                 if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsInitOnly) continue;
+                if (f.FieldType.IsArray && art(f.FieldType.GetElementType()))
+                {
+                    Array list = f.GetValue(script) as Array;
+                    if (list == null || list.Length == 0) f.SetValue(script, art_list(f.FieldType.GetElementType(), f.Name));
+                    continue;
+                }
                 UnityEngine.Object value = f.GetValue(script) as UnityEngine.Object;
                 if (value != null) continue;
                 object made = make_for(f.FieldType, f.Name, script.gameObject);
@@ -73,9 +94,24 @@ public static partial class world
         return script;
     }
 
+    static bool art(Type t) => t == typeof(Sprite) || t == typeof(AudioClip) || t == typeof(RuntimeAnimatorController);
+
+    /// <summary>An art list: enough blank placeholders for every index the scripts use.</summary>
+    static Array art_list(Type t, string name)
+    {
+        Array list = Array.CreateInstance(t, 64);
+        for (int i = 0; i < list.Length; i++)
+        {
+            UnityEngine.Object a = (UnityEngine.Object)Activator.CreateInstance(t);
+            a.name = name + i;
+            list.SetValue(a, i);
+        }
+        return list;
+    }
+
     static object make_for(Type type, string name, GameObject parent)
     {
-        if (type == typeof(GameObject)) return obj(name, parent);
+        if (type == typeof(GameObject)) return name.Contains("perfab") || name.Contains("prefab") ? Engine.make_prefab(obj(name, null)) : obj(name, parent);
         if (type == typeof(Transform)) return obj(name, parent).transform;
         bool engine_part = type.Assembly == typeof(GameObject).Assembly || typeof(Graphic).IsAssignableFrom(type) || typeof(Selectable).IsAssignableFrom(type);
         if (typeof(Component).IsAssignableFrom(type) && engine_part && !type.IsAbstract) return obj(name, parent).AddComponent(type);

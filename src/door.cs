@@ -61,10 +61,16 @@ public class door : MonoBehaviour
                     player_s.instance.now_position = new Vector2Int(0, 0);
                     player_s.instance.now_guanqia = player_s.instance.now_guanqia + 1;
                     // Stage 7, or any exit in first_player mode, ends the run. That mode switches
-                    // to ordinary, so it ends only one run.
+                    // to ordinary and the player is saved as no longer new, so it ends only one run.
                     if (player_s.instance.now_guanqia == 7 || datatransf_script.instance.game_mode == gameobjects.game_modes.first_player)
                     {
-                        if (datatransf_script.instance.game_mode == gameobjects.game_modes.first_player) datatransf_script.instance.game_mode = gameobjects.game_modes.ordinary;
+                        if (datatransf_script.instance.game_mode == gameobjects.game_modes.first_player)
+                        {
+                            datatransf_script.instance.game_mode = gameobjects.game_modes.ordinary;
+                            gameobjects.global_data tmp = gameobjects.global_data.load_global_data();
+                            tmp.is_new_player = false;
+                            gameobjects.global_data.save_global_data(tmp);
+                        }
                         player_s.instance.now_guanqia = 0;
                         gameobjects.last_game_data.delete_last_game_data();
                         GameObject.Find("player").GetComponentInChildren<player>().start_pass_comeover();

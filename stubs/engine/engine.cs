@@ -55,7 +55,7 @@ namespace UnityEngine
         public static void reset()
         {
             foreach (GameObject g in roots.ToArray()) destroy_now(g);
-            roots.Clear(); deferred.Clear(); destroy_queue.Clear(); coroutines.Clear(); invocations.Clear(); errors.Clear();
+            roots.Clear(); deferred.Clear(); destroy_queue.Clear(); coroutines.Clear(); invocations.Clear(); errors.Clear(); reported.Clear();
             pending_scene = -1; active_scene = -1; quit_requested = false; fixed_accumulator = 0;
             Time.reset();
             Input.reset();
@@ -194,10 +194,16 @@ namespace UnityEngine
                 return null;
             }
         }
+        static readonly HashSet<string> reported = new HashSet<string>();
+        /// <summary>Prints a script's exception (the first time that one is thrown from that place) and keeps it in errors.</summary>
         public static void report(Exception e)
         {
             errors.Add(e);
-            output("Exception: " + e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
+            string trace = e.StackTrace ?? "";
+            if (!reported.Add(e.GetType().Name + trace)) return;
+            int cut = trace.IndexOf("   at InvokeStub", StringComparison.Ordinal);
+            if (cut < 0) cut = trace.IndexOf("   at System.", StringComparison.Ordinal);
+            output("Exception: " + e.GetType().Name + ": " + e.Message + "\n" + (cut > 0 ? trace.Substring(0, cut).TrimEnd() : trace));
         }
 
         // ---- the frame ----
@@ -230,7 +236,7 @@ namespace UnityEngine
         {
             foreach (Component c in live_components(false))
             {
-                if (c is MonoBehaviour mb && mb.awoken && !mb.started && mb.enabled && mb.gameObject.activeInHierarchy)
+                if (c is MonoBehaviour mb && mb.awoken && !mb.started && mb.enabled && mb.gameObject.activeInHierarchy && !mb.doomed && !mb.gameObject.doomed)
                 {
                     mb.started = true;
                     send(mb, "Start");
@@ -265,6 +271,7 @@ namespace UnityEngine
         internal static void destroy(Object obj, float delay)
         {
             if (ReferenceEquals(obj, null) || obj.destroyed) return;
+            if (delay <= 0f) obj.doomed = true;
             destroy_queue.Add((obj, Time.time + delay));
         }
         public static void destroy_now(Object obj)

@@ -9,6 +9,8 @@ namespace UnityEngine
     public class Object
     {
         internal bool destroyed;
+        /// <summary>Destroy was called without delay: it goes at the end of the frame, and a component of it starts no more.</summary>
+        internal bool doomed;
         string object_name = "";
         public virtual string name { get => object_name; set => object_name = value; }
 
@@ -90,6 +92,8 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type)
         {
+            foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
+                if (find_on(this, r.type) == null) AddComponent(r.type);
             Component c = (Component)Activator.CreateInstance(type, true);
             c.attach(this);
             components.Add(c);
@@ -225,6 +229,7 @@ namespace UnityEngine
 
     public class ScriptableObject : Object
     {
+        public static T CreateInstance<T>() where T : ScriptableObject => (T)Activator.CreateInstance(typeof(T), true);
     }
 
     public enum Space
