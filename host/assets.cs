@@ -1,5 +1,5 @@
-// The game's data assets (weapons: arm_object; items: prop, accessory, making, de_prop, no_point_prop), made from
-// data/arm_objects.json and data/items.json, with the prefabs they hand on (weapon models, projectiles) and blank art.
+// The game's item assets (prop, accessory, making, de_prop, no_point_prop) from data/items.json, with their pickups and
+// blank art; the projectile prefab that weapons, items and enemies fire.
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
@@ -31,37 +31,7 @@ public static partial class world
         return (JArray)(key == null ? t : t[key]);
     }
 
-    public static arm_object[] weapons()
-    {
-        arm_object[] list = assets<arm_object>(json_list("arm_objects.json"));
-        foreach (arm_object w in list)
-        {
-            if (w == null) continue;
-            w.image = placeholder<Sprite>(w.arm_name);
-            w.attack_audio_clip = placeholder<AudioClip>(w.arm_name);
-            w.arm_gameobject = weapon_model(w);
-            w.launcher_gameobject = projectile(w.arm_name + "_launcher");
-            w.launcher_effect = Engine.make_prefab(obj(w.arm_name + "_effect", null, typeof(SpriteRenderer), typeof(Animator)));
-            if (w.next_arms == null) w.next_arms = new arm_object[0];
-        }
-        return list;
-    }
-
-    /// <summary>A weapon model: art, Animator, and its launch point as child 0 (arm.Start); the boomerang blade flies with its script.</summary>
-    static GameObject weapon_model(arm_object w)
-    {
-        GameObject model = obj(w.arm_name, null, typeof(SpriteRenderer), typeof(Animator));
-        obj("launch_point", model);
-        if (w.arm_type == gameobjects.arm_types.boomerang_blade)
-        {
-            model.AddComponent<BoxCollider2D>().isTrigger = true;
-            model.AddComponent<Rigidbody2D>().gravityScale = 0;
-            wire(model.AddComponent<boomerang_blade_object>());
-        }
-        return Engine.make_prefab(model);
-    }
-
-    /// <summary>A projectile: launcher with its body, a trigger and blank art.</summary>
+    /// <summary>A projectile: launcher with its body, a trigger and blank art; two hidden hit effects as children 0 and 1.</summary>
     public static GameObject projectile(string name)
     {
         GameObject shot = obj(name, null, typeof(SpriteRenderer), typeof(Animator));
@@ -70,6 +40,7 @@ public static partial class world
         body.gravityScale = 0;
         shot.AddComponent<BoxCollider2D>().isTrigger = true;
         shot.AddComponent<launcher>();
+        for (int i = 0; i < 2; i++) hidden(obj("effect" + i, shot, typeof(SpriteRenderer), typeof(Animator)));
         return Engine.make_prefab(shot);
     }
 
@@ -90,6 +61,33 @@ public static partial class world
                 np.launcher_gameobject = projectile(i.itemname + "_launcher");
             }
         }
+    }
+
+    /// <summary>The pickups that hold each item on the ground (tagged "item", a trigger, this_item with its bag), by id.</summary>
+    static void pickups(player_s p)
+    {
+        p.props_perfab = pickup_list(p.props, p.real_bag);
+        p.accessorys_perfab = pickup_list(p.accessorys, p.real_bag);
+        p.makings_perfab = pickup_list(p.makings, p.real_bag);
+        p.de_props_perfab = pickup_list(p.de_props, p.de_prop_bag);
+        p.no_point_props_perfab = pickup_list(p.no_point_props, p.real_bag);
+    }
+
+    static GameObject[] pickup_list(item[] items, bag into)
+    {
+        GameObject[] list = new GameObject[items.Length];
+        for (int i = 0; i < items.Length; i++)
+        {
+            if (items[i] == null) continue;
+            GameObject g = obj(items[i].itemname, null, typeof(SpriteRenderer));
+            g.tag = "item";
+            g.AddComponent<BoxCollider2D>().isTrigger = true;
+            this_item holder = g.AddComponent<this_item>();
+            holder.thisitem = items[i];
+            holder.thisbag = into;
+            list[i] = Engine.make_prefab(g);
+        }
+        return list;
     }
 
     static IEnumerable<item> all_items(player_s p)

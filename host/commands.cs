@@ -45,6 +45,12 @@ public static class commands
                 return show(w[1]);
             case "scene":
                 return scene();
+            case "player":
+                return player();
+            case "spawn":
+                return spawn(int.Parse(w[1]), number(w[2]), number(w[3]));
+            case "enemies":
+                return enemies();
             case "quit":
                 Engine.quit_requested = true;
                 return "";
@@ -62,7 +68,23 @@ public static class commands
         {
             Engine.frame();
             print_tip();
+            print_damage();
         }
+    }
+
+    static readonly System.Collections.Generic.HashSet<pain_num> shown_damage = new System.Collections.Generic.HashSet<pain_num>();
+
+    /// <summary>Damage numbers (launcher.pain_UI) are printed as they appear, with what they stand over.</summary>
+    static void print_damage()
+    {
+        foreach (pain_num n in UnityEngine.Object.FindObjectsOfType<pain_num>())
+        {
+            if (!shown_damage.Add(n)) continue;
+            Transform target = n.target_transform;
+            string over = target == null ? "" : " on " + (target.GetComponentInParent<enemy>() != null ? "enemy " + target.GetComponentInParent<enemy>().id : target.root.name);
+            Engine.output("damage " + n.GetComponent<Text>().text + over);
+        }
+        shown_damage.RemoveWhere(n => n == null);
     }
 
     /// <summary>The game's tips (datatransf_script.global_tips_display) are printed as they show.</summary>
@@ -77,12 +99,24 @@ public static class commands
 
     static float number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
-    /// <summary>An object by path from a root, inactive ones too; else by name as GameObject.Find does.</summary>
+    /// <summary>
+    /// An object by path from a root, inactive ones too; else by name as GameObject.Find does. A number as a step
+    /// of the path is the child at that position (0 first): the copies a script makes at run time share one name.
+    /// </summary>
     public static GameObject find(string path)
     {
-        GameObject g = Engine.find(path) ?? GameObject.Find(path);
+        GameObject g = Engine.find(path) ?? GameObject.Find(path) ?? by_position(path);
         if (g == null) throw new ArgumentException("no object " + path);
         return g;
+    }
+
+    static GameObject by_position(string path)
+    {
+        string[] steps = path.Trim('/').Split('/');
+        Transform t = Engine.find(steps[0])?.transform;
+        for (int i = 1; i < steps.Length && t != null; i++)
+            t = int.TryParse(steps[i], out int n) ? (n >= 0 && n < t.childCount ? t.GetChild(n) : null) : t.Find(steps[i]);
+        return t != null ? t.gameObject : null;
     }
 
     /// <summary>A press of a UI control: its Button's onClick, or the named public method of a script on it (as the inspector wires it).</summary>
@@ -102,7 +136,11 @@ public static class commands
                 MethodInfo m = mb.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance);
                 if (m == null) continue;
                 object[] args = null;
-                if (m.GetParameters().Length == 1) args = new object[] { m.GetParameters()[0].ParameterType == typeof(int) ? int.Parse(arg) : (object)arg };
+                if (m.GetParameters().Length == 1)
+                {
+                    Type p = m.GetParameters()[0].ParameterType;
+                    args = new object[] { p == typeof(int) ? int.Parse(arg) : p == typeof(UnityEngine.EventSystems.PointerEventData) ? new UnityEngine.EventSystems.PointerEventData() : (object)arg };
+                }
                 Engine.call(mb, m, args);
                 frames(1);
                 return "";
@@ -121,6 +159,45 @@ public static class commands
         foreach (Text t in g.GetComponentsInChildren<Text>(true))
             if (!string.IsNullOrEmpty(t.text)) sb.Append("  ").Append(t.gameObject.activeInHierarchy ? "" : "(hidden) ").Append(t.name).Append(": ").Append(t.text).Append('\n');
         return sb.ToString().TrimEnd('\n');
+    }
+
+    /// <summary>What a spawner does: the enemy prefab made live at X, Y, then its id set (its class is built in Start).</summary>
+    public static string spawn(int id, float x, float y)
+    {
+        GameObject e = UnityEngine.Object.Instantiate(world.enemy_prefab(), new Vector3(x, y, 0), Quaternion.identity);
+        e.GetComponent<enemy>().id = id;
+        frames(1);
+        return enemies();
+    }
+
+    /// <summary>Each live enemy: id, class, hp and position.</summary>
+    public static string enemies()
+    {
+        StringBuilder sb = new StringBuilder();
+        foreach (enemy e in UnityEngine.Object.FindObjectsOfType<enemy>())
+            if (e.this_enemy != null)
+                sb.Append("enemy ").Append(e.id).Append(' ').Append(e.this_enemy.GetType().Name).Append(" hp ").Append(e.this_enemy.hp.ToString("0.#"))
+                  .Append(" at ").Append(e.transform.position.ToString()).Append('\n');
+        return sb.Length == 0 ? "no enemies" : sb.ToString().TrimEnd('\n');
+    }
+
+    /// <summary>The player's hp, money, position, weapon, bag, talents and kill counts.</summary>
+    public static string player()
+    {
+        player_s p = player_s.instance;
+        if (p == null) return "no player";
+        StringBuilder sb = new StringBuilder();
+        sb.Append("player ").Append(p.this_player.name).Append(" hp ").Append(p.this_player.hp.ToString("0.#")).Append('/').Append(p.this_player.maxhp.ToString("0.#"))
+          .Append(" money ").Append(p.money).Append(" stage ").Append(p.now_guanqia).Append(" room ").Append(p.now_position.ToString())
+          .Append(" at ").Append(p.transform.position.ToString()).Append('\n');
+        if (arm.instance != null && arm.instance.this_armobject != null) sb.Append("weapon ").Append(arm.instance.this_armobject.arm_name).Append('\n');
+        sb.Append("bag");
+        foreach (item i in p.real_bag.bag_item) sb.Append(' ').Append(i.itemname).Append('x').Append(i.num);
+        sb.Append("\npassive");
+        foreach (item i in p.de_prop_bag.bag_item) sb.Append(' ').Append(i.itemname);
+        sb.Append("\ntalents ").Append(string.Join(",", skill.instance.select_deskills));
+        sb.Append("\nkills ordinary ").Append(p.kill_ordinary_num).Append(" elite ").Append(p.kill_elite_num).Append(" boss ").Append(p.kill_boss_num);
+        return sb.ToString();
     }
 
     public static string scene()

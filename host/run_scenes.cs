@@ -79,43 +79,226 @@ public static partial class world
         build_room_content(name);
     }
 
+    /// <summary>
+    /// A room: its tile grid (layer "map"), map_manager, the four doors with their landing points, and what its kind holds:
+    /// enemies of the biome (three in an ordinary or challenge room), the boss and the iron door, the chest, the shop,
+    /// the event object, the blacksmith and the pass door of the iron room.
+    /// </summary>
     static void build_room_content(string name)
     {
         GameObject grid = obj("Grid", null);
         obj("Tilemap", grid).AddComponent<UnityEngine.Tilemaps.Tilemap>();
-        grid.layer = LayerMask.NameToLayer("map");
-        map_manager manager = wire(obj("map_manager", null).AddComponent<map_manager>());
+        map_manager manager = obj("map_manager", null).AddComponent<map_manager>();
+        manager.talk_boards_perfab = talk_board();
         manager.room_active_width = 30;
         manager.room_active_high = 20;
+        if (name == "iron_room" || name == "通关房")
+        {
+            if (name == "iron_room") special_door("pass_door", "pass_door", new Vector3(0, 6, 0));
+            else special_door("iron_door", "iron_door", new Vector3(0, 6, 0));
+            room_parts(name, manager);
+            wire(manager);
+            return;
+        }
         door("上门", 0, 8);
         door("下门", 0, -8);
         door("左门", -12, 0);
         door("右门", 12, 0);
+        int[] pool = null;
+        foreach (var biome in biome_enemies) if (name.Contains(biome.Key)) pool = biome.Value;
+        if (pool == null) pool = biome_enemies["caoyuan"];
+        if (name.StartsWith("attack") || name.Contains("challenge") || name.StartsWith("first_player_attack"))
+        {
+            for (int i = 0; i < 3; i++) place_enemy(pool[i % pool.Length], new Vector3(-4 + 4 * i, 4, 0));
+        }
+        if (name.Contains("chest"))
+        {
+            GameObject chest = obj("宝箱", null, typeof(SpriteRenderer), typeof(BoxCollider2D));
+            chest.transform.position = new Vector3(0, 3, 0);
+        }
+        if (name.Contains("shop"))
+        {
+            GameObject seller = obj("奸商", null);
+            seller.transform.position = new Vector3(0, 3, 0);
+            for (int i = 0; i < 7; i++)
+            {
+                GameObject stand = obj("goods" + i, seller, typeof(SpriteRenderer), typeof(BoxCollider2D));
+                stand.transform.localPosition = new Vector3(-6 + 2 * i, 0, 0);
+                shop_item goods = stand.AddComponent<shop_item>();
+                goods.item_image = obj("item_image", stand).AddComponent<SpriteRenderer>();
+                goods.ge_num = obj("ge_num", stand).AddComponent<SpriteRenderer>();
+                goods.shi_num = obj("shi_num", stand).AddComponent<SpriteRenderer>();
+            }
+            obj("商品区域", null);
+        }
+        if (name.Contains("challenge"))
+        {
+            manager.reward_point = obj("reward_point", null);
+        }
+        if (name == "event_spider" || name == "power_broke_out")
+        {
+            obj("event_mapmanager", null).AddComponent<event_mapmanager>();
+            GameObject thing = obj(name == "event_spider" ? "茧" : "妖力爆发妖王水晶", null, typeof(SpriteRenderer), typeof(BoxCollider2D));
+            thing.transform.position = new Vector3(0, 3, 0);
+            thing.AddComponent<eventthing_script>();
+        }
+        if (name.Contains("boss"))
+        {
+            int boss = 12;
+            foreach (var b in boss_ids) if (name.Contains(b.Key)) boss = b.Value;
+            place_enemy(boss, new Vector3(0, 4, 0));
+            manager.iron_door = special_door("iron_door", "iron_door", new Vector3(0, 6, 0));
+        }
+        room_parts(name, manager);
+        wire(manager);
     }
+
+    /// <summary>What each part of the game adds to a room (hazards, fighting; items, shop, blacksmith; tutorial, waves, test rooms), before map_manager is wired.</summary>
+    static void room_parts(string name, map_manager manager)
+    {
+        fight_room_parts(name, manager);
+        item_room_parts(name, manager);
+        other_room_parts(name, manager);
+    }
+
+    static partial void fight_room_parts(string name, map_manager manager);
+    static partial void item_room_parts(string name, map_manager manager);
+    static partial void other_room_parts(string name, map_manager manager);
+    /// <summary>What each part of the game adds to the player prefab before its scripts are wired.</summary>
+    static partial void fight_player_parts(GameObject player, player_s script, skill skill_script, arm arm_script);
+    static partial void item_player_parts(GameObject player, player_s script, skill skill_script, arm arm_script);
+    static partial void other_player_parts(GameObject player, player_s script, skill skill_script, arm arm_script);
 
     static void door(string name, float x, float y)
     {
         GameObject d = obj(name, null, typeof(BoxCollider2D), typeof(SpriteRenderer));
         d.tag = "door";
         d.transform.position = new Vector3(x, y, 0);
+        door script = wire(d.AddComponent<door>());
+        script.caoyuan_door_walls = new[] { obj(name + "_wall0", d, typeof(SpriteRenderer)), obj(name + "_wall1", d, typeof(SpriteRenderer)) };
+        script.Wall = Engine.make_prefab(obj("Wall", null, typeof(BoxCollider2D), typeof(SpriteRenderer)));
         GameObject point = obj(name + "_传送点", null);
         point.transform.position = new Vector3(x * 0.75f, y * 0.75f, 0);
     }
 
+    /// <summary>The iron door (on to the blacksmith, or out at the run's end) and the pass door (on to the next stage): triggers the player stands in.</summary>
+    static GameObject special_door(string name, string tag, Vector3 position)
+    {
+        GameObject d = obj(name, null, typeof(SpriteRenderer), typeof(Animator));
+        d.tag = tag;
+        d.transform.position = position;
+        BoxCollider2D trigger = d.AddComponent<BoxCollider2D>();
+        trigger.isTrigger = true;
+        trigger.size = new Vector2(2, 2);
+        wire(d.AddComponent<door>());
+        return d;
+    }
+
+    /// <summary>The warning board set before a challenge room: its canvas shows tips_text to the player who touches it.</summary>
+    static GameObject talk_board()
+    {
+        GameObject board = obj("talk_boards", null, typeof(SpriteRenderer));
+        board.AddComponent<BoxCollider2D>().isTrigger = true;
+        talk_boards script = board.AddComponent<talk_boards>();
+        script.talk_canvas = hidden(obj("talk_canvas", board));
+        text("Text", script.talk_canvas);
+        return Engine.make_prefab(board);
+    }
+
+    static GameObject place_enemy(int id, Vector3 position)
+    {
+        GameObject e = UnityEngine.Object.Instantiate(enemy_prefab(), position, Quaternion.identity);
+        e.GetComponent<enemy>().id = id;
+        return e;
+    }
+
+    static GameObject enemy_template;
+
+    /// <summary>
+    /// The enemy prefab: root tagged "enemy" with enemy, the pathfinding trio and its body; the creature prefabs by id
+    /// (tagged "Enemy": collider, Animator, art, enemy_childobject) and the projectiles the enemy classes fire.
+    /// </summary>
+    public static GameObject enemy_prefab()
+    {
+        if (enemy_template != null) return enemy_template;
+        GameObject root = obj("enemy", null, typeof(AIPath), typeof(Seeker), typeof(AIDestinationSetter));
+        root.tag = "enemy";
+        Rigidbody2D body = root.AddComponent<Rigidbody2D>();
+        body.gravityScale = 0;
+        body.constraints = RigidbodyConstraints2D.FreezeRotation;
+        enemy script = root.AddComponent<enemy>();
+        script.enemy_gameobjects = new GameObject[47];
+        script.enemy_launchergameobjects = new GameObject[47];
+        for (int id = 1; id < 47; id++)
+        {
+            GameObject creature = obj("enemy_creature" + id, null, typeof(SpriteRenderer), typeof(Animator), typeof(BoxCollider2D));
+            creature.tag = "Enemy";
+            creature.AddComponent<enemy_childobject>();
+            script.enemy_gameobjects[id] = Engine.make_prefab(creature);
+            script.enemy_launchergameobjects[id] = projectile("enemy_launcher" + id);
+        }
+        script.ordinary_launcher_yellow = new[] { projectile("ordinary_launcher_yellow0"), projectile("ordinary_launcher_yellow1") };
+        script.ordinary_launcher_red = new[] { projectile("ordinary_launcher_red0"), projectile("ordinary_launcher_red1") };
+        script.huayao_attack_launchers = new GameObject[4];
+        for (int i = 0; i < 4; i++) script.huayao_attack_launchers[i] = projectile("huayao_attack_launcher" + i);
+        script.huoshantuteng_attack_launcher = projectile("huoshantuteng_attack_launcher");
+        script.shuyao_skill_attack_gameobject = projectile("shuyao_skill_attack");
+        script.jingji_skill_attack_gameobject = projectile("jingji_skill_attack");
+        script.yezhuwang_attack_wava = projectile("yezhuwang_attack_wava");
+        script.money_gameobject = money_prefab();
+        script.buff_parent = obj("buff", root).transform;
+        script.a_buff = Engine.make_prefab(obj("a_buff", null, typeof(SpriteRenderer), typeof(this_enemybuff)));
+        for (int i = 0; i < 6; i++) obj("extra_pain" + i, root);
+        script.extra_pain_UI_position = new GameObject[6];
+        for (int i = 0; i < 6; i++) script.extra_pain_UI_position[i] = root.transform.GetChild(i + 1).gameObject;
+        wire(script);
+        script.map_layer = 1 << LayerMask.NameToLayer("map");
+        enemy_template = Engine.make_prefab(root);
+        return enemy_template;
+    }
+
+    /// <summary>A coin: tagged "money", a trigger, this_item holding its amount.</summary>
+    static GameObject money_prefab()
+    {
+        GameObject coin = obj("money", null, typeof(SpriteRenderer));
+        coin.tag = "money";
+        coin.AddComponent<BoxCollider2D>().isTrigger = true;
+        coin.AddComponent<this_item>();
+        return Engine.make_prefab(coin);
+    }
+
     // ---- the player prefab ----
+    /// <summary>
+    /// The player: root "player" (tag Player_s) with player_s, skill and its body; its collider with player_coll on the child
+    /// "player_coll" (shots pass it by name); "arm" with arm; "selectmap" with select_map and the talk box; the camera; the
+    /// aim line; the pick-up range; the character models by id (tag "Player", with player); its UI, wired.
+    /// </summary>
     static GameObject make_player()
     {
-        GameObject player = obj("player", null, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(AudioSource));
+        GameObject player = obj("player", null, typeof(AudioSource));
         player.tag = "Player_s";
+        Rigidbody2D body = player.AddComponent<Rigidbody2D>();
+        body.gravityScale = 0;
         player_s script = player.AddComponent<player_s>();
         skill skill_script = player.AddComponent<skill>();
-        player.AddComponent<player_coll>();
+        obj("player_coll", player, typeof(BoxCollider2D), typeof(player_coll));
         GameObject arm_object = obj("arm", player, typeof(AudioSource), typeof(Animator));
         arm arm_script = arm_object.AddComponent<arm>();
         GameObject selectmap = obj("selectmap", player);
         select_map map = selectmap.AddComponent<select_map>();
-        map.talk_text = obj("talk_text", player);
+        map.talk_text = hidden(obj("talk_text", player, typeof(Image)));
+        text_talk talk = map.talk_text.AddComponent<text_talk>();
+        talk.talk_string = obj("talk_string", map.talk_text).AddComponent<my_text>();
+        talk.talk_head_image = obj("talk_head_image", map.talk_text).AddComponent<Image>();
+        button("继续", map.talk_text, "继续", talk.display_talkstring_button);
+        map.event_spider_text = data("event_spider.txt");
+        map.power_broke_out_text = data("power_broke_out.txt");
         GameObject canvas = obj("Canvas", player);
+        GameObject pick_range = obj("pack_up", player);
+        pick_range.tag = "pack_up";
+        BoxCollider2D range = pick_range.AddComponent<BoxCollider2D>();
+        range.isTrigger = true;
+        range.size = new Vector2(4, 4);
         make_camera(player);
         GameObject helpline = obj("help_line", player, typeof(LineRenderer));
         helpline.tag = "helpline";
@@ -126,9 +309,11 @@ public static partial class world
         script.player_gameobjects = new GameObject[8];
         for (int i = 1; i < 8; i++) script.player_gameobjects[i] = player_model(i);
         items(script);
+        script.enemy_perfab = enemy_prefab();
         script.real_bag = ScriptableObject.CreateInstance<bag>();
         script.de_prop_bag = ScriptableObject.CreateInstance<bag>();
         arm_script.armobjects = weapons();
+        pickups(script);
         script.hp_UI_heart = new Image[20];
         for (int i = 0; i < 20; i++) script.hp_UI_heart[i] = obj("heart" + i, canvas).AddComponent<Image>();
         script.bag_item_perfab = bag_slot("bag_item", null);
@@ -136,6 +321,9 @@ public static partial class world
         for (int i = 0; i < 5; i++) hidden(obj("way" + i, script.small_map_block, typeof(Image))).SetActive(i == 4);
         script.porp_bag_item = bag_slot("porp_bag_item", canvas);
         script.no_point_porp_bag_item = bag_slot("no_point_porp_bag_item", canvas);
+        fight_player_parts(player, script, skill_script, arm_script);
+        item_player_parts(player, script, skill_script, arm_script);
+        other_player_parts(player, script, skill_script, arm_script);
         wire(script);
         wire(skill_script);
         wire(arm_script);

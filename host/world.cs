@@ -15,8 +15,12 @@ public static partial class world
         Engine.register_scene(1, "select", build_select);
         Engine.register_scene(2, "Home", build_hub);
         register_run_scenes();
+        register_other_scenes();
         Engine.load_scene_now(0);
     }
+
+    /// <summary>Scenes the rest of the game adds (the test room, the bug house).</summary>
+    static partial void register_other_scenes();
 
     // ---- building blocks ----
     public static GameObject obj(string name, GameObject parent, params Type[] components)

@@ -71,6 +71,7 @@ public class player_role : MonoBehaviour
     public GameObject reward_plane;
     public InputField reward_input;
     public Button up_reward_code_button;
+    [Header("兑换码服务器")] public string reward_code_server_url = "http://203.0.113.10:7382";
 
     [Header("修复系统UI")] public GameObject repair_button;
     public GameObject repair_plan;
@@ -1205,7 +1206,7 @@ public class player_role : MonoBehaviour
     IEnumerator up_ordinary_reward_code_count_ie(int id)
     {
         UnityWebRequest u =
-            UnityWebRequest.Get("http://203.0.113.10:7382/ordinarycount?id=" + id);
+            UnityWebRequest.Get(reward_code_server_url + "/ordinarycount?id=" + id);
         yield return u.SendWebRequest();
     }
 
@@ -1216,7 +1217,7 @@ public class player_role : MonoBehaviour
     IEnumerator up_reward_code_ie()
     {
         UnityWebRequest u =
-            UnityWebRequest.Get("http://203.0.113.10:7382/rewardcode?reward_code=" + reward_input.text);
+            UnityWebRequest.Get(reward_code_server_url + "/rewardcode?reward_code=" + reward_input.text);
         yield return u.SendWebRequest();
         bool is_normal = false;
         if (u.result != UnityWebRequest.Result.Success)

@@ -203,7 +203,7 @@ namespace UnityEngine
             if (!reported.Add(e.GetType().Name + trace)) return;
             int cut = trace.IndexOf("   at InvokeStub", StringComparison.Ordinal);
             if (cut < 0) cut = trace.IndexOf("   at System.", StringComparison.Ordinal);
-            output("Exception: " + e.GetType().Name + ": " + e.Message + "\n" + (cut > 0 ? trace.Substring(0, cut).TrimEnd() : trace));
+            output("Exception: " + e.GetType().Name + ": " + e.Message + "\n" + (cut > 0 ? trace.Substring(0, cut).TrimEnd() : trace.TrimEnd()) + (trace.Length == 0 ? e.ToString() : ""));
         }
 
         // ---- the frame ----
