@@ -156,8 +156,15 @@ public static class commands
         GameObject g = find(path);
         StringBuilder sb = new StringBuilder();
         sb.Append(path).Append(g.activeInHierarchy ? " active" : " inactive").Append('\n');
-        foreach (Text t in g.GetComponentsInChildren<Text>(true))
-            if (!string.IsNullOrEmpty(t.text)) sb.Append("  ").Append(t.gameObject.activeInHierarchy ? "" : "(hidden) ").Append(t.name).Append(": ").Append(t.text).Append('\n');
+        foreach (Component c in g.GetComponentsInChildren<Component>(true))
+        {
+            string value = c is Text t && !string.IsNullOrEmpty(t.text) ? t.text
+                : c is Slider s ? "value " + s.value.ToString(CultureInfo.InvariantCulture)
+                : c is Toggle o ? (o.isOn ? "on" : "off")
+                : c is Image i && i.sprite != null && c.gameObject.activeInHierarchy ? "image " + i.sprite.name
+                : null;
+            if (value != null) sb.Append("  ").Append(c.gameObject.activeInHierarchy ? "" : "(hidden) ").Append(c.name).Append(": ").Append(value).Append('\n');
+        }
         return sb.ToString().TrimEnd('\n');
     }
 

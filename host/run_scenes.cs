@@ -317,6 +317,8 @@ public static partial class world
         script.hp_UI_heart = new Image[20];
         for (int i = 0; i < 20; i++) script.hp_UI_heart[i] = obj("heart" + i, canvas).AddComponent<Image>();
         script.bag_item_perfab = bag_slot("bag_item", null);
+        script.ui__map = obj("ui__map", canvas);
+        script.small_map = obj("small_map", script.ui__map);
         script.small_map_block = Engine.make_prefab(obj("small_map_block", null, typeof(Image)));
         for (int i = 0; i < 5; i++) hidden(obj("way" + i, script.small_map_block, typeof(Image))).SetActive(i == 4);
         script.porp_bag_item = bag_slot("porp_bag_item", canvas);

@@ -236,6 +236,15 @@ public class enemy : MonoBehaviour
         this_enemy.creature_gameobject.GetComponent<Animator>().SetBool("attack_bool", false);
     }
 
+    //近身攻击：攻击中（can_near_attack）的敌人碰到主角时造成一次伤害
+    private void OnCollisionEnter2D(Collision2D collision)
+    {
+        if (this_enemy != null && this_enemy.can_near_attack && collision.collider.CompareTag("Player"))
+        {
+            launcherclass.all_pain(collision.collider.gameObject, this_enemy.attack + this_enemyzengyi.attack * this_enemy.attack, this_enemy.element);
+        }
+    }
+
     //敌人buff图标，同player_s.UI_buff
     private void UI_buff()
     {
