@@ -9,7 +9,7 @@ using UnityEngine;
 
 public static partial class world
 {
-    /// <summary>Assets by id (index = id), as the scripts' arrays hold them.</summary>
+    /// <summary>Assets by id (index = id), as the scripts' arrays hold them; a weapon's next_arms (ids) are joined later (weapon_upgrades).</summary>
     static T[] assets<T>(JArray entries) where T : ScriptableObject
     {
         int size = 0;
@@ -18,7 +18,9 @@ public static partial class world
         foreach (JObject e in entries)
         {
             T a = ScriptableObject.CreateInstance<T>();
-            JsonConvert.PopulateObject(e.ToString(), a);
+            JObject fields = (JObject)e.DeepClone();
+            fields.Remove("next_arms");
+            JsonConvert.PopulateObject(fields.ToString(), a);
             a.name = (string)(e["arm_name"] ?? e["itemname"]);
             list[(int)e["id"]] = a;
         }
@@ -58,8 +60,31 @@ public static partial class world
             if (i is no_point_prop np)
             {
                 np.no_point_prop_gameobject = Engine.make_prefab(obj(i.itemname, null, typeof(SpriteRenderer)));
-                np.launcher_gameobject = projectile(i.itemname + "_launcher");
+                np.launcher_gameobject = no_point_projectile(i.itemname + "_launcher");
             }
+        }
+    }
+
+    /// <summary>A no-point prop's shot: no_point_prop_launcher with its body, a trigger and blank art.</summary>
+    static GameObject no_point_projectile(string name)
+    {
+        GameObject shot = obj(name, null, typeof(SpriteRenderer));
+        shot.AddComponent<Rigidbody2D>().gravityScale = 0;
+        shot.AddComponent<BoxCollider2D>().isTrigger = true;
+        shot.AddComponent<no_point_prop_launcher>();
+        return Engine.make_prefab(shot);
+    }
+
+    /// <summary>The upgrades of each weapon: the next_arms ids of data/arm_objects.json, as the weapons they name.</summary>
+    static void weapon_upgrades(arm_object[] list)
+    {
+        foreach (JObject e in json_list("arm_objects.json"))
+        {
+            JArray ids = e["next_arms"] as JArray;
+            if (ids == null) continue;
+            List<arm_object> next = new List<arm_object>();
+            foreach (JToken id in ids) next.Add(list[(int)id]);
+            list[(int)e["id"]].next_arms = next.ToArray();
         }
     }
 

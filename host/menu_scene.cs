@@ -95,6 +95,7 @@ public static partial class world
         p.this_animator = g.GetComponent<Animator>();
         p.this_boxcollider2d = g.GetComponent<BoxCollider2D>();
         p.this_boxcollider2d.isTrigger = true;
+        p.this_boxcollider2d.enabled = type == gameobjects.object_type.laser;
         return Engine.make_prefab(g);
     }
 }

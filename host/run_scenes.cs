@@ -55,6 +55,7 @@ public static partial class world
     static void build_wait_room()
     {
         make_player();
+        make_camera();
     }
 
     static void build_tutorial_start()
@@ -63,14 +64,14 @@ public static partial class world
         build_room_content("first_player_caoyuan");
     }
 
-    /// <summary>The main camera rides with the player across rooms (only the player and data_transf outlive a load).</summary>
-    static void make_camera(GameObject player)
+    /// <summary>Each scene's camera, made last so the room's enemies start before it (its Start follows the player, tints the background and starts the room's weather) and light.</summary>
+    static void make_camera()
     {
-        GameObject camera = obj("Camera", player, typeof(Camera));
+        GameObject camera = obj("Camera", null, typeof(Camera));
         camera.tag = "MainCamera";
         camera.transform.position = new Vector3(0, 0, -10);
         camera_fllower follower = wire(camera.AddComponent<camera_fllower>());
-        obj("Global Light 2D", player).AddComponent<UnityEngine.Experimental.Rendering.Universal.Light2D>();
+        obj("Global Light 2D", null).AddComponent<UnityEngine.Experimental.Rendering.Universal.Light2D>();
     }
 
     // ---- the room scenes ----
@@ -98,6 +99,7 @@ public static partial class world
             else special_door("iron_door", "iron_door", new Vector3(0, 6, 0));
             room_parts(name, manager);
             wire(manager);
+            make_camera();
             return;
         }
         door("上门", 0, 8);
@@ -151,6 +153,7 @@ public static partial class world
         }
         room_parts(name, manager);
         wire(manager);
+        make_camera();
     }
 
     /// <summary>What each part of the game adds to a room (hazards, fighting; items, shop, blacksmith; tutorial, waves, test rooms), before map_manager is wired.</summary>
@@ -299,7 +302,6 @@ public static partial class world
         BoxCollider2D range = pick_range.AddComponent<BoxCollider2D>();
         range.isTrigger = true;
         range.size = new Vector2(4, 4);
-        make_camera(player);
         GameObject helpline = obj("help_line", player, typeof(LineRenderer));
         helpline.tag = "helpline";
         help_line line = wire(helpline.AddComponent<help_line>());

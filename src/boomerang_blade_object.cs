@@ -223,7 +223,7 @@ public class boomerang_blade_object : MonoBehaviour
     }
 
     void OnTriggerEnter2D(Collider2D collision)
-    {Debug.Log("BLADE HIT " + collision.name + " " + collision.tag);
+    {
         if (collision.CompareTag("arm_ob") || collision.CompareTag("Player") || collision.name.Contains("player_coll") || collision.CompareTag("pass_door") || collision.CompareTag("iron_door"))
         { return; }
 

@@ -95,7 +95,7 @@ public class hub_tests : game_test
         polt_data polt = polt_data.load_polt_data();
         polt.fengu_polt_process[0] = 1;
         polt_data.save_polt_data(polt);
-        enter_hub();
+        enter_hub(id: 3);
         walk(1, 0, 12);
         walk(0, 1, 12);
 
@@ -247,6 +247,86 @@ public class hub_tests : game_test
 
         Assert.StartsWith("钓到了一条 ", text("Canvas/get_fish_plane/get_fish_text"));
         player_data caught = player_data.load_player_data();
-        Assert.Equal(1, caught.lingli + caught.zhushayu + caught.heidaiyu + caught.changyu + caught.mujingyu + caught.landianyu);
+        int[] fish = { caught.lingli, caught.zhushayu, caught.heidaiyu, caught.changyu, caught.mujingyu, caught.landianyu };
+        Assert.Equal(1, fish.Sum());
+
+        click("Canvas/get_fish_plane/get_fish_plane_close_button");
+        walk(1, 0, 23);
+        walk(0, -1, 16);
+        walk(1, 0, 74);
+        click("Canvas/fish_reward_button");
+        click("Canvas/fish_reward_plane/fish_reward_plane_transform/0");
+        click("Canvas/get_fish_plane/sale_fish_reward_button");
+
+        int price = new[] { 35, 120, 80, 45, 170, 200 }[System.Array.IndexOf(fish, 1)];
+        Assert.Equal("获得了" + price + "灵魂碎片", tip);
+        Assert.Equal(50 + price, player_data.load_player_data().fragment_souls);
+        Assert.Equal(0, commands.find("Canvas/fish_reward_plane/fish_reward_plane_transform").transform.childCount);
+    }
+
+    [Fact]
+    public void the_magic_realm_gate_loads_scene_5_in_world_of_magic_sprite_mode()
+    {
+        enter_hub();
+        walk(-1, 0, 20);
+
+        click("Canvas/world_of_magic_sprite_button");
+        commands.frames(2);
+
+        Assert.Equal(game_modes.world_of_magic_sprite, datatransf_script.instance.game_mode);
+        Assert.Equal(5, SceneManager.GetActiveScene().buildIndex);
+    }
+
+    [Fact]
+    public void magic_realm_upgrades_are_bought_with_fragments()
+    {
+        saved_player(d => d.huanshuyaojing_fragment = 5);
+        enter_hub();
+        walk(1, 0, 58);
+        click("Canvas/select_reward_button");
+        click("Canvas/select_reward_plan/gethuanshuyaojingreward");
+
+        click("Canvas/get_huanshuyaojing_reward_plan/get_huanshuyaojing_reward_currency_small_plan/hp");
+        Assert.StartsWith("人偶生命强化LV1", text("Canvas/get_huanshuyaojing_reward_plan/get_huanshuyaojing_reward_currency_small_plan/hp_text"));
+        click("Canvas/get_huanshuyaojing_reward_plan/character");
+        click("Canvas/get_huanshuyaojing_reward_plan/get_huanshuyaojing_reward_character_small_plan/gang_air");
+        Assert.Equal("幻术碎片数量不足", tip);
+        click("Canvas/get_huanshuyaojing_reward_plan/get_huanshuyaojing_reward_character_small_plan/wanhua_life_power");
+
+        Assert.Equal("幻术碎片：0", text("Canvas/get_huanshuyaojing_reward_plan/now_huanshuyaojing_fargment_num"));
+        player_data data = player_data.load_player_data();
+        Assert.Equal(1, data.hp_lv);
+        Assert.Equal(1, data.wanhua_lifepower_lv);
+        Assert.Equal(0, data.gang_air_remove_attack_lv);
+    }
+
+    [Fact]
+    public void small_panels_the_box_the_jukebox_the_settings_and_closing_the_game()
+    {
+        saved_player(d => d.fragment_souls = 123);
+        enter_hub();
+        walk(1, 0, 12);
+
+        click("Canvas/xiangzi_button");
+        Assert.StartsWith("灵魂碎片为:123\n", text("Canvas/xiangzi_plan/xiangzi_text"));
+        click("Canvas/music_button");
+        click("Canvas/music_plane/music_transform/1");
+        Assert.Equal("hub_music1", datatransf_script.instance.GetComponent<AudioSource>().clip.name);
+        click("Canvas/setting_button");
+        commands.run("slide Canvas/setting_plan/volume_slider -20");
+        Assert.Equal(-20f, user_settings_data.load_user_settings_data().music_volume);
+        click("Canvas/setting_plan/close_game");
+
+        Assert.True(Engine.quit_requested);
+    }
+
+    [Fact]
+    public void the_pass_door_leaves_the_hub_for_scene_5()
+    {
+        enter_hub();
+        walk(0, -1, 20);
+        commands.frames(2);
+
+        Assert.Equal(5, SceneManager.GetActiveScene().buildIndex);
     }
 }
