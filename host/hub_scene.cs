@@ -5,7 +5,7 @@
 // Layout (world units; the player, 1x1, starts at 0,0 and walks 13 a second):
 //   y = 0: xiangzi 4, 工具台 8, 大妖水晶 12, 小狐妖 16, 鱼篓 20; 幻术妖境大门 at -6,0; pass_door at 0,-6
 //   y = 4: 焚谷 4, 万华 8, 神机 12, 葵 16, 主角 20
-//   the pond (layer "fish") at -6,6; standing at about -6,4.6 puts the rod's box over it
+//   the pond (layer "fish") at -6,6, 4x1: standing at x -8..-4, y 4..5 puts the rod's box over it
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -41,15 +41,15 @@ public static partial class world
         pond.layer = LayerMask.NameToLayer("fish");
         pond.transform.position = new Vector3(-6f, 6f, 0f);
         pond.GetComponent<BoxCollider2D>().size = new Vector2(4f, 1f);
-        place("xiangzi", 4, 0, true);
-        place("工具台", 8, 0, true);
-        place("大妖水晶", 12, 0, false);
-        place("小狐妖", 16, 0, true);
-        place("鱼篓", 20, 0, true);
-        place("幻术妖境大门", -6, 0, false);
-        place("pass_door", 0, -6, false);
+        touchable("xiangzi", 4, 0, true);
+        touchable("工具台", 8, 0, true);
+        touchable("大妖水晶", 12, 0, false);
+        touchable("小狐妖", 16, 0, true);
+        touchable("鱼篓", 20, 0, true);
+        touchable("幻术妖境大门", -6, 0, false);
+        touchable("pass_door", 0, -6, false);
         foreach (var (name, x) in new[] { ("焚谷", 4), ("万华", 8), ("神机", 12), ("葵", 16), ("主角", 20) })
-            place(name, x, 4, true).AddComponent<cover_display>();
+            touchable(name, x, 4, true).AddComponent<cover_display>();
 
         background sky = obj("background", null).AddComponent<background>();
         sky.start_creat_cloud = obj("start_creat_cloud", sky.gameObject);
@@ -87,7 +87,7 @@ public static partial class world
     }
 
     /// <summary>An object the player touches: a 1x1 solid box; with a prompt, child 0 is its bubble (bg, name).</summary>
-    static GameObject place(string name, float x, float y, bool prompt)
+    static GameObject touchable(string name, float x, float y, bool prompt)
     {
         GameObject g = obj(name, null, typeof(SpriteRenderer), typeof(BoxCollider2D));
         g.transform.position = new Vector3(x, y, 0f);
@@ -101,9 +101,7 @@ public static partial class world
         return g;
     }
 
-    static GameObject panel(string name, GameObject parent) => hidden(obj(name, parent, typeof(Image)));
-
-    static GameObject ui_prefab(GameObject g) => Engine.make_prefab(g);
+    static GameObject hub_panel(string name, GameObject parent) => hidden(obj(name, parent, typeof(Image)));
 
     /// <summary>The buttons that show while the player touches something (hidden at first).</summary>
     static void build_hub_prompts(player_role role, GameObject canvas)
@@ -124,11 +122,11 @@ public static partial class world
     /// <summary>The dialogue box (a press shows the next line), the intro's black cover, the hero's panel.</summary>
     static void build_hub_talk(player_role role, GameObject canvas)
     {
-        role.first_plot_black_plane = panel("first_plot_black_plane", canvas);
+        role.first_plot_black_plane = hub_panel("first_plot_black_plane", canvas);
         role.talk_text_box = hidden(button("talk_text_box", canvas, null, role.display_talkstring_button).gameObject);
         role.talk_head_image = obj("talk_head_image", role.talk_text_box).AddComponent<Image>();
         role.talk_string = styled_text("talk_string", role.talk_text_box);
-        role.zhujue_plane = panel("zhujue_plane", canvas);
+        role.zhujue_plane = hub_panel("zhujue_plane", canvas);
         role.zhujue_memory_card_main_plane_open_button = button("zhujue_memory_card_main_plane_open_button", role.zhujue_plane, "记忆卡");
         role.zhujue_plane_close = button("zhujue_plane_close", role.zhujue_plane, "关闭");
     }
@@ -144,39 +142,39 @@ public static partial class world
     static void build_hub_fishing(player_role role, GameObject canvas)
     {
         role.fish_button = hidden(button("fish_button", canvas, "钓鱼").gameObject).GetComponent<Button>();
-        role.fish_line_ui = panel("fish_line_ui", canvas);
+        role.fish_line_ui = hub_panel("fish_line_ui", canvas);
         role.yellow_fish_line = obj("yellow_fish_line", role.fish_line_ui, typeof(Image));
         role.red_fish_line = obj("red_fish_line", role.fish_line_ui, typeof(Image));
 
-        role.fish_plane = panel("fish_plane", canvas);
+        role.fish_plane = hub_panel("fish_plane", canvas);
         text("text", role.fish_plane, "花费50灵魂碎片钓鱼？");
         role.sure_fish_button = button("sure_fish_button", role.fish_plane, "确定");
         role.fish_plane_close_button = button("fish_plane_close_button", role.fish_plane, "取消");
         role.sure_auto_remove_soul_frament_toggle = obj("sure_auto_remove_soul_frament_toggle", role.fish_plane).AddComponent<Toggle>();
 
-        role.get_fish_plane = panel("get_fish_plane", canvas);
+        role.get_fish_plane = hub_panel("get_fish_plane", canvas);
         role.get_fish_image = obj("get_fish_image", role.get_fish_plane).AddComponent<Image>();
         role.get_fish_text = text("get_fish_text", role.get_fish_plane);
         role.sale_fish_reward_button = hidden(button("sale_fish_reward_button", role.get_fish_plane, "出售").gameObject);
         role.get_fish_plane_close_button = button("get_fish_plane_close_button", role.get_fish_plane, "关闭");
 
-        role.fish_reward_plane = panel("fish_reward_plane", canvas);
+        role.fish_reward_plane = hub_panel("fish_reward_plane", canvas);
         role.fish_reward_plane_transform = obj("fish_reward_plane_transform", role.fish_reward_plane);
         role.fish_reward_close_plane = button("fish_reward_close_plane", role.fish_reward_plane, "关闭");
         Button fish_stack = button("ordinary_button_addimage", null, null);
         obj("image", fish_stack.gameObject, typeof(Image));
-        role.ordinary_button_addimage = ui_prefab(fish_stack.gameObject);
+        role.ordinary_button_addimage = Engine.make_prefab(fish_stack.gameObject);
     }
 
     /// <summary>小狐妖's exchange: the pass rewards and the 幻术妖境 upgrades.</summary>
     static void build_hub_exchange(player_role role, GameObject canvas)
     {
-        role.select_reward_plan = panel("select_reward_plan", canvas);
+        role.select_reward_plan = hub_panel("select_reward_plan", canvas);
         button("getpassreward", role.select_reward_plan, "兑换通关奖励", role.getpassreward_button);
         button("gethuanshuyaojingreward", role.select_reward_plan, "幻术妖境奖励", role.gethuanshuyaojingreward_button);
         button("close", role.select_reward_plan, "关闭", role.selectreward_button);
 
-        role.get_pass_reward_plan = panel("get_pass_reward_plan", canvas);
+        role.get_pass_reward_plan = hub_panel("get_pass_reward_plan", canvas);
         string[] items = { "飞猪", "小蛇", "幽灵骨", "仙紫", "记忆碎片", "记忆碎片", "小爆竹" };
         for (int i = 0; i < items.Length; i++)
         {
@@ -187,19 +185,19 @@ public static partial class world
         button("sure_reward", role.get_pass_reward_plan, "兑换", role.sure_reward);
         button("close", role.get_pass_reward_plan, "关闭", role.getpassreward_button);
 
-        role.get_huanshuyaojing_reward_plan = panel("get_huanshuyaojing_reward_plan", canvas);
+        role.get_huanshuyaojing_reward_plan = hub_panel("get_huanshuyaojing_reward_plan", canvas);
         button("currency", role.get_huanshuyaojing_reward_plan, "人偶", role.get_huanshuyaojing_reward_currency_small_button);
         button("character", role.get_huanshuyaojing_reward_plan, "角色", role.get_huanshuyaojing_reward_character_small_button);
         role.now_huanshuyaojing_fargment_num = text("now_huanshuyaojing_fargment_num", role.get_huanshuyaojing_reward_plan);
         role.get_huanshuyaojing_reward_currency_small_plan = obj("get_huanshuyaojing_reward_currency_small_plan", role.get_huanshuyaojing_reward_plan);
         role.get_huanshuyaojing_reward_character_small_plan = hidden(obj("get_huanshuyaojing_reward_character_small_plan", role.get_huanshuyaojing_reward_plan));
-        role.display_huanshuyaojing_currency_reward_texts = upgrades(role, role.get_huanshuyaojing_reward_currency_small_plan, "hp", "attack", "movespeed", "attackspeed", "ballspeed");
-        role.display_huanshuyaojing_character_reward_texts = upgrades(role, role.get_huanshuyaojing_reward_character_small_plan, "wanhua_life_power", "launcher_count", "launcher_recovery_speed", "gang_air");
+        role.display_huanshuyaojing_currency_reward_texts = upgrade_rows(role, role.get_huanshuyaojing_reward_currency_small_plan, "hp", "attack", "movespeed", "attackspeed", "ballspeed");
+        role.display_huanshuyaojing_character_reward_texts = upgrade_rows(role, role.get_huanshuyaojing_reward_character_small_plan, "wanhua_life_power", "launcher_count", "launcher_recovery_speed", "gang_air");
         button("close", role.get_huanshuyaojing_reward_plan, "关闭", role.gethuanshuyaojingreward_button);
     }
 
     /// <summary>A row a tag: its text (TAG_text) and its buy button (TAG).</summary>
-    static Text[] upgrades(player_role role, GameObject plan, params string[] tags)
+    static Text[] upgrade_rows(player_role role, GameObject plan, params string[] tags)
     {
         Text[] texts = new Text[tags.Length];
         for (int i = 0; i < tags.Length; i++)
@@ -214,39 +212,40 @@ public static partial class world
     /// <summary>The memory cards (chapters and side stories) and the achievements.</summary>
     static void build_hub_memory_cards(player_role role, GameObject canvas)
     {
-        role.memory_card_main_plane = panel("memory_card_main_plane", canvas);
+        role.memory_card_main_plane = hub_panel("memory_card_main_plane", canvas);
         role.zhujue_memory_card_name_text = text("zhujue_memory_card_name_text", role.memory_card_main_plane);
         foreach (var (who, label) in new[] { ("fengu", "焚谷"), ("wanhua", "万华"), ("shenji", "神机"), ("kui", "葵"), ("zhujue", "主角"), ("canzhang", "残章") })
             button(who, role.memory_card_main_plane, label, () => role.memory_card_plane_polt_button(who));
         role.memory_card_main_plane_close_button = button("memory_card_main_plane_close_button", role.memory_card_main_plane, "关闭");
-        role.memory_card_child_plane = panel("memory_card_child_plane", canvas);
+        role.memory_card_child_plane = hub_panel("memory_card_child_plane", canvas);
         role.polt_name_buttons_parent = obj("polt_name_buttons_parent", role.memory_card_child_plane).transform;
         role.polt_info_unlockbutton_parent = obj("polt_info_unlockbutton_parent", role.memory_card_child_plane).transform;
         role.close_memory_card_child_plane = button("close_memory_card_child_plane", role.memory_card_child_plane, "关闭");
-        role.polt_name_button = ui_prefab(button("polt_name_button", null, "").gameObject);
-        role.polt_info_unlock_button = ui_prefab(button("polt_info_unlock_button", null, "解锁").gameObject);
-        role.polt_info_text = ui_prefab(text("polt_info_text", null).gameObject);
+        role.polt_name_button = Engine.make_prefab(button("polt_name_button", null, "").gameObject);
+        role.polt_info_unlock_button = Engine.make_prefab(button("polt_info_unlock_button", null, "解锁").gameObject);
+        role.polt_info_text = Engine.make_prefab(text("polt_info_text", null).gameObject);
 
         role.achievement_button = button("achievement_button", canvas, "成就");
-        role.achievement_plane = panel("achievement_plane", canvas);
+        role.achievement_plane = hub_panel("achievement_plane", canvas);
         role.achievement_button_transform = obj("achievement_button_transform", role.achievement_plane);
         role.achievement_name_text = text("achievement_name_text", role.achievement_plane);
         role.achievement_info_text = text("achievement_info_text", role.achievement_plane);
         role.achievement_reward_text = text("achievement_reward_text", role.achievement_plane);
         role.achievement_process_text = text("achievement_process_text", role.achievement_plane);
         role.complete_button = button("complete_button", role.achievement_plane, "领取");
+        role.complete_button.interactable = false;
         role.achievement_close_button = button("achievement_close_button", role.achievement_plane, "关闭");
-        role.achievement_button_perfab = ui_prefab(button("achievement_button_perfab", null, "").gameObject);
+        role.achievement_button_perfab = Engine.make_prefab(button("achievement_button_perfab", null, "").gameObject);
     }
 
     /// <summary>The box, the workbench's repair, the crystal, the jukebox, the settings and the reward-code box.</summary>
     static void build_hub_small_panels(player_role role, GameObject canvas)
     {
-        role.xiangzi_plan = panel("xiangzi_plan", canvas);
+        role.xiangzi_plan = hub_panel("xiangzi_plan", canvas);
         role.xiangzi_text = text("xiangzi_text", role.xiangzi_plan);
         button("close", role.xiangzi_plan, "关闭", role.xiangziclose);
 
-        role.repair_plan = panel("repair_plan", canvas);
+        role.repair_plan = hub_panel("repair_plan", canvas);
         button("soul_button1", role.repair_plan, "焚谷", role.soul_button1);
         button("soul_button2", role.repair_plan, "万华", role.soul_button2);
         button("soul_button3", role.repair_plan, "神机", role.soul_button3);
@@ -258,18 +257,18 @@ public static partial class world
         button("soul_repair", role.repair_plan, "修复", role.soul_repair);
         button("close", role.repair_plan, "关闭", role.repair_close);
 
-        role.big_spirit_plan = panel("big_spirit_plan", canvas);
+        role.big_spirit_plan = hub_panel("big_spirit_plan", canvas);
         text("text", role.big_spirit_plan, "大妖水晶");
         button("close", role.big_spirit_plan, "关闭", role.big_spiritclose);
 
         role.music_button = button("music_button", canvas, "音乐");
-        role.music_plane = panel("music_plane", canvas);
+        role.music_plane = hub_panel("music_plane", canvas);
         role.music_transform = obj("music_transform", role.music_plane);
         role.music_close_button = button("music_close_button", role.music_plane, "关闭");
-        role.ordinary_button_text = ui_prefab(button("ordinary_button_text", null, "").gameObject);
+        role.ordinary_button_text = Engine.make_prefab(button("ordinary_button_text", null, "").gameObject);
 
         button("setting_button", canvas, "设置", role.setting_button);
-        role.setting_plan = panel("setting_plan", canvas);
+        role.setting_plan = hub_panel("setting_plan", canvas);
         role.volume_slider = obj("volume_slider", role.setting_plan).AddComponent<Slider>();
         role.volume_slider.minValue = -80f;
         role.volume_slider.maxValue = 0f;
@@ -277,7 +276,7 @@ public static partial class world
         button("reward_code", role.setting_plan, "兑换码", role.close_reward_code);
         button("close_game", role.setting_plan, "退出游戏", role.close_game);
 
-        role.reward_plane = panel("reward_plane", canvas);
+        role.reward_plane = hub_panel("reward_plane", canvas);
         role.reward_input = obj("reward_input", role.reward_plane, typeof(Image)).AddComponent<InputField>();
         role.up_reward_code_button = button("up_reward_code_button", role.reward_plane, "兑换");
         button("close", role.reward_plane, "关闭", role.close_reward_code);

@@ -6,19 +6,30 @@ using UnityEngine.UI;
 
 public static partial class world
 {
-    /// <summary>The blacksmith in the iron room (and the tutorial's): a body the player bumps into, tagged "blacksmith", with its anvil sound.</summary>
+    /// <summary>
+    /// The shop's stands on the layer "shop" (see item_player_parts); the blacksmith in the iron room (and the
+    /// tutorial's): a body the player bumps into, tagged "blacksmith", with its anvil sound. The iron room also holds
+    /// one red material (makings 5-12), which every weapon upgrade spends and nothing else in a run gives.
+    /// </summary>
     static partial void item_room_parts(string name, map_manager manager)
     {
+        if (name.Contains("shop"))
+            foreach (Transform stand in Engine.find("奸商").transform) stand.gameObject.layer = LayerMask.NameToLayer("shop");
         if (name != "iron_room" && name != "first_player_iron_caoyuan") return;
         GameObject smith = obj("铁匠", null, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(AudioSource));
         smith.tag = "blacksmith";
         smith.transform.position = new Vector3(4, 0, 0);
+        if (name == "iron_room")
+            UnityEngine.Object.Instantiate(player_s.instance.makings_perfab[UnityEngine.Random.Range(5, 13)], new Vector3(-3, 0, 0), Quaternion.identity);
     }
 
-    /// <summary>The item panels of the player's canvas, each control wired to its handler as the inspector has it.</summary>
+    /// <summary>The item panels of the player's canvas (and the weapon and event tips), each control wired to its handler as the inspector has it.</summary>
     static partial void item_player_parts(GameObject player, player_s script, skill skill_script, arm arm_script)
     {
         GameObject canvas = player.transform.Find("Canvas").gameObject;
+        // Only the player's body (player_coll) bumps into a stand, so one touch binds the buy button once.
+        foreach (GameObject model in script.player_gameobjects) if (model != null) model.layer = LayerMask.NameToLayer("player");
+        Physics2D.IgnoreLayerCollision(LayerMask.NameToLayer("player"), LayerMask.NameToLayer("shop"));
         weapon_upgrades(arm_script.armobjects);
         script.money_gameobject = money_prefab();
         script.recovery_effects = Engine.make_prefab(obj("recovery_effects", null, typeof(SpriteRenderer)));
@@ -30,6 +41,9 @@ public static partial class world
         blacksmith_panel(canvas, script);
         blade_panel(canvas, script);
         script.investigation_button = hidden(button("investigation_button", canvas, "调查", script.investigation).gameObject);
+        script.tips_arm_image = button("tips_arm_button", canvas, null, script.tips_arm_button).GetComponent<Image>();
+        script.tips_arm = hidden(obj("tips_arm", canvas));
+        script.tips_armtext_text = text("tips_armtext_text", script.tips_arm);
     }
 
     /// <summary>A bag slot's icon and count digits (children 0-2), as the slot prefab has them set.</summary>

@@ -20,7 +20,7 @@ public static partial class world
         { "huoshan", new[] { 18, 23, 24, 25, 26, 27 } },
         { "huangye", new[] { 35, 36, 37, 17 } },
         { "caoyuan", new[] { 17, 19, 20, 21 } },
-        { "shenshe", new[] { 6, 7, 42, 43 } },
+        { "shenshe", new[] { 6, 8, 39, 44 } },
     };
     /// <summary>The enemy id of each boss name (enemy.object_set).</summary>
     static readonly Dictionary<string, int> boss_ids = new Dictionary<string, int>
@@ -125,7 +125,7 @@ public static partial class world
             for (int i = 0; i < 7; i++)
             {
                 GameObject stand = obj("goods" + i, seller, typeof(SpriteRenderer), typeof(BoxCollider2D));
-                stand.transform.localPosition = new Vector3(-6 + 2 * i, 0, 0);
+                stand.transform.localPosition = new Vector3(-9 + 3 * i, 0, 0);
                 shop_item goods = stand.AddComponent<shop_item>();
                 goods.item_image = obj("item_image", stand).AddComponent<SpriteRenderer>();
                 goods.ge_num = obj("ge_num", stand).AddComponent<SpriteRenderer>();
@@ -149,6 +149,12 @@ public static partial class world
             int boss = 12;
             foreach (var b in boss_ids) if (name.Contains(b.Key)) boss = b.Value;
             place_enemy(boss, new Vector3(0, 4, 0));
+            for (int i = 0; i < 4; i++)
+            {
+                GameObject point = obj("enemy_summon_point" + i, null);
+                point.tag = "enemy_summon_point";
+                point.transform.position = new Vector3(-6 + 4 * i, 2, 0);
+            }
             manager.iron_door = special_door("iron_door", "iron_door", new Vector3(0, 6, 0));
         }
         room_parts(name, manager);
@@ -236,10 +242,17 @@ public static partial class world
         {
             GameObject creature = obj("enemy_creature" + id, null, typeof(SpriteRenderer), typeof(Animator), typeof(BoxCollider2D));
             creature.tag = "Enemy";
-            creature.AddComponent<enemy_childobject>();
+            enemy_childobject child = creature.AddComponent<enemy_childobject>();
+            if (id == 45) creature.AddComponent<CapsuleCollider2D>().enabled = false;
+            if (id == 40)
+            {
+                child.renoushu_childrens = new GameObject[5];
+                for (int i = 0; i < 5; i++) child.renoushu_childrens[i] = obj("renou" + i, creature, typeof(SpriteRenderer), typeof(Animator), typeof(Rigidbody2D));
+            }
             script.enemy_gameobjects[id] = Engine.make_prefab(creature);
             script.enemy_launchergameobjects[id] = projectile("enemy_launcher" + id);
         }
+        script.enemy_launchergameobjects[40].GetComponent<launcher>().renoushu_thunder = hazard("renoushu_thunder", special_map_tag.renoushu_thunder);
         script.ordinary_launcher_yellow = new[] { projectile("ordinary_launcher_yellow0"), projectile("ordinary_launcher_yellow1") };
         script.ordinary_launcher_red = new[] { projectile("ordinary_launcher_red0"), projectile("ordinary_launcher_red1") };
         script.huayao_attack_launchers = new GameObject[4];
@@ -248,8 +261,17 @@ public static partial class world
         script.shuyao_skill_attack_gameobject = projectile("shuyao_skill_attack");
         script.jingji_skill_attack_gameobject = projectile("jingji_skill_attack");
         script.yezhuwang_attack_wava = projectile("yezhuwang_attack_wava");
+        script.huoshan_bomb_effect = hazard("huoshan_bomb_effect", special_map_tag.huoshan_bomb);
+        script.tianzhi_object = hazard("tianzhi_object", special_map_tag.yangyun_tianzhi);
+        script.jiangshi_poison_pool = hazard("jiangshi_poison_pool", special_map_tag.jiangshi_poison_pool);
+        script.jingji_skill_attack_gameobject = skill_thing("jingji_skill_attack");
+        GameObject thorn = skill_thing("jingji_thorn");
+        obj("thorn_art", thorn, typeof(SpriteRenderer));
+        GameObject spike = UnityEngine.Object.Instantiate(projectile("thorn_launcher"), thorn.transform);
+        spike.name = "thorn_launcher";
+        script.jingji_skill_attack_gameobject.GetComponent<skill_object>().jingji_skill_attack_object = thorn;
         script.money_gameobject = money_prefab();
-        script.buff_parent = obj("buff", root).transform;
+        script.buff_parent = obj("enemy_buff", root).transform;
         script.a_buff = Engine.make_prefab(obj("a_buff", null, typeof(SpriteRenderer), typeof(this_enemybuff)));
         for (int i = 0; i < 6; i++) obj("extra_pain" + i, root);
         script.extra_pain_UI_position = new GameObject[6];
@@ -258,6 +280,26 @@ public static partial class world
         script.map_layer = 1 << LayerMask.NameToLayer("map");
         enemy_template = Engine.make_prefab(root);
         return enemy_template;
+    }
+
+    /// <summary>A skill object (skill_object: the thorn messenger's spikes, the axe skill): a trigger with its Animator and blank art. The thorn (id 14) holds its art as child 0 and its launcher as child 1.</summary>
+    public static GameObject skill_thing(string name)
+    {
+        GameObject g = obj(name, null, typeof(SpriteRenderer), typeof(Animator));
+        g.AddComponent<BoxCollider2D>().isTrigger = true;
+        g.AddComponent<skill_object>();
+        return Engine.make_prefab(g);
+    }
+
+    /// <summary>A map hazard (water.cs) of the given kind: a trigger with its Animator and blank art.</summary>
+    public static GameObject hazard(string name, special_map_tag kind)
+    {
+        GameObject g = obj(name, null, typeof(SpriteRenderer), typeof(Animator));
+        g.AddComponent<BoxCollider2D>().isTrigger = true;
+        water w = g.AddComponent<water>();
+        w.this_special_map_tag = kind;
+        w.this_animator = g.GetComponent<Animator>();
+        return Engine.make_prefab(g);
     }
 
     /// <summary>A coin: tagged "money", a trigger, this_item holding its amount.</summary>
@@ -297,6 +339,7 @@ public static partial class world
         map.event_spider_text = data("event_spider.txt");
         map.power_broke_out_text = data("power_broke_out.txt");
         GameObject canvas = obj("Canvas", player);
+        obj("buff", canvas);
         GameObject pick_range = obj("pack_up", player);
         pick_range.tag = "pack_up";
         BoxCollider2D range = pick_range.AddComponent<BoxCollider2D>();

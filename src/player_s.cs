@@ -55,7 +55,7 @@ public class player_s : MonoBehaviour
     [Header("提示和buffUI")]
     List<string> tips = new List<string>();
     float tip_time = 1000;
-    public bool[] buffs_bool = new bool[6];
+    public bool[] buffs_bool = new bool[8];
 
     [Header("击中效果音")]
     public AudioClip deattack_clip;
@@ -3294,7 +3294,7 @@ public class player_s : MonoBehaviour
         material1_image.GetComponentInParent<blacksmith_item>().this_accessory = null;
         material2_image.color = new Color(1, 1, 1, 0);
         material2_image.GetComponentInParent<blacksmith_item>().this_item = null;
-        material1_image.GetComponentInParent<blacksmith_item>().this_accessory = null;
+        material2_image.GetComponentInParent<blacksmith_item>().this_accessory = null;
     }
 
     /// <summary>

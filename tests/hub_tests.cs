@@ -24,6 +24,7 @@ public class hub_tests : game_test
         datatransf_script.instance.game_mode = game_modes.ordinary;
         SceneManager.LoadScene(2);
         commands.frames(2);
+        Assert.Empty(Engine.errors);
         return Object.FindObjectOfType<player_role>();
     }
 

@@ -52,6 +52,7 @@ namespace UnityEngine
                 if (c is Transform || c.destroyed) continue;
                 Component n = (Component)Activator.CreateInstance(c.GetType(), true);
                 n.attach(g);
+                if (c is Behaviour b && !b.enabled) ((Behaviour)n).enabled = false;
                 g.components.Add(n);
                 map[c] = n;
             }

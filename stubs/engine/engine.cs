@@ -54,6 +54,7 @@ namespace UnityEngine
         /// <summary>Clears every object and timer, as a fresh start of the player.</summary>
         public static void reset()
         {
+            Physics2D.reset();
             foreach (GameObject g in roots.ToArray()) destroy_now(g);
             roots.Clear(); deferred.Clear(); destroy_queue.Clear(); coroutines.Clear(); invocations.Clear(); errors.Clear(); reported.Clear();
             pending_scene = -1; active_scene = -1; quit_requested = false; fixed_accumulator = 0;
@@ -280,6 +281,7 @@ namespace UnityEngine
             if (obj is GameObject g)
             {
                 foreach (Transform child in g.transform.children.ToArray()) destroy_now(child.gameObject);
+                Physics2D.gone(g);
                 foreach (Component c in g.components.ToArray()) destroy_component(c);
                 g.destroyed = true;
                 if (g.transform.parent_transform != null) g.transform.parent_transform.children.Remove(g.transform);

@@ -163,6 +163,14 @@ namespace UnityEngine
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
         static readonly HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
+        static readonly HashSet<(int, int)> ignored_layers = new HashSet<(int, int)>();
+
+        /// <summary>The layer collision matrix: colliders of two ignored layers never touch.</summary>
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            if (ignore) { ignored_layers.Add((layer1, layer2)); ignored_layers.Add((layer2, layer1)); }
+            else { ignored_layers.Remove((layer1, layer2)); ignored_layers.Remove((layer2, layer1)); }
+        }
 
         static List<Collider2D> colliders(int mask)
         {
@@ -246,6 +254,7 @@ namespace UnityEngine
                     Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
                     if (ra == null && rb == null) continue;
                     if (ra != null && ra == rb) continue;
+                    if (ignored_layers.Contains((a.gameObject.layer, b.gameObject.layer))) continue;
                     if (!a.overlaps(b)) continue;
                     now.Add((a, b));
                 }
@@ -282,6 +291,20 @@ namespace UnityEngine
             foreach (GameObject g in targets)
                 foreach (Component c in g.components.ToArray())
                     if (c is MonoBehaviour mb && !mb.destroyed && mb.awoken) Engine.send(mb, message, arg);
+        }
+
+        /// <summary>
+        /// An object's colliders going away (Destroy) end their contacts: the exit callbacks go to both sides before it
+        /// is gone, as Physics2D.callbacksOnDisable (on by default) has it.
+        /// </summary>
+        internal static void gone(GameObject g)
+        {
+            foreach (var pair in new List<(Collider2D, Collider2D)>(contacts))
+            {
+                if (pair.Item1.gameObject != g && pair.Item2.gameObject != g) continue;
+                contacts.Remove(pair);
+                report(pair, pair.Item1.isTrigger || pair.Item2.isTrigger ? "OnTriggerExit2D" : "OnCollisionExit2D");
+            }
         }
 
         internal static void reset() { contacts.Clear(); }
