@@ -75,13 +75,9 @@ public static partial class world
         return Engine.make_prefab(shot);
     }
 
-    /// <summary>
-    /// The upgrades of each weapon: the next_arms ids of data/arm_objects.json, as the weapons they name; each weapon
-    /// model is tagged "arm_ob", the tag by which an upgrade (player_s.arm_destory_instrita) finds the model it replaces.
-    /// </summary>
+    /// <summary>The upgrades of each weapon: the next_arms ids of data/arm_objects.json, as the weapons they name.</summary>
     static void weapon_upgrades(arm_object[] list)
     {
-        foreach (arm_object w in list) if (w != null) w.arm_gameobject.tag = "arm_ob";
         foreach (JObject e in json_list("arm_objects.json"))
         {
             JArray ids = e["next_arms"] as JArray;

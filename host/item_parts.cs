@@ -1,6 +1,5 @@
 // A run's items and special rooms: the player's bag, pick list, props, shop panel, blacksmith, chest and event
 // buttons and the blade upgrade panel; the blacksmith "铁匠" of the iron rooms; the weapons' upgrade lists.
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -131,9 +130,11 @@ public static partial class world
         return s;
     }
 
-    /// <summary>The boomerang blade's upgrade: its button and panel (the blade now, up to five upgrades, kill power, info, confirm).</summary>
+    /// <summary>The boomerang blade's kill power and upgrade: its button and panel (the blade now, up to five upgrades, kill power, info, confirm).</summary>
     static void blade_panel(GameObject canvas, player_s script)
     {
+        script.kill_power_UI = obj("kill_power_UI", canvas);
+        script.kill_power_text = text("kill_power_text", script.kill_power_UI);
         script.update_boomerang_blade_button = button("update_boomerang_blade_button", canvas, "升级旋刃", script.hide_display_update_boomerang_blade_plan).gameObject;
         GameObject panel = script.update_boomerang_blade_plan = hidden(obj("update_boomerang_blade_plan", canvas));
         script.now_boomerang_blade_button = blade_choice(panel, "now_boomerang_blade_button", 0, script);

@@ -51,6 +51,7 @@ public static partial class world
     static void build_data_transf()
     {
         GameObject data = obj("data_transf", null, typeof(AudioSource));
+        data.GetComponent<AudioSource>().loop = true; // the music source loops, as its inspector has it
         data.tag = "data_transf";
         datatransf_script transf = data.AddComponent<datatransf_script>();
         transf.FPS_text = text("FPS", data);

@@ -26,6 +26,7 @@ public static partial class world
     static readonly Dictionary<string, int> boss_ids = new Dictionary<string, int>
     {
         { "bailangwang", 12 }, { "huodou", 5 }, { "yezhuwang", 4 }, { "jingjishizhe", 15 }, { "wannianshuyao", 41 },
+        { "first_player_boss", 5 }, // the tutorial's weakened 祸斗 (map_manager.talk_about_first_player)
     };
 
     static void register_run_scenes()
@@ -71,6 +72,7 @@ public static partial class world
         camera.tag = "MainCamera";
         camera.transform.position = new Vector3(0, 0, -10);
         camera_fllower follower = wire(camera.AddComponent<camera_fllower>());
+        //TMPX follower.trage_transform = null; // unset in the inspector: Start picks the boss bug or the player
         obj("Global Light 2D", null).AddComponent<UnityEngine.Experimental.Rendering.Universal.Light2D>();
     }
 
@@ -242,6 +244,7 @@ public static partial class world
         {
             GameObject creature = obj("enemy_creature" + id, null, typeof(SpriteRenderer), typeof(Animator), typeof(BoxCollider2D));
             creature.tag = "Enemy";
+            //TMPY creature.GetComponent<SpriteRenderer>().sprite = placeholder<Sprite>("enemy" + id); // its art (the encyclopedia shows it)
             enemy_childobject child = creature.AddComponent<enemy_childobject>();
             if (id == 45) creature.AddComponent<CapsuleCollider2D>().enabled = false;
             if (id == 40)
@@ -347,8 +350,9 @@ public static partial class world
         range.size = new Vector2(4, 4);
         GameObject helpline = obj("help_line", player, typeof(LineRenderer));
         helpline.tag = "helpline";
-        help_line line = wire(helpline.AddComponent<help_line>());
+        help_line line = helpline.AddComponent<help_line>();
         line.this_line = helpline.GetComponent<LineRenderer>();
+        wire(line);
         with(line.help_line_end, typeof(SpriteRenderer));
 
         script.player_gameobjects = new GameObject[8];

@@ -47,7 +47,11 @@ public static partial class world
             swing_clip clip = model.AddComponent<swing_clip>();
             clip.part = area;
             if (w.arm_type == gameobjects.arm_types.axe) clip.flag = "attack";
-            else clip.trigger = "attack";
+            else
+            {
+                clip.trigger = "attack";
+                clip.combo_steps = true;
+            }
         }
         return Engine.make_prefab(model);
     }
@@ -55,8 +59,9 @@ public static partial class world
 
 /// <summary>
 /// Not Unity: what a clip of the game's animations does that the scripts rest on, since the engine plays none. While the
-/// clip plays (the Animator's bool <c>flag</c> is on, or for <c>length</c> seconds after each <c>trigger</c>) its
-/// <c>part</c> is on; a clip with <c>combo_event</c> ends with its animation event, player.reset_combo_fast_sword.
+/// clip plays (the Animator's bool <c>flag</c> is on, or for <c>length</c> seconds after each <c>trigger</c>; with
+/// <c>combo_steps</c> only while the Animator's "combo" is a swing, 1-3) its <c>part</c> is on; a clip with
+/// <c>combo_event</c> ends with its animation event, player.reset_combo_fast_sword.
 /// </summary>
 public class swing_clip : MonoBehaviour
 {
@@ -64,6 +69,7 @@ public class swing_clip : MonoBehaviour
     public string trigger;
     public float length = 0.3f;
     public Behaviour part;
+    public bool combo_steps;
     public bool combo_event;
     int seen;
     float left;
@@ -80,6 +86,7 @@ public class swing_clip : MonoBehaviour
         if (count > seen)
         {
             seen = count;
+            if (combo_steps && (animator.GetInteger("combo") < 1 || animator.GetInteger("combo") > 3)) return;
             left = length;
             if (part != null) part.enabled = true;
         }

@@ -53,7 +53,8 @@ public class enemy_childobject : MonoBehaviour
 
     /// <summary>
     /// Removes only the first entry whose tag id matches; the list holds parent objects, so each
-    /// entry's child script is looked up to compare ids.
+    /// entry's child script is looked up to compare ids. Entries of enemies already destroyed (dead, or
+    /// left in the last room) are passed over; draw_UI_enemy_position drops them.
     /// </summary>
     private void OnBecameVisible()
     {
@@ -61,7 +62,7 @@ public class enemy_childobject : MonoBehaviour
         //从主角的UI显示列表删除物体
         for (int i = 0; i < player_s.instance.now_UI_display_enemy.Count; i++)
         {
-            if (player_s.instance.now_UI_display_enemy[i].GetComponentInChildren<enemy_childobject>().this_tag_id == this_tag_id)
+            if (player_s.instance.now_UI_display_enemy[i] != null && player_s.instance.now_UI_display_enemy[i].GetComponentInChildren<enemy_childobject>().this_tag_id == this_tag_id)
             {
                 player_s.instance.now_UI_display_enemy.RemoveAt(i);
                 return;

@@ -125,9 +125,10 @@ namespace gameobjects
                     {
                         launcherclass.all_pain(trager_object.creature_gameobject.transform.parent.gameObject, trager_object.maxhp * 0.02f, elements.fire);
                     }
-                    // Rain or snow sets now_time to 2163, far past burn's 150-tick duration, so
-                    // the burn counts as over on this tick.
-                    if (select_map.instance.now_weather == weather.rain || select_map.instance.now_weather == weather.snow)
+                    // Rain or snow (while the weather is on: weather_num is -1 without it) sets
+                    // now_time to 2163, far past burn's 150-tick duration, so the burn counts as
+                    // over on this tick.
+                    if ((select_map.instance.now_weather == weather.rain || select_map.instance.now_weather == weather.snow) && select_map.instance.weather_num >= 0)
                     {
                         now_time = 2163;
                     }

@@ -14,6 +14,8 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
+        /// <summary>Seconds; a blank placeholder is one second of silence.</summary>
+        public float length { get; set; } = 1f;
     }
 
     public class RuntimeAnimatorController : Object
@@ -40,6 +42,8 @@ namespace UnityEngine
         public bool enabled = true;
         public int sortingOrder;
         public Material material = new Material();
+        /// <summary>Whether the main camera sees it (set as a frame is drawn).</summary>
+        public bool isVisible { get; internal set; }
     }
 
     public sealed class SpriteRenderer : Renderer
@@ -88,10 +92,13 @@ namespace UnityEngine
         public bool loop;
         public float volume = 1f;
         public float pitch = 1f;
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = clip != null;
-        public void Stop() => isPlaying = false;
-        public void Pause() => isPlaying = false;
+        bool playing;
+        float started;
+        /// <summary>As Unity: from Play until the clip's length has passed in real time (for ever when looping), or Stop.</summary>
+        public bool isPlaying => playing && clip != null && (loop || Time.unscaledTime - started < clip.length);
+        public void Play() { playing = clip != null; started = Time.unscaledTime; }
+        public void Stop() => playing = false;
+        public void Pause() => playing = false;
         public void PlayOneShot(AudioClip c) { }
     }
 

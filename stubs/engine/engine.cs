@@ -229,9 +229,24 @@ namespace UnityEngine
             run_coroutines();
             run_invocations();
             tick("LateUpdate");
+            //TMPZ send_visibility();
             end_of_frame();
             Input.end_frame();
             Time.frameCount++;
+        }
+        /// <summary>OnBecameVisible/OnBecameInvisible, as rendering sends them: a sprite drawn where the main camera looks.</summary>
+        static void send_visibility()
+        {
+            Camera cam = Camera.main;
+            foreach (Component c in live_components(false))
+            {
+                if (!(c is SpriteRenderer r)) continue;
+                bool seen = cam != null && r.enabled && r.sprite != null && cam.view().Intersects(r.bounds);
+                if (seen == r.isVisible) continue;
+                r.isVisible = seen;
+                foreach (Component m in r.gameObject.components.ToArray())
+                    if (m is MonoBehaviour mb && mb.awoken && !mb.destroyed) send(mb, seen ? "OnBecameVisible" : "OnBecameInvisible");
+            }
         }
         static void run_starts()
         {
@@ -283,8 +298,8 @@ namespace UnityEngine
                 foreach (Transform child in g.transform.children.ToArray()) destroy_now(child.gameObject);
                 Physics2D.gone(g);
                 foreach (Component c in g.components.ToArray()) destroy_component(c);
-                g.destroyed = true;
                 if (g.transform.parent_transform != null) g.transform.parent_transform.children.Remove(g.transform);
+                g.destroyed = true;
                 roots.Remove(g);
             }
             else if (obj is Transform t) destroy_now(t.gameObject);

@@ -55,6 +55,11 @@ namespace UnityEngine
         }
     }
 
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message) { }
+    }
+
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
@@ -64,7 +69,13 @@ namespace UnityEngine
         internal bool woken;
         public string tag = "Untagged";
         public int layer;
-        public Transform transform { get; private set; }
+        Transform own_transform;
+        /// <summary>As Unity: reading it from a destroyed object throws MissingReferenceException (scripts catch it to drop dead entries).</summary>
+        public Transform transform
+        {
+            get => !destroyed ? own_transform : throw new MissingReferenceException("The object of type 'GameObject' has been destroyed but you are still trying to access it.");
+            private set => own_transform = value;
+        }
         public GameObject gameObject => this;
 
         public GameObject() : this("New Game Object") { }

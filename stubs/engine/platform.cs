@@ -135,6 +135,8 @@ namespace UnityEngine
             return new Vector3((p.x - c.x) / scale + Screen.width / 2f, (p.y - c.y) / scale + Screen.height / 2f, p.z - c.z);
         }
         public Ray ScreenPointToRay(Vector3 p) => new Ray(ScreenToWorldPoint(p), Vector3.forward);
+        /// <summary>The world area on screen.</summary>
+        internal Bounds view() => new Bounds(transform.position, new Vector3(Screen.width * scale, Screen.height * scale, 0));
     }
 }
 

@@ -1,0 +1,273 @@
+using System.Collections.Generic;
+using gameobjects;
+using UnityEngine;
+using Xunit;
+
+/// <summary>A run's fighting, driven as a player does: the axes, the mouse and sticks, the attack and skill buttons, the talent panel.</summary>
+public class fight_tests : run_test
+{
+    static player_s p => player_s.instance;
+
+    /// <summary>The room's enemies gone, one enemy of the id spawned at the spot and held there.</summary>
+    static enemy target(int id, float x, float y)
+    {
+        foreach (enemy e in Object.FindObjectsOfType<enemy>()) Object.Destroy(e.gameObject);
+        commands.frames(1);
+        commands.spawn(id, x, y);
+        enemy t = Object.FindObjectOfType<enemy>();
+        t.GetComponent<Pathfinding.AIPath>().maxSpeed = 0;
+        return t;
+    }
+
+    static void press(string path, string method = null)
+    {
+        commands.click(path, method, null);
+        commands.frames(2);
+    }
+
+    /// <summary>Steps until the enemy's hp moves off the given value (at most the given frames); that first hit's damage.</summary>
+    static float first_hit(enemy e, float hp, int frames)
+    {
+        for (int i = 0; i < frames && e.this_enemy.hp == hp; i++) commands.frames(1);
+        return hp - e.this_enemy.hp;
+    }
+
+    [Fact]
+    public void the_axes_move_the_player_and_the_mouse_aims_the_shots_and_the_aim_line()
+    {
+        start_run(3, arm_types.shenji_crossbow);
+        Vector3 from = p.transform.position;
+        Input.set_axes(1, 0);
+        commands.frames(25);
+        Input.set_axes(0, 0);
+        commands.frames(1);
+        // shenji's speed 77 times 0.1625 a second, for the half second the axis was held
+        Assert.InRange(p.transform.position.x - from.x, 77 * 0.1625f * 0.48f, 77 * 0.1625f * 0.52f);
+
+        enemy above = target(3, p.transform.position.x, p.transform.position.y + 4);
+        p.auto_aim_toggle.isOn = false;
+        commands.frames(100);
+        Vector3 screen = Camera.main.WorldToScreenPoint(above.transform.position);
+        Input.set_mouse(screen.x, screen.y, true);
+        float hp = above.this_enemy.hp;
+        commands.frames(30);
+        LineRenderer line = GameObject.FindGameObjectWithTag("helpline").GetComponent<help_line>().this_line;
+        Assert.Equal(90, arm.instance.transform.eulerAngles.z, 0);
+        Assert.True(line.GetPosition(1).y - line.GetPosition(0).y > 20);
+        Input.set_mouse(screen.x, screen.y, false);
+        commands.frames(30);
+        Assert.True(above.this_enemy.hp < hp);
+    }
+
+    [Fact]
+    public void on_android_the_left_stick_moves_and_the_right_stick_aims_and_fires()
+    {
+        Application.platform = RuntimePlatform.Android;
+        try
+        {
+            start_run(3, arm_types.shenji_crossbow);
+            p.auto_aim_toggle.isOn = false;
+            enemy right = target(3, 5, 0);
+            float hp = right.this_enemy.hp;
+            p.left_handle.input = new Vector2(0, 1);
+            p.right_handle.input = new Vector2(1, 0);
+            commands.frames(10);
+            p.left_handle.input = p.right_handle.input = Vector2.zero;
+            commands.frames(40);
+            Assert.True(p.transform.position.y > 2);
+            Assert.True(right.this_enemy.hp < hp);
+        }
+        finally
+        {
+            Application.platform = RuntimePlatform.WindowsPlayer;
+        }
+    }
+
+    [Theory]
+    [InlineData(1, arm_types.bow, 10f)]
+    [InlineData(2, arm_types.magic_plant, 7f)]
+    [InlineData(3, arm_types.shenji_crossbow, 2f)]
+    [InlineData(4, arm_types.axe, 12f)]
+    [InlineData(5, arm_types.magic_stone, 3f)]
+    [InlineData(6, arm_types.boomerang_blade, 10f)]
+    [InlineData(7, arm_types.fast_sword, 10f * 0.6f)]
+    public void a_hit_of_each_weapon_takes_its_attack_with_the_bonus_and_shield_from_the_enemy(int id, arm_types weapon, float attack)
+    {
+        start_run(id, weapon);
+        bool melee = weapon == arm_types.axe || weapon == arm_types.fast_sword;
+        enemy e = target(3, melee ? 1.5f : 5, 0);
+        float hp = e.this_enemy.hp;
+        Input.set_mouse(960, 540, true);
+        commands.click("player/attack_button", "OnPointerDown", null);
+        // the bow charges past 1 s (not 2, where the arrow kills outright) and shoots on release
+        if (weapon == arm_types.bow)
+        {
+            commands.frames(80);
+            Input.set_mouse(960, 540, false);
+            commands.click("player/attack_button", "OnPointerUp", null);
+        }
+        float damage = first_hit(e, hp, 120);
+        Input.set_mouse(960, 540, false);
+        commands.click("player/attack_button", "OnPointerUp", null);
+
+        arm_object w = arm.instance.this_armobject;
+        float shield = gameobjects.shield.shield_find_element_num(e.this_enemy.shield_list, w.element);
+        Assert.Equal(attack * (1 + arm.instance.this_zengyi.attack) * shield, damage, 3);
+    }
+
+    [Fact]
+    public void the_iron_rooms_three_talent_rounds_apply_what_is_chosen_and_the_owned_ones_can_be_viewed()
+    {
+        start_run();
+        // the iron door raises the stage, then the player's iron room transition opens the panel
+        p.now_guanqia = 2;
+        press("player/player_model1(Clone)", "start_iron_comeover");
+        commands.frames(40);
+        Assert.Equal("iron_room", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        for (int round = 0; round < 3; round++)
+        {
+            press("player/Canvas/select_deskill_plane/can_select_skill_plane/0");
+            press("player/Canvas/select_deskill_plane/sure_button");
+        }
+
+        Assert.Equal(new List<int> { 11, 1, 21 }, skill.instance.select_deskills);
+        Assert.Equal(750, skill.instance.this_skill.cd);
+        Assert.Equal(170, p.this_player.maxhp);
+        Assert.Equal(0.3f, arm.instance.storage_attack, 3);
+        Assert.False(skill.instance.select_deskill_plane.activeSelf);
+        press("player/Canvas/have_deskill_plane_button");
+        press("player/Canvas/have_deskill_plane/have_player_deskill_plane/0");
+        Assert.StartsWith("生命+20", skill.instance.have_deskill_plane_info.text);
+    }
+
+    [Fact]
+    public void a_fire_hit_may_burn_and_the_burn_ticks_shows_its_icon_and_expires()
+    {
+        // a stage whose weather (rain or snow would put the burn out) is not on
+        start_run(seed: 3);
+        enemy e = target(3, 5, 0);
+        press("player/Canvas/skill_button");
+        // fire arrows until one burns (each hit does at one in five)
+        for (int i = 0; i < 30 && !buff.exist_buff(e.this_enemy.buff_list, buff_type.burn); i++) shoot(20);
+        Assert.True(buff.exist_buff(e.this_enemy.buff_list, buff_type.burn));
+        commands.frames(30);
+        Assert.Contains(e.buff_parent.GetComponentsInChildren<this_enemybuff>(), b => b.bufftype == buff_type.burn);
+        float hp = e.this_enemy.hp;
+        commands.frames(50);
+        Assert.Equal(e.this_enemy.maxhp * 0.02f, hp - e.this_enemy.hp, 3);
+        for (int i = 0; i < 40 && buff.exist_buff(e.this_enemy.buff_list, buff_type.burn); i++) commands.frames(50);
+        Assert.False(buff.exist_buff(e.this_enemy.buff_list, buff_type.burn));
+    }
+
+    [Fact]
+    public void every_status_an_enemy_shot_gives_shows_its_icon_on_the_player_until_it_ends()
+    {
+        start_run(seed: 3);
+        target(3, 8, 0);
+        int errors = UnityEngine.Engine.errors.Count;
+        buff_type[] kinds = { buff_type.poison, buff_type.burn, buff_type.slow, buff_type.unstrong, buff_type.palsy, buff_type.shackles, buff_type.parasitic };
+        foreach (buff_type t in kinds) buff.add_buff(p.this_player.buff_list, t, launcher_form.enemy);
+        commands.frames(3);
+        Transform icons = GameObject.Find("player/Canvas/buff").transform;
+        Assert.Equal(kinds.Length, icons.childCount);
+        Assert.Equal(errors, UnityEngine.Engine.errors.Count);
+        // a burn's fire may burn again, one time in five
+        for (int i = 0; i < 40 && icons.childCount > 0; i++) commands.frames(50);
+        Assert.Equal(0, icons.childCount);
+    }
+
+    [Fact]
+    public void the_grassland_thorns_hurt_who_stands_in_them_and_the_thorn_floor_slows()
+    {
+        start_run();
+        enter("attack1_caoyuan");
+        foreach (enemy e in Object.FindObjectsOfType<enemy>()) Object.Destroy(e.gameObject);
+        GameObject.Find("player").transform.position = GameObject.Find("地刺").transform.position;
+        float hp = p.this_player.hp;
+        commands.frames(16);
+        Assert.Equal(hp - 5 * shield.shield_find_element_num(p.this_player.shield_list, elements.physical), p.this_player.hp, 3);
+        GameObject.Find("player").transform.position = new Vector3(0, 0, 0);
+        commands.frames(2);
+        Assert.False(buff.exist_buff(p.this_player.buff_list, buff_type.ground_thorn_hurt));
+
+        float speed = p.this_zengyi.movespeed;
+        GameObject.Find("player").transform.position = GameObject.Find("荆棘地面").transform.position;
+        commands.frames(2);
+        Assert.Equal(speed - 0.5f, p.this_zengyi.movespeed, 3);
+    }
+
+    [Fact]
+    public void shenjis_summoned_stones_shoot_the_nearest_enemy_and_the_skill_waits_out_its_cooldown()
+    {
+        start_run(5, arm_types.magic_stone);
+        enemy e = target(3, 5, 0);
+        float hp = e.this_enemy.hp;
+        press("player/Canvas/skill_button");
+        Assert.Equal(2, Object.FindObjectsOfType<summon>().Length);
+        float damage = first_hit(e, hp, 60);
+        Assert.Equal(1.5f, damage, 3);
+        press("player/Canvas/skill_button");
+        Assert.Equal(2, Object.FindObjectsOfType<summon>().Length);
+        commands.frames(520);
+        Assert.Empty(Object.FindObjectsOfType<summon>());
+        commands.frames(500);
+        press("player/Canvas/skill_button");
+        Assert.Equal(2, Object.FindObjectsOfType<summon>().Length);
+    }
+
+    [Fact]
+    public void kui_dashes_on_space_untouchable_and_wanhuas_skill_spends_life_power_on_every_enemy()
+    {
+        start_run(7, arm_types.fast_sword);
+        Vector3 from = p.transform.position;
+        Input.press(KeyCode.Space);
+        commands.frames(2);
+        Assert.True(p.this_player.invincible);
+        commands.frames(20);
+        Assert.False(p.this_player.invincible);
+        Assert.True(Vector3.Distance(from, p.transform.position) > 3);
+
+        start_run(2, arm_types.magic_plant);
+        enemy e = target(3, 5, 0);
+        commands.spawn(17, -5, 0);
+        float hp = e.this_enemy.hp;
+        press("player/Canvas/skill_button");
+        Assert.Equal(70, skill.instance.wanhua_lifepower);
+        Assert.Equal(hp - 10, e.this_enemy.hp, 3);
+        Assert.False(skill.instance.skill_button.enabled);
+    }
+
+    [Fact]
+    public void a_death_revives_once_with_talent_89_then_shows_the_dead_panel_and_pays_souls_durability_and_achievements()
+    {
+        start_run(2, arm_types.magic_plant);
+        p.now_guanqia = 5;
+        press("player/player_model2(Clone)", "start_iron_comeover");
+        commands.frames(40);
+        press("player/Canvas/select_deskill_plane/can_select_skill_plane/0");
+        press("player/Canvas/select_deskill_plane/sure_button");
+        press("player/Canvas/select_deskill_plane/can_select_skill_plane/2");
+        press("player/Canvas/select_deskill_plane/sure_button");
+        press("player/Canvas/select_deskill_plane/can_select_skill_plane/0");
+        press("player/Canvas/select_deskill_plane/sure_button");
+        Assert.Contains(89, skill.instance.select_deskills);
+        player_data before = player_data.load_player_data();
+
+        launcherclass.all_pain(GameObject.Find("player"), 999, elements.physical);
+        commands.frames(2);
+        Assert.Equal(p.this_player.maxhp * 0.1f, p.this_player.hp, 3);
+        p.money = 7;
+        de_prop.get_de_prop(10);
+        int souls = p.money;
+        foreach (item i in p.real_bag.bag_item) souls += i.num * i.price;
+        launcherclass.all_pain(GameObject.Find("player"), 999, elements.physical);
+        commands.frames(2);
+
+        Assert.Null(GameObject.Find("player"));
+        Assert.Equal("灵魂碎片为:" + souls, GameObject.Find("dead_reward_text").GetComponent<UnityEngine.UI.Text>().text.Trim());
+        player_data after = player_data.load_player_data();
+        Assert.Equal(before.fragment_souls + souls, after.fragment_souls);
+        Assert.Equal(before.wanhua_durability - 5, after.wanhua_durability);
+        Assert.Equal(1, achievement_data.load_achievement()[8].now_progress);
+    }
+}
