@@ -51,6 +51,8 @@ public static class commands
                 return spawn(int.Parse(w[1]), number(w[2]), number(w[3]));
             case "enemies":
                 return enemies();
+            case "load":
+                return load(w[1]);
             case "quit":
                 Engine.quit_requested = true;
                 return "";
@@ -162,6 +164,7 @@ public static class commands
                 : c is Slider s ? "value " + s.value.ToString(CultureInfo.InvariantCulture)
                 : c is Toggle o ? (o.isOn ? "on" : "off")
                 : c is Image i && i.sprite != null && c.gameObject.activeInHierarchy ? "image " + i.sprite.name
+                : c is AudioSource a && a.clip != null ? "clip " + a.clip.name + (a.isPlaying ? " playing" : " stopped")
                 : null;
             if (value != null) sb.Append("  ").Append(c.gameObject.activeInHierarchy ? "" : "(hidden) ").Append(c.name).Append(": ").Append(value).Append('\n');
         }
@@ -206,6 +209,17 @@ public static class commands
         sb.Append("\nkills ordinary ").Append(p.kill_ordinary_num).Append(" elite ").Append(p.kill_elite_num).Append(" boss ").Append(p.kill_boss_num);
         return sb.ToString();
     }
+
+    /// <summary>Opens a scene straight away, as the editor's play button does: for the scenes no script loads (测试场, bug小屋).</summary>
+    public static string load(string scene)
+    {
+        if (int.TryParse(scene, out int index)) SceneManager.LoadScene(index);
+        else SceneManager.LoadScene(scene);
+        frames(1);
+        return scene_line();
+    }
+
+    static string scene_line() => "scene " + SceneManager.GetActiveScene().buildIndex + " " + SceneManager.GetActiveScene().name;
 
     public static string scene()
     {

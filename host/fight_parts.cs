@@ -113,7 +113,8 @@ public static partial class world
         GameObject panel = obj("dead_text", null, typeof(Image));
         text("title", panel, "你死了");
         text("dead_reward_text", panel);
-        button("返回", panel, "返回").gameObject.AddComponent<UI_script>();
+        Button back = button("返回", panel, "返回");
+        back.onClick.AddPersistentListener(back.gameObject.AddComponent<UI_script>(), "dead_start");
         return Engine.make_prefab(panel);
     }
 

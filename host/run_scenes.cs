@@ -72,7 +72,7 @@ public static partial class world
         camera.tag = "MainCamera";
         camera.transform.position = new Vector3(0, 0, -10);
         camera_fllower follower = wire(camera.AddComponent<camera_fllower>());
-        //TMPX follower.trage_transform = null; // unset in the inspector: Start picks the boss bug or the player
+        follower.trage_transform = null; // unset in the inspector: Start picks the boss bug or the player
         obj("Global Light 2D", null).AddComponent<UnityEngine.Experimental.Rendering.Universal.Light2D>();
     }
 
@@ -244,7 +244,7 @@ public static partial class world
         {
             GameObject creature = obj("enemy_creature" + id, null, typeof(SpriteRenderer), typeof(Animator), typeof(BoxCollider2D));
             creature.tag = "Enemy";
-            //TMPY creature.GetComponent<SpriteRenderer>().sprite = placeholder<Sprite>("enemy" + id); // its art (the encyclopedia shows it)
+            creature.GetComponent<SpriteRenderer>().sprite = placeholder<Sprite>("enemy" + id); // its art (the encyclopedia shows it)
             enemy_childobject child = creature.AddComponent<enemy_childobject>();
             if (id == 45) creature.AddComponent<CapsuleCollider2D>().enabled = false;
             if (id == 40)
@@ -255,14 +255,15 @@ public static partial class world
             script.enemy_gameobjects[id] = Engine.make_prefab(creature);
             script.enemy_launchergameobjects[id] = projectile("enemy_launcher" + id);
         }
+        for (int id = 1; id < 47; id++) script.enemy_gameobjects[id].name = script.object_set(id).name;
         script.enemy_launchergameobjects[40].GetComponent<launcher>().renoushu_thunder = hazard("renoushu_thunder", special_map_tag.renoushu_thunder);
         script.ordinary_launcher_yellow = new[] { projectile("ordinary_launcher_yellow0"), projectile("ordinary_launcher_yellow1") };
         script.ordinary_launcher_red = new[] { projectile("ordinary_launcher_red0"), projectile("ordinary_launcher_red1") };
         script.huayao_attack_launchers = new GameObject[4];
         for (int i = 0; i < 4; i++) script.huayao_attack_launchers[i] = projectile("huayao_attack_launcher" + i);
-        script.huoshantuteng_attack_launcher = projectile("huoshantuteng_attack_launcher");
+        script.huoshantuteng_attack_launcher = hazard("huoshantuteng_attack_launcher", special_map_tag.huoshantuteng_baofa);
+        script.huoshantuteng_attack_launcher.GetComponent<water>().huoshantuteng_create_gameobject = Engine.make_prefab(obj("huoshantuteng_eruption", null, typeof(SpriteRenderer)));
         script.shuyao_skill_attack_gameobject = projectile("shuyao_skill_attack");
-        script.jingji_skill_attack_gameobject = projectile("jingji_skill_attack");
         script.yezhuwang_attack_wava = projectile("yezhuwang_attack_wava");
         script.huoshan_bomb_effect = hazard("huoshan_bomb_effect", special_map_tag.huoshan_bomb);
         script.tianzhi_object = hazard("tianzhi_object", special_map_tag.yangyun_tianzhi);

@@ -22,7 +22,7 @@ public static partial class world
     /// <summary>
     /// A weapon model: art, Animator, and its launch point as child 0 (arm.Start); tagged "arm_ob", or "player_near_arm"
     /// for the melee kinds (what a weapon swap looks for). The boomerang blade flies with its script; the axe and the fast
-    /// sword carry their hit area (near_arm_object), off until a swing's clip turns it on.
+    /// sword carry their hit area (the enemy takes its hit), off until a swing's clip turns it on.
     /// </summary>
     static GameObject weapon_model(arm_object w)
     {
@@ -43,7 +43,6 @@ public static partial class world
             area.size = new Vector2(2.5f, 2f);
             area.offset = new Vector2(1f, 0);
             area.enabled = false;
-            model.AddComponent<near_arm_object>();
             swing_clip clip = model.AddComponent<swing_clip>();
             clip.part = area;
             if (w.arm_type == gameobjects.arm_types.axe) clip.flag = "attack";

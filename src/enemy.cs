@@ -245,6 +245,49 @@ public class enemy : MonoBehaviour
         }
     }
 
+    //近身武器（战斧、武刃）的挥砍：每次挥砍只伤害一次，denear_attack由arm.near_attack_animation_reset或player.reset_combo_fast_sword复位
+    private void OnTriggerEnter2D(Collider2D collision)
+    {
+        if (this_enemy == null || denear_attack || !collision.CompareTag("player_near_arm"))
+        {
+            return;
+        }
+        denear_attack = true;
+        arm this_arm = arm.instance;
+        arm_object this_armobject = this_arm.this_armobject;
+        // 武刃每段连击按各自的倍率
+        float combo_multiple = 1;
+        if (this_armobject.arm_type == arm_types.fast_sword)
+        {
+            combo_multiple = this_arm.combo == 1 ? this_armobject.fast_sword_attack_combo1 : this_arm.combo == 2 ? this_armobject.fast_sword_attack_combo2 : this_armobject.fast_sword_attack_combo3;
+        }
+        launcherclass hit = new launcherclass();
+        hit.attacker = GameObject.Find("player");
+        hit.id = this_armobject.id;
+        hit.attack = (this_armobject.attack + this_arm.this_zengyi.attack * this_armobject.attack) * combo_multiple;
+        hit.crit = this_arm.crit;
+        hit.crit_probability = this_armobject.element == elements.physical ? this_arm.crit_probability : 0;
+        hit.element = this_armobject.element;
+        hit.launcherform = launcher_form.player;
+        hit.this_extra_attack = player_s.instance.this_extra_attack;
+        hit.poison = this_armobject.poison + this_arm.this_zengyi.poison;
+        hit.burn = this_armobject.burn;
+        hit.slow = this_armobject.slow;
+        hit.unstrong = this_armobject.unstrong;
+        hit.palsy = this_armobject.palsy;
+        hit.shackles = this_armobject.shackles;
+        hit.parasitic = this_armobject.parasitic;
+        hit.bleed = this_armobject.bleed || this_arm.this_zengyi.bleed;
+        Collider2D body = this_enemy.creature_gameobject.GetComponent<Collider2D>();
+        launcher.pain_UI(body.gameObject, hit.pain(body), hit.element);
+        launcherclass.extra_pain(body.gameObject, hit.this_extra_attack, hit.launcherform);
+        // 同弹道：不能移动的、树妖和首领不被击退
+        if (this_enemy.can_move_in_game && this_enemy.id != 16 && this_enemy.enemy_type != enemy_types.boss)
+        {
+            repel(this_armobject.arm_type);
+        }
+    }
+
     //敌人buff图标，同player_s.UI_buff
     private void UI_buff()
     {
@@ -294,6 +337,10 @@ public class enemy : MonoBehaviour
         {
             p.xinghongjici_kill_num++;
         }
+        if (p.huodou_yaohunshi_bool)
+        {
+            p.huodou_yaohunshi_num++;
+        }
         arm.instance.kill_add_launcher_count_recovery_enemy_num++;
         p.this_player.hp += p.this_player.kill_recovery;
         // 召唤物不在房间/波次的敌人数里
@@ -315,7 +362,7 @@ public class enemy : MonoBehaviour
         Destroy(gameObject);
     }
 
-    //道具充能，充满为止
+    //道具充能（精英与首领的击杀），充满为止：一格充能的斩杀道具不能靠自己的斩杀充回
     private void prop_charging()
     {
         prop now_prop = player_s.instance.now_prop;

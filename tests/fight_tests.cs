@@ -160,6 +160,19 @@ public class fight_tests : run_test
     }
 
     [Fact]
+    public void in_rain_the_ice_needles_of_shenjis_skill_fly_a_tenth_larger()
+    {
+        start_run(3, arm_types.shenji_crossbow);
+        Assert.True(Camera.main.GetComponent<camera_fllower>().rain_ps.isPlaying);
+        // 冰针, as its pick leaves it
+        skill.instance.select_deskills.Add(103);
+        press("player/Canvas/skill_button");
+        launcher[] needles = Object.FindObjectsOfType<launcher>();
+        Assert.Equal(6, needles.Length);
+        Assert.All(needles, n => Assert.Equal(1.1f, n.transform.localScale.x, 3));
+    }
+
+    [Fact]
     public void every_status_an_enemy_shot_gives_shows_its_icon_on_the_player_until_it_ends()
     {
         start_run(seed: 3);
@@ -197,9 +210,40 @@ public class fight_tests : run_test
     }
 
     [Fact]
-    public void shenjis_summoned_stones_shoot_the_nearest_enemy_and_the_skill_waits_out_its_cooldown()
+    public void a_cask_struck_by_the_axe_blows_up_and_hurts_who_walks_into_it()
+    {
+        start_run(4, arm_types.axe, seed: 11);
+        enter("attack1_duanjianshanzhuang");
+        foreach (enemy e in Object.FindObjectsOfType<enemy>()) Object.Destroy(e.gameObject);
+        GameObject cask = GameObject.Find("酒桶");
+        GameObject.Find("player").transform.position = cask.transform.position;
+        commands.frames(2);
+        Input.set_mouse(960, 540, true);
+        press("player/attack_button", "OnPointerDown");
+        Input.set_mouse(960, 540, false);
+        press("player/attack_button", "OnPointerUp");
+        commands.frames(5);
+        GameObject.Find("player").transform.position = new Vector3(0, 0, 0);
+        commands.frames(2);
+        float hp = p.this_player.hp;
+        GameObject.Find("player").transform.position = cask.transform.position;
+        commands.frames(2);
+        Assert.Equal(hp - 5 * shield.shield_find_element_num(p.this_player.shield_list, elements.physical), p.this_player.hp, 3);
+        commands.frames(40);
+        Assert.True(cask == null);
+    }
+
+    [Fact]
+    public void shenjis_gang_air_takes_hits_first_and_the_summoned_stones_shoot_until_the_cooldown_ends()
     {
         start_run(5, arm_types.magic_stone);
+        float life = p.this_player.hp;
+        launcherclass.all_pain(GameObject.Find("player"), 5, elements.physical);
+        Assert.Equal(15, p.this_player.gang_air, 3);
+        Assert.Equal(life, p.this_player.hp);
+        launcherclass.all_pain(GameObject.Find("player"), 20, elements.physical);
+        Assert.Equal(life - 5 * shield.shield_find_element_num(p.this_player.shield_list, elements.physical), p.this_player.hp, 3);
+
         enemy e = target(3, 5, 0);
         float hp = e.this_enemy.hp;
         press("player/Canvas/skill_button");

@@ -57,7 +57,7 @@ public class item_tests : run_test
         Assert.Contains(p.real_bag.bag_item, i => i is making && i.num == 1);
         Assert.Single(p.can_pick_item_list);
         give(p.accessorys_perfab, 1);
-        walk(0, 1, 60);
+        walk(0, player_s.instance.now_position.y < 0 ? 1 : -1, 80);
         Assert.DoesNotContain("chest", SceneManager.GetActiveScene().name);
         enter("chest");
         Assert.NotNull(GameObject.Find(p.accessorys[1].itemname + "(Clone)"));

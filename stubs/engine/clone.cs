@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+using UnityEngine.Events;
 
 namespace UnityEngine
 {
@@ -97,6 +98,8 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
+                    if (f.GetValue(from) is UnityEvent wired && f.GetValue(to) is UnityEvent fresh)
+                        foreach (var p in wired.persistent) fresh.persistent.Add((p.target != null && map.TryGetValue(p.target, out Object copy) ? copy : p.target, p.method, p.arg));
                     if (!serialized(f, engine_type(t)) || !copied(f.FieldType)) continue;
                     f.SetValue(to, copy_value(f.GetValue(from), map, 0));
                 }

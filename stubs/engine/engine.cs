@@ -229,7 +229,7 @@ namespace UnityEngine
             run_coroutines();
             run_invocations();
             tick("LateUpdate");
-            //TMPZ send_visibility();
+            send_visibility();
             end_of_frame();
             Input.end_frame();
             Time.frameCount++;

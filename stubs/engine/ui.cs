@@ -13,11 +13,22 @@ namespace UnityEngine.Events
     public class UnityEvent
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
+        /// <summary>Calls wired in the inspector: a public method of an object, by name, with an optional argument; Instantiate keeps them, pointed at the copy.</summary>
+        internal readonly List<(Object target, string method, object arg)> persistent = new List<(Object, string, object)>();
         public void AddListener(UnityAction call) => listeners.Add(call);
         public void RemoveListener(UnityAction call) => listeners.Remove(call);
+        /// <summary>Removes the calls added at run time; the inspector's stay, as in Unity.</summary>
         public void RemoveAllListeners() => listeners.Clear();
+        /// <summary>The host's side: a call wired in the inspector.</summary>
+        public void AddPersistentListener(Object target, string method, object arg = null) => persistent.Add((target, method, arg));
         public void Invoke()
         {
+            foreach (var p in persistent.ToArray())
+            {
+                if (p.target == null) continue;
+                System.Reflection.MethodInfo m = p.target.GetType().GetMethod(p.method);
+                Engine.call(p.target, m, m.GetParameters().Length == 0 ? null : new[] { p.arg });
+            }
             foreach (UnityAction a in listeners.ToArray())
             {
                 try { a(); }
