@@ -71,20 +71,7 @@ public static partial class world
         pool.melt_object_perfab = pooled_prefab("melt_object", gameobjects.object_type.melt);
         pool.laser_object_perfab = pooled_prefab("laser_object", gameobjects.object_type.laser);
 
-        player_music music = data.AddComponent<player_music>();
-        music.global_mixer = placeholder<AudioMixer>("main_mixer");
-        music.start_room_music = placeholder<AudioClip>("start_room_music");
-        music.boss_music = placeholder<AudioClip>("boss_music");
-        music.iron_music = placeholder<AudioClip>("iron_music");
-        music.dead_music = placeholder<AudioClip>("dead_music");
-        music.beijing_music = placeholder<AudioClip>("beijing_music");
-        music.huangye_music = placeholder<AudioClip>("huangye_music");
-        music.duanjianshanzhuang_music = placeholder<AudioClip>("duanjianshanzhuang_music");
-        music.bingchuan_music = placeholder<AudioClip>("bingchuan_music");
-        music.huoshan_music = placeholder<AudioClip>("huoshan_music");
-        music.senlin_music = placeholder<AudioClip>("senlin_music");
-        music.caoyuan_music = placeholder<AudioClip>("caoyuan_music");
-        music.shenshe_music = placeholder<AudioClip>("shenshe_music");
+        wire(data.AddComponent<player_music>());
     }
 
     static GameObject pooled_prefab(string name, gameobjects.object_type type)

@@ -50,7 +50,6 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX;
         public Vector2 size = Vector2.one;
         public Bounds bounds => new Bounds(transform.position, sprite != null ? Vector3.Scale(sprite.bounds.size, transform.lossyScale) : Vector3.zero);
     }
@@ -61,7 +60,6 @@ namespace UnityEngine
         public Color endColor = Color.white;
         public float startWidth = 1f;
         public float endWidth = 1f;
-        public int positionCount = 2;
         readonly Dictionary<int, Vector3> points = new Dictionary<int, Vector3>();
         public void SetPosition(int index, Vector3 position) => points[index] = position;
         public Vector3 GetPosition(int index) => points.TryGetValue(index, out Vector3 p) ? p : Vector3.zero;
@@ -98,8 +96,6 @@ namespace UnityEngine
         public bool isPlaying => playing && clip != null && (loop || Time.unscaledTime - started < clip.length);
         public void Play() { playing = clip != null; started = Time.unscaledTime; }
         public void Stop() => playing = false;
-        public void Pause() => playing = false;
-        public void PlayOneShot(AudioClip c) { }
     }
 
     public sealed class ParticleSystem : Component
@@ -174,7 +170,6 @@ namespace UnityEngine.Experimental.Rendering.Universal
     public sealed class Light2D : Behaviour
     {
         public Color color = Color.white;
-        public float intensity = 1f;
     }
 }
 

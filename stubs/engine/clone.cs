@@ -47,7 +47,7 @@ namespace UnityEngine
             gt.local_position = st.local_position;
             gt.local_euler = st.local_euler;
             gt.local_scale = st.local_scale;
-            if (st is RectTransform sr && gt is RectTransform gr) { gr.sizeDelta = sr.sizeDelta; gr.offsetMax = sr.offsetMax; gr.offsetMin = sr.offsetMin; }
+            if (st is RectTransform sr && gt is RectTransform gr) { gr.sizeDelta = sr.sizeDelta; gr.offsetMax = sr.offsetMax; }
             foreach (Component c in source.components)
             {
                 if (c is Transform || c.destroyed) continue;

@@ -232,7 +232,6 @@ namespace UnityEngine
             send_visibility();
             end_of_frame();
             Input.end_frame();
-            Time.frameCount++;
         }
         /// <summary>OnBecameVisible/OnBecameInvisible, as rendering sends them: a sprite drawn where the main camera looks.</summary>
         static void send_visibility()
@@ -334,10 +333,6 @@ namespace UnityEngine
             co.done = true;
             coroutines.Remove(co);
         }
-        internal static void stop_coroutines(MonoBehaviour owner)
-        {
-            foreach (Coroutine co in coroutines.ToArray()) if (co.owner == owner) stop_coroutine(co);
-        }
         static void run_coroutines()
         {
             foreach (Coroutine co in coroutines.ToArray())
@@ -373,10 +368,6 @@ namespace UnityEngine
         internal static void invoke(MonoBehaviour target, string method, float time, float repeat)
         {
             invocations.Add(new invocation { target = target, method = method, when = Time.time + time, repeat = repeat });
-        }
-        internal static void cancel_invoke(MonoBehaviour target, string method)
-        {
-            invocations.RemoveAll(i => i.target == target && (method == null || i.method == method));
         }
         static void run_invocations()
         {
@@ -436,20 +427,17 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
-        public static int frameCount { get; internal set; }
         internal static void begin_frame(float dt)
         {
-            unscaledDeltaTime = dt;
             unscaledTime += dt;
             deltaTime = dt * timeScale;
             time += deltaTime;
         }
         internal static void reset()
         {
-            time = 0; unscaledTime = 0; deltaTime = 0; frameCount = 0; timeScale = 1f; fixedDeltaTime = 0.02f;
+            time = 0; unscaledTime = 0; deltaTime = 0; timeScale = 1f; fixedDeltaTime = 0.02f;
         }
     }
 }

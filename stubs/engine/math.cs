@@ -1,4 +1,4 @@
-// Stand-in for Unity's value types (Vector2/3, Vector2Int, Quaternion, Color, Mathf, Random, Bounds, Rect): real math, as Unity documents it.
+// Stand-in for Unity's value types (Vector2/3, Vector2Int, Quaternion, Color, Mathf, Random, Bounds): real math, as Unity documents it.
 using System;
 
 namespace UnityEngine
@@ -34,11 +34,6 @@ namespace UnityEngine
             if (d < 1e-15f) return 0f;
             float c = Mathf.Clamp(Dot(from, to) / d, -1f, 1f);
             return (float)Math.Acos(c) * Mathf.Rad2Deg;
-        }
-        public static float SignedAngle(Vector2 from, Vector2 to)
-        {
-            float sign = Mathf.Sign(from.x * to.y - from.y * to.x);
-            return Angle(from, to) * sign;
         }
         public static Vector2 MoveTowards(Vector2 current, Vector2 target, float max_delta)
         {
@@ -143,7 +138,6 @@ namespace UnityEngine
         public static Quaternion identity => new Quaternion();
         public static Quaternion Euler(float x, float y, float z) => new Quaternion { euler = new Vector3(x, y, z) };
         public static Quaternion Euler(Vector3 e) => new Quaternion { euler = e };
-        public static Quaternion AngleAxis(float angle, Vector3 axis) => Euler(axis * angle);
         public Vector3 eulerAngles { get => euler; set => euler = value; }
         public static Quaternion operator *(Quaternion a, Quaternion b) => Euler(a.euler + b.euler);
         public static Vector3 operator *(Quaternion q, Vector3 v)
@@ -191,15 +185,11 @@ namespace UnityEngine
         public static float Sin(float f) => (float)Math.Sin(f);
         public static float Cos(float f) => (float)Math.Cos(f);
         public static float Tan(float f) => (float)Math.Tan(f);
-        public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
         public static float Sqrt(float f) => (float)Math.Sqrt(f);
         public static float Sign(float f) => f >= 0f ? 1f : -1f;
-        public static float Min(float a, float b) => a < b ? a : b;
-        public static int Min(int a, int b) => a < b ? a : b;
         public static float Max(float a, float b) => a > b ? a : b;
         public static int Max(int a, int b) => a > b ? a : b;
         public static int FloorToInt(float f) => (int)Math.Floor(f);
-        public static int CeilToInt(float f) => (int)Math.Ceiling(f);
         public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
         public static float Clamp(float v, float min, float max) => v < min ? min : (v > max ? max : v);
         public static int Clamp(int v, int min, int max) => v < min ? min : (v > max ? max : v);
@@ -229,15 +219,5 @@ namespace UnityEngine
         public Vector3 max => center + extents;
         public bool Contains(Vector3 p) => p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y;
         public bool Intersects(Bounds o) => min.x <= o.max.x && max.x >= o.min.x && min.y <= o.max.y && max.y >= o.min.y;
-    }
-
-    public struct Rect
-    {
-        public float x;
-        public float y;
-        public float width;
-        public float height;
-        public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-        public Vector2 size => new Vector2(width, height);
     }
 }

@@ -36,7 +36,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) => Engine.destroy(obj, 0f);
         public static void Destroy(Object obj, float t) => Engine.destroy(obj, t);
-        public static void DestroyImmediate(Object obj) => Engine.destroy_now(obj);
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -229,13 +228,8 @@ namespace UnityEngine
     {
         internal bool started;
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.start_coroutine(this, routine);
-        public void StopCoroutine(Coroutine routine) => Engine.stop_coroutine(routine);
-        public void StopAllCoroutines() => Engine.stop_coroutines(this);
         public void Invoke(string method, float time) => Engine.invoke(this, method, time, -1f);
         public void InvokeRepeating(string method, float time, float repeat_rate) => Engine.invoke(this, method, time, repeat_rate);
-        public void CancelInvoke() => Engine.cancel_invoke(this, null);
-        public void CancelInvoke(string method) => Engine.cancel_invoke(this, method);
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class ScriptableObject : Object
@@ -262,7 +256,6 @@ namespace UnityEngine
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => new List<Transform>(children).GetEnumerator();
-        public int GetSiblingIndex() => parent_transform != null ? parent_transform.children.IndexOf(this) : 0;
         public void SetSiblingIndex(int index)
         {
             if (parent_transform == null) return;
@@ -270,8 +263,6 @@ namespace UnityEngine
             list.Remove(this);
             list.Insert(Math.Clamp(index, 0, list.Count), this);
         }
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
 
         public void SetParent(Transform new_parent) => SetParent(new_parent, true);
         public void SetParent(Transform new_parent, bool world_position_stays)
@@ -380,9 +371,6 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta = new Vector2(100, 100);
-        public Vector2 anchoredPosition { get => localPosition; set => localPosition = value; }
         public Vector2 offsetMax;
-        public Vector2 offsetMin;
-        public Rect rect => new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y);
     }
 }

@@ -16,20 +16,11 @@ namespace UnityEngine
         FreezeAll = 7
     }
 
-    public enum RigidbodyType2D
-    {
-        Dynamic,
-        Kinematic,
-        Static
-    }
-
     public sealed class Rigidbody2D : Component
     {
         public Vector2 velocity;
         public RigidbodyConstraints2D constraints;
         public float gravityScale = 1f;
-        public RigidbodyType2D bodyType;
-        public bool simulated = true;
         public Vector2 position { get => transform.position; set => transform.position = new Vector3(value.x, value.y, transform.position.z); }
     }
 
@@ -114,7 +105,6 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
         public Rigidbody2D rigidbody => collider.attachedRigidbody;
         public GameObject gameObject => rigidbody != null ? rigidbody.gameObject : collider.gameObject;
         public Transform transform => gameObject.transform;
@@ -143,12 +133,6 @@ namespace UnityEngine
             while (names.Count < 8) names.Add("");
             names.Add(name);
             return names.Count - 1;
-        }
-        public static int GetMask(params string[] layer_names)
-        {
-            int m = 0;
-            foreach (string n in layer_names) m |= 1 << NameToLayer(n);
-            return m;
         }
     }
 
@@ -238,7 +222,7 @@ namespace UnityEngine
         {
             foreach (Component c in Engine.live_components(false))
             {
-                if (!(c is Rigidbody2D rb) || !rb.simulated || rb.bodyType == RigidbodyType2D.Static) continue;
+                if (!(c is Rigidbody2D rb)) continue;
                 Vector2 v = rb.velocity;
                 if ((rb.constraints & RigidbodyConstraints2D.FreezePositionX) != 0) v.x = 0;
                 if ((rb.constraints & RigidbodyConstraints2D.FreezePositionY) != 0) v.y = 0;
@@ -284,7 +268,7 @@ namespace UnityEngine
         static void deliver(Collider2D self, Collider2D other, string message)
         {
             if (self.destroyed || other.destroyed || !self.gameObject.activeInHierarchy) return;
-            object arg = message.StartsWith("OnTrigger") ? other : new Collision2D { collider = other, otherCollider = self };
+            object arg = message.StartsWith("OnTrigger") ? other : new Collision2D { collider = other };
             List<GameObject> targets = new List<GameObject> { self.gameObject };
             Rigidbody2D body = self.attachedRigidbody;
             if (body != null && body.gameObject != self.gameObject) targets.Add(body.gameObject);

@@ -40,7 +40,6 @@ namespace UnityEngine
 
         public static bool GetKeyDown(KeyCode key) => pressed.Contains(key);
         public static float GetAxisRaw(string axis) => axis == "Horizontal" ? Math.Sign(horizontal) : axis == "Vertical" ? Math.Sign(vertical) : 0f;
-        public static float GetAxis(string axis) => axis == "Horizontal" ? horizontal : axis == "Vertical" ? vertical : 0f;
         public static bool GetMouseButton(int button) => button == 0 && mouse_down;
         public static bool GetMouseButtonDown(int button) => button == 0 && mouse_pressed_this_frame;
     }

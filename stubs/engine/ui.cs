@@ -16,7 +16,6 @@ namespace UnityEngine.Events
         /// <summary>Calls wired in the inspector: a public method of an object, by name, with an optional argument; Instantiate keeps them, pointed at the copy.</summary>
         internal readonly List<(Object target, string method, object arg)> persistent = new List<(Object, string, object)>();
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
         /// <summary>Removes the calls added at run time; the inspector's stay, as in Unity.</summary>
         public void RemoveAllListeners() => listeners.Clear();
         /// <summary>The host's side: a call wired in the inspector.</summary>
@@ -41,7 +40,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
         public void RemoveAllListeners() => listeners.Clear();
         public void Invoke(T0 arg)
         {
@@ -70,7 +68,6 @@ namespace UnityEngine.EventSystems
     public class PointerEventData : BaseEventData
     {
         public Vector2 position;
-        public Vector2 delta;
     }
 
     public interface IPointerDownHandler { void OnPointerDown(PointerEventData eventData); }
@@ -92,21 +89,13 @@ namespace UnityEngine.UI
     public class Graphic : UIBehaviour
     {
         public Color color = Color.white;
-        public bool raycastTarget = true;
         public Material material = new Material();
-    }
-
-    public enum TextAnchor
-    {
-        UpperLeft,
-        MiddleCenter
     }
 
     public class Text : Graphic
     {
         public string text = "";
         public Font font;
-        public int fontSize = 14;
     }
 
     public class Image : Graphic
