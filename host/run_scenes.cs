@@ -343,7 +343,6 @@ public static partial class world
         map.event_spider_text = data("event_spider.txt");
         map.power_broke_out_text = data("power_broke_out.txt");
         GameObject canvas = obj("Canvas", player);
-        obj("buff", canvas);
         GameObject pick_range = obj("pack_up", player);
         pick_range.tag = "pack_up";
         BoxCollider2D range = pick_range.AddComponent<BoxCollider2D>();
