@@ -247,6 +247,21 @@ public static partial class world
             creature.GetComponent<SpriteRenderer>().sprite = placeholder<Sprite>("enemy" + id); // its art (the encyclopedia shows it)
             enemy_childobject child = creature.AddComponent<enemy_childobject>();
             if (id == 45) creature.AddComponent<CapsuleCollider2D>().enabled = false;
+            if (id == 4)
+            {
+                event_clip.add(creature, "yezhuwang_behaviour_code", 3f, null, null, 0);
+                event_clip.add(creature, "yezhuwang_down_attack", 1.5f, null, "behivaviour_code", 3);
+            }
+            if (id == 16)
+            {
+                event_clip.add(creature, "shuyao_attack_set", 0.5f, "attack_bool", null, 0);
+                event_clip.add(creature, "shuyao_skill_end", 1f, "longattack_bool", null, 0);
+            }
+            if (id == 19)
+            {
+                event_clip.add(creature, "lvyaowa_move_start", 0.3f, "move", null, 0);
+                event_clip.add(creature, "lvyaowa_move_reset", 0.9f, "move", null, 0);
+            }
             if (id == 40)
             {
                 child.renoushu_childrens = new GameObject[5];
@@ -413,5 +428,46 @@ public static partial class world
         GameObject bar = obj("bow_bar", model);
         obj("Slider", bar).AddComponent<Slider>();
         return Engine.make_prefab(model);
+    }
+}
+
+/// <summary>
+/// Not Unity: a clip of an enemy's animations with the animation event the scripts rest on, since the engine plays no
+/// clips. While its Animator's bool <c>when_bool</c> is on (and its int <c>when_int</c> equals <c>int_value</c>), or always
+/// when neither is named, the clip plays and ends every <c>length</c> seconds with its event: the named method of the
+/// creature's enemy_childobject.
+/// </summary>
+public class event_clip : MonoBehaviour
+{
+    public string method;
+    public float length;
+    public string when_bool;
+    public string when_int;
+    public int int_value;
+    float played;
+
+    public static void add(GameObject creature, string method, float length, string when_bool, string when_int, int int_value)
+    {
+        event_clip clip = creature.AddComponent<event_clip>();
+        clip.method = method;
+        clip.length = length;
+        clip.when_bool = when_bool;
+        clip.when_int = when_int;
+        clip.int_value = int_value;
+    }
+
+    void FixedUpdate()
+    {
+        Animator animator = GetComponent<Animator>();
+        bool plays = (string.IsNullOrEmpty(when_bool) || animator.GetBool(when_bool)) && (string.IsNullOrEmpty(when_int) || animator.GetInteger(when_int) == int_value);
+        if (!plays || GetComponentInParent<enemy>().this_enemy == null)
+        {
+            played = 0;
+            return;
+        }
+        played += Time.fixedDeltaTime;
+        if (played < length) return;
+        played = 0;
+        typeof(enemy_childobject).GetMethod(method).Invoke(GetComponent<enemy_childobject>(), null);
     }
 }
