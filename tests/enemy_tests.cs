@@ -56,4 +56,23 @@ public class enemy_tests : run_test
         commands.frames(20);
         Assert.InRange(p.money, 1, 3);
     }
+
+    [Fact]
+    public void an_enemy_hurts_the_player_it_touches_only_while_its_attack_is_on()
+    {
+        start_run();
+        player_s p = player_s.instance;
+        commands.spawn(3, 5, 0);
+        enemy boar = Object.FindObjectOfType<enemy>();
+        boar.this_enemy.attackspeed_time = -100;
+        boar.transform.position = p.transform.position;
+        commands.frames(5);
+        Assert.Equal(p.this_player.maxhp, p.this_player.hp);
+
+        boar.transform.position = new Vector3(5, 0, 0);
+        boar.this_enemy.attackspeed_time = 100;
+        commands.frames(200);
+
+        Assert.True(p.this_player.hp < p.this_player.maxhp);
+    }
 }
