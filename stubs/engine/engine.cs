@@ -344,7 +344,7 @@ namespace UnityEngine
         }
         static void step_coroutine(Coroutine co)
         {
-            co.wait_until = -1f; co.wait_real_until = -1f; co.wait_for = null; co.wait_request = null;
+            co.wait_until = -1f; co.wait_for = null; co.wait_request = null;
             while (co.stack.Count > 0)
             {
                 IEnumerator top = co.stack.Peek();
@@ -355,7 +355,6 @@ namespace UnityEngine
                 object y = top.Current;
                 if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
                 if (y is WaitForSeconds w) co.wait_until = Time.time + w.seconds;
-                else if (y is WaitForSecondsRealtime wr) co.wait_real_until = Time.unscaledTime + wr.seconds;
                 else if (y is Coroutine other) co.wait_for = other;
                 else if (y is AsyncOperation op) co.wait_request = op;
                 return;
@@ -388,13 +387,11 @@ namespace UnityEngine
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done;
         internal float wait_until = -1f;
-        internal float wait_real_until = -1f;
         internal Coroutine wait_for;
         internal AsyncOperation wait_request;
         internal bool ready()
         {
             if (wait_until >= 0f) return Time.time >= wait_until - 1e-5f;
-            if (wait_real_until >= 0f) return Time.unscaledTime >= wait_real_until - 1e-5f;
             if (wait_for != null) return wait_for.done;
             if (wait_request != null) return wait_request.isDone;
             return true;
@@ -409,12 +406,6 @@ namespace UnityEngine
     {
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
-    }
-
-    public sealed class WaitForSecondsRealtime : YieldInstruction
-    {
-        internal float seconds;
-        public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; }
     }
 
     public class AsyncOperation : YieldInstruction

@@ -294,8 +294,6 @@ namespace UnityEngine
 
         public Vector3 localPosition { get => local_position; set => local_position = value; }
         public Vector3 localScale { get => local_scale; set => local_scale = value; }
-        public Vector3 localEulerAngles { get => norm(local_euler); set => local_euler = value; }
-        public Quaternion localRotation { get => Quaternion.Euler(localEulerAngles); set => local_euler = value.eulerAngles; }
         public Vector3 lossyScale
         {
             get

@@ -61,11 +61,7 @@ namespace UnityEngine
 
 namespace UnityEngine.EventSystems
 {
-    public class BaseEventData
-    {
-    }
-
-    public class PointerEventData : BaseEventData
+    public class PointerEventData
     {
         public Vector2 position;
     }
