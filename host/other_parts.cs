@@ -26,10 +26,6 @@ public static partial class world
             lay(money_prefab(), -3, -3).GetComponent<this_item>().money_num = 50;
             lay(player_s.instance.props_perfab[1], 3, -3);
         }
-        // The tutorial's boss room is walled on both sides, so its iron door can't wait for a second visit as
-        // map_manager.iron_door does (shown only when the room is entered cleared): it stays up, and door.cs opens it
-        // once the boss is dead.
-        if (name == "first_player_boss_caoyuan") manager.iron_door = null;
         if (name.StartsWith("huanshuyaojing_")) wave_holder();
     }
 

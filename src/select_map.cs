@@ -147,6 +147,18 @@ public class select_map : MonoBehaviour
     /// </summary>
     public void send_enemy_num()
     {
+        //已清空的房间再进来时，场景里摆好的敌人不再出现
+        if (!rooms.room_haveenemy(map_rooms, player_s.instance.now_position))
+        {
+            foreach (GameObject e in GameObject.FindGameObjectsWithTag("enemy"))
+            {
+                if (!e.GetComponent<enemy>().is_summon)
+                {
+                    e.SetActive(false);
+                    Destroy(e);
+                }
+            }
+        }
         GameObject.Find("map_manager").GetComponent<map_manager>().enemy_num = GameObject.FindGameObjectsWithTag("enemy").Length;
     }
 
@@ -156,6 +168,12 @@ public class select_map : MonoBehaviour
     public void haveenemy()
     {
         rooms.set_noenemy(map_rooms, player_s.instance.now_position);
+        //首领房清空时立刻显示铁门
+        GameObject iron_door = GameObject.Find("map_manager").GetComponent<map_manager>().iron_door;
+        if (iron_door != null && rooms.find_room(map_rooms, player_s.instance.now_position).name.Contains("boss"))
+        {
+            iron_door.SetActive(true);
+        }
     }
 
     /// <summary>

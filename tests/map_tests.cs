@@ -60,4 +60,36 @@ public class map_tests : run_test
         Assert.Equal(new Vector2Int(2, 0), player_s.instance.now_position);
         Assert.NotEqual(map_before, commands.show("player/Canvas/ui__map"));
     }
+
+    [Fact]
+    public void the_boss_room_shows_its_iron_door_when_the_boss_dies()
+    {
+        start_run(seed: 7);
+        enter("boss");
+        GameObject iron_door = GameObject.Find("map_manager").GetComponent<map_manager>().iron_door;
+        Assert.False(iron_door.activeSelf);
+
+        foreach (enemy e in Object.FindObjectsOfType<enemy>()) e.this_enemy.hp = 0;
+        commands.frames(5);
+
+        Assert.True(iron_door.activeSelf);
+    }
+
+    [Fact]
+    public void a_cleared_room_is_empty_when_entered_again()
+    {
+        start_run(seed: 7);
+        enter("attack1");
+        foreach (enemy e in Object.FindObjectsOfType<enemy>()) e.this_enemy.hp = 0;
+        commands.frames(5);
+        int kills = player_s.instance.kill_ordinary_num;
+
+        enter("attack2");
+        enter("attack1");
+        commands.frames(5);
+
+        Assert.Empty(Object.FindObjectsOfType<enemy>());
+        Assert.Equal(0, GameObject.Find("map_manager").GetComponent<map_manager>().enemy_num);
+        Assert.Equal(kills, player_s.instance.kill_ordinary_num);
+    }
 }

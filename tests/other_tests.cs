@@ -94,9 +94,6 @@ public class other_tests : run_test
         int bag_value = 2 * p.makings[1].price;
         enter("boss");
         kill_all();
-        // the boss room shows its iron door to a player who comes back in after the fight (map_manager.door_destory_display)
-        enter("attack4");
-        enter("boss");
         stand(0, 6, 120);
 
         Assert.Equal("通关房", scene_name);
