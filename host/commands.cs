@@ -210,11 +210,11 @@ public static class commands
         return sb.ToString();
     }
 
-    /// <summary>Opens a scene straight away, as the editor's play button does: for the scenes no script loads (测试场, bug小屋).</summary>
+    /// <summary>Opens a scene straight away, as the editor's play button does: only the scenes no script loads (测试场, bug小屋).</summary>
     public static string load(string scene)
     {
-        if (int.TryParse(scene, out int index)) SceneManager.LoadScene(index);
-        else SceneManager.LoadScene(scene);
+        if (scene != "测试场" && scene != "bug小屋") return "load opens only 测试场 and bug小屋 (the game reaches the others itself)";
+        SceneManager.LoadScene(scene);
         frames(1);
         return scene_line();
     }

@@ -259,6 +259,14 @@ public static partial class world
     /// <summary>"测试场": the player on an empty floor with its map_manager (which skips doors and landing points there); enemies come by spawn.</summary>
     static void build_test_room()
     {
+        // what the scene's inspector holds for a start straight into it: a character, its weapon, an ordinary game
+        datatransf_script chosen = datatransf_script.instance;
+        if (chosen.id == 0)
+        {
+            chosen.id = 1;
+            chosen.first_arm = arm_types.bow;
+            chosen.game_mode = game_modes.ordinary;
+        }
         make_player();
         GameObject grid = obj("Grid", null);
         obj("Tilemap", grid).AddComponent<UnityEngine.Tilemaps.Tilemap>();

@@ -219,6 +219,7 @@ public class hub_tests : game_test
         Assert.Equal("兑换成功  获得2故事碎片", tip);
         commands.run("type Canvas/reward_plane/reward_input NOSUCHCODE");
         click("Canvas/reward_plane/up_reward_code_button");
+        Assert.Equal("兑换失败", tip);
 
         player_data data = player_data.load_player_data();
         Assert.Equal(5, data.memory_fragment);

@@ -162,7 +162,7 @@ public class item_tests : run_test
         }
 
         Assert.Equal(20, p.de_prop_bag.bag_item.Count);
-        Assert.True(skill.instance.poison_enable);
+        Assert.True(p.huodou_yaohunshi_bool);
         Assert.Equal(10, p.player_summonzengyi.lifetime_value);
         Assert.Equal(1, p.this_player.maxhp);
         Assert.Empty(Engine.errors);

@@ -19,6 +19,16 @@ public class menu_tests : game_test
     }
 
     [Fact]
+    public void load_passes_no_gate_it_opens_only_the_scenes_no_script_loads()
+    {
+        world.start();
+        commands.frames(5);
+
+        Assert.StartsWith("load opens only", commands.run("load 2"));
+        Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
+    }
+
+    [Fact]
     public void a_first_player_names_himself_and_the_dialogue_uses_the_name()
     {
         world.start();

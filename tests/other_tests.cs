@@ -350,9 +350,6 @@ public class other_tests : run_test
     {
         world.start();
         commands.frames(2);
-        datatransf_script.instance.id = 1;
-        datatransf_script.instance.first_arm = arm_types.bow;
-        datatransf_script.instance.game_mode = game_modes.ordinary;
         SceneManager.LoadScene("测试场");
         commands.frames(30);
         Assert.Equal("测试场", scene_name);

@@ -1,6 +1,7 @@
 // Stand-in for the game's reward-code server (player_role's reward code box talks to it). Not the real server:
 // it listens on 127.0.0.1 only, on a free port, and answers from the JSON table it is given.
-//   /rewardcode?reward_code=CODE  the table's record of CODE ({"code","id","num"}, as gameobjects.reward_code), or 404
+//   /rewardcode?reward_code=CODE  the table's record of CODE ({"code","id","num"}, as gameobjects.reward_code); for a code
+//                                 not in the table a plain-text answer, as the game's server gives (other paths: 404)
 //   /ordinarycount?id=ID          counts the calls for ID (the game's note of a claimed local code); answers "ok"
 using System;
 using System.Collections.Concurrent;
@@ -35,9 +36,6 @@ public sealed class reward_server : IDisposable
         Task.Run(serve);
     }
 
-    /// <summary>How many times /ordinarycount was called with this id.</summary>
-    public int ordinary_count(string id) => ordinary_counts.TryGetValue(id, out int n) ? n : 0;
-
     async Task serve()
     {
         while (listener.IsListening)
@@ -54,10 +52,10 @@ public sealed class reward_server : IDisposable
         int status = 404;
         string body = "not found";
         string path = context.Request.Url.AbsolutePath;
-        if (path == "/rewardcode" && records.TryGetValue(context.Request.QueryString["reward_code"] ?? "", out string record))
+        if (path == "/rewardcode")
         {
             status = 200;
-            body = record;
+            body = records.TryGetValue(context.Request.QueryString["reward_code"] ?? "", out string record) ? record : "no such code";
         }
         else if (path == "/ordinarycount")
         {
@@ -67,7 +65,7 @@ public sealed class reward_server : IDisposable
         }
         byte[] bytes = Encoding.UTF8.GetBytes(body);
         context.Response.StatusCode = status;
-        context.Response.ContentType = status == 200 && path == "/rewardcode" ? "application/json; charset=utf-8" : "text/plain; charset=utf-8";
+        context.Response.ContentType = body.StartsWith("{") ? "application/json; charset=utf-8" : "text/plain; charset=utf-8";
         context.Response.ContentLength64 = bytes.Length;
         context.Response.OutputStream.Write(bytes, 0, bytes.Length);
         context.Response.Close();
