@@ -93,6 +93,10 @@ public class boomerang_blade_object : MonoBehaviour
                 all_fly_time = 0;
                 boomerang_blade_back = false;
                 boomerang_blade_fly_time = 0;
+                foreach (enemy hit_enemy in FindObjectsOfType<enemy>())
+                {
+                    hit_enemy.deboomerang_blade_attack = false;
+                }
             }
         }
         else
@@ -284,8 +288,8 @@ public class boomerang_blade_object : MonoBehaviour
 
             arm_object r_armclass = arm_script.this_armobject;
             gameobjects.enemyclass r_enemyclass = collision.GetComponentInParent<enemy>().this_enemy;
-            // deboomerang_blade_attack is set below after a non-near hit and never cleared in this
-            // file, so each enemy takes at most one such hit from this path.
+            // deboomerang_blade_attack is set below after a non-near hit and cleared when the blade
+            // is caught, so each enemy takes at most one such hit a throw from this path.
             if (r_enemyclass.invincible || collision.GetComponentInParent<enemy>().deboomerang_blade_attack)
             { return; }
 

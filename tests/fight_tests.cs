@@ -116,6 +116,30 @@ public class fight_tests : run_test
     }
 
     [Fact]
+    public void a_boomerang_hits_the_same_enemy_again_on_its_next_throw()
+    {
+        start_run(6, arm_types.boomerang_blade);
+        enemy e = target(3, 4, 0);
+        e.this_enemy.maxhp = e.this_enemy.hp = 1000;
+        boomerang_blade_object blade = Object.FindObjectOfType<boomerang_blade_object>();
+        List<float> hits = new List<float>();
+        // the first throw may hit within its first 0.2 s, a near hit that doesn't mark the enemy
+        for (int throw_count = 0; throw_count < 3; throw_count++)
+        {
+            float hp = e.this_enemy.hp;
+            Input.set_mouse(960, 540, true);
+            commands.click("player/attack_button", "OnPointerDown", null);
+            commands.frames(2);
+            Input.set_mouse(960, 540, false);
+            commands.click("player/attack_button", "OnPointerUp", null);
+            for (int i = 0; i < 300 && (blade.boomerang_blade_is_fly || i == 0); i++) commands.frames(1);
+            hits.Add(hp - e.this_enemy.hp);
+        }
+
+        Assert.All(hits, hit => Assert.True(hit > 0));
+    }
+
+    [Fact]
     public void the_iron_rooms_three_talent_rounds_apply_what_is_chosen_and_the_owned_ones_can_be_viewed()
     {
         start_run();
