@@ -84,6 +84,8 @@ public static partial class world
         p.this_boxcollider2d = g.GetComponent<BoxCollider2D>();
         p.this_boxcollider2d.isTrigger = true;
         p.this_boxcollider2d.enabled = type == gameobjects.object_type.laser;
+        // The laser is a beam that shots pass through (a tag of launcherclass.no_collision_tag_list), as they pass halos.
+        if (type == gameobjects.object_type.laser) g.tag = "halo";
         return Engine.make_prefab(g);
     }
 }
