@@ -151,6 +151,8 @@ public static partial class world
             int boss = 12;
             foreach (var b in boss_ids) if (name.Contains(b.Key)) boss = b.Value;
             place_enemy(boss, new Vector3(0, 4, 0));
+            // the thorn messenger wakes the dormant tree demons of its room at half hp
+            if (boss == 15) for (int i = 0; i < 3; i++) place_enemy(16, new Vector3(-6 + 6 * i, 7, 0));
             for (int i = 0; i < 4; i++)
             {
                 GameObject point = obj("enemy_summon_point" + i, null);
@@ -262,10 +264,11 @@ public static partial class world
                 event_clip.add(creature, "lvyaowa_move_start", 0.3f, "move", null, 0);
                 event_clip.add(creature, "lvyaowa_move_reset", 0.9f, "move", null, 0);
             }
+            if (id == 7) obj("huangyuanlieshou_bow", creature, typeof(SpriteRenderer), typeof(Animator));
             if (id == 40)
             {
-                child.renoushu_childrens = new GameObject[5];
-                for (int i = 0; i < 5; i++) child.renoushu_childrens[i] = obj("renou" + i, creature, typeof(SpriteRenderer), typeof(Animator), typeof(Rigidbody2D));
+                child.renoushu_childrens = new GameObject[9];
+                for (int i = 0; i < 9; i++) child.renoushu_childrens[i] = obj("renou" + i, creature, typeof(SpriteRenderer), typeof(Animator), typeof(Rigidbody2D));
             }
             script.enemy_gameobjects[id] = Engine.make_prefab(creature);
             script.enemy_launchergameobjects[id] = projectile("enemy_launcher" + id);
@@ -280,6 +283,7 @@ public static partial class world
         script.huoshantuteng_attack_launcher.GetComponent<water>().huoshantuteng_create_gameobject = Engine.make_prefab(obj("huoshantuteng_eruption", null, typeof(SpriteRenderer)));
         script.shuyao_skill_attack_gameobject = projectile("shuyao_skill_attack");
         script.yezhuwang_attack_wava = projectile("yezhuwang_attack_wava");
+        script.yezhuwang_attack_wava.GetComponent<launcher>().start_during_time = 2; // outlives the 13/12 s yezhu_wang gives each wave
         script.huoshan_bomb_effect = hazard("huoshan_bomb_effect", special_map_tag.huoshan_bomb);
         script.tianzhi_object = hazard("tianzhi_object", special_map_tag.yangyun_tianzhi);
         script.jiangshi_poison_pool = hazard("jiangshi_poison_pool", special_map_tag.jiangshi_poison_pool);
@@ -468,6 +472,6 @@ public class event_clip : MonoBehaviour
         played += Time.fixedDeltaTime;
         if (played < length) return;
         played = 0;
-        typeof(enemy_childobject).GetMethod(method).Invoke(GetComponent<enemy_childobject>(), null);
+        Engine.call(GetComponent<enemy_childobject>(), typeof(enemy_childobject).GetMethod(method), null);
     }
 }

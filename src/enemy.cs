@@ -4,12 +4,21 @@ using UnityEngine;
 
 /// <summary>
 /// 敌人的根物体脚本。刷怪的地方实例化同一个预制体后再设置id（和is_summon），
-/// 所以敌人类在Start里按id创建，creature作为子物体生成。
+/// 所以敌人类在设置id时按id创建（同一步里的技能就能找到它），creature在Start里作为子物体生成。
 /// </summary>
 public class enemy : MonoBehaviour
 {
     [Header("基础变量")]
-    public int id;
+    [SerializeField] private int enemy_id;
+    public int id
+    {
+        get { return enemy_id; }
+        set
+        {
+            enemy_id = value;
+            this_enemy = object_set(value);
+        }
+    }
     public bool is_summon;//召唤出来的敌人不计入房间敌人数，也不掉钱
     public enemyclass this_enemy;
     // 不序列化：每个实例化出来的敌人都有自己的增益和额外伤害（与Unity一致）
@@ -63,8 +72,16 @@ public class enemy : MonoBehaviour
 
     private void Start()
     {
-        this_enemy = object_set(id);
+        if (this_enemy == null)
+        {
+            this_enemy = object_set(id);
+        }
         this_enemy.creature_gameobject = Instantiate(this_enemy.creature_gameobject, transform.position, Quaternion.identity, transform);
+        //荒原猎人的手弓是creature的子物体
+        if (id == 7)
+        {
+            ((huangyuanlieren)this_enemy).huangyuanlieshou_bow = this_enemy.creature_gameobject.transform.GetChild(0).gameObject;
+        }
         x = this_enemy.creature_gameobject.transform.localScale.x;
         y = this_enemy.creature_gameobject.transform.localScale.y;
         player = GameObject.Find("player");
@@ -99,6 +116,12 @@ public class enemy : MonoBehaviour
         {
             GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
             is_freeze = false;
+        }
+        //普通僵尸：主角进入探测范围时苏醒
+        if (this_enemy is putongjiangshi zombie && !zombie.is_active && player != null && Vector2.Distance(transform.position, player.transform.position) < zombie.detection_range)
+        {
+            zombie.is_active = true;
+            this_enemy.creature_gameobject.GetComponent<Animator>().SetBool("start", true);
         }
         // 麻痹时不行动（同主角麻痹时不能攻击）
         if (!this_enemy.bool_palsy)
@@ -245,6 +268,16 @@ public class enemy : MonoBehaviour
         }
     }
 
+    //树妖的一击：动画事件打开can_pain_player后，碰着主角时造成一次伤害
+    private void OnCollisionStay2D(Collision2D collision)
+    {
+        if (this_enemy is shuyao tree && tree.can_pain_player && collision.collider.CompareTag("Player"))
+        {
+            tree.can_pain_player = false;
+            launcherclass.all_pain(collision.collider.gameObject, this_enemy.attack + this_enemyzengyi.attack * this_enemy.attack, this_enemy.element);
+        }
+    }
+
     //近身武器（战斧、武刃）的挥砍：每次挥砍只伤害一次，denear_attack由arm.near_attack_animation_reset或player.reset_combo_fast_sword复位
     private void OnTriggerEnter2D(Collider2D collision)
     {
@@ -342,6 +375,15 @@ public class enemy : MonoBehaviour
             p.huodou_yaohunshi_num++;
         }
         arm.instance.kill_add_launcher_count_recovery_enemy_num++;
+        //雪山图腾的激光随图腾一起消失
+        if (this_enemy is xueshantuteng snow_totem)
+        {
+            snow_totem.laser_remove();
+        }
+        if (this_enemy is fulingxueshantuteng fuling_snow_totem)
+        {
+            fuling_snow_totem.laser_remove();
+        }
         p.this_player.hp += p.this_player.kill_recovery;
         // 召唤物不在房间/波次的敌人数里
         if (!is_summon)

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -74,5 +75,97 @@ public class enemy_tests : run_test
         commands.frames(200);
 
         Assert.True(p.this_player.hp < p.this_player.maxhp);
+    }
+
+    /// <summary>The room's enemies gone, then one enemy of the id made live at the spot as a spawner does.</summary>
+    static enemy alone(int id, float x, float y)
+    {
+        foreach (enemy e in Object.FindObjectsOfType<enemy>()) Object.Destroy(e.gameObject);
+        commands.frames(1);
+        commands.spawn(id, x, y);
+        return Object.FindObjectOfType<enemy>();
+    }
+
+    [Fact]
+    public void the_wolf_kings_call_buffs_the_wolves_it_has_just_summoned()
+    {
+        start_run();
+        enter("boss");
+        enemy king = alone(12, 0, 3);
+        king.this_enemy.skillcd_time = king.this_enemy.skillcd;
+        commands.frames(2);
+
+        List<enemy> wolves = new List<enemy>();
+        foreach (enemy e in Object.FindObjectsOfType<enemy>()) if (e.id == 11) wolves.Add(e);
+        Assert.Equal(2, wolves.Count);
+        foreach (enemy wolf in wolves) Assert.True(gameobjects.buff.exist_buff(wolf.this_enemy.buff_list, gameobjects.buff_type.wild_call));
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void the_hunter_shoots_the_player_and_dies_to_arrows()
+    {
+        start_run();
+        player_s p = player_s.instance;
+        enemy hunter = alone(7, 5, 0);
+        hunter.GetComponent<Pathfinding.AIPath>().maxSpeed = 0;
+        commands.frames(300);
+        Assert.True(p.this_player.hp < p.this_player.maxhp);
+
+        for (int i = 0; i < 10 && hunter != null; i++)
+        {
+            shoot(60);
+            commands.frames(30);
+        }
+
+        Assert.True(hunter == null);
+        Assert.Equal(1, p.kill_ordinary_num);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void a_dormant_zombie_wakes_when_the_player_comes_near_and_then_can_be_hurt()
+    {
+        start_run();
+        enemy zombie = alone(27, 100, 0);
+        gameobjects.putongjiangshi dormant = (gameobjects.putongjiangshi)zombie.this_enemy;
+        zombie.GetComponent<Pathfinding.AIPath>().maxSpeed = 0;
+        commands.frames(5);
+        Assert.False(dormant.is_active);
+
+        zombie.transform.position = new Vector3(5, 0, 0);
+        commands.frames(2);
+
+        Assert.True(dormant.is_active);
+        Assert.True(zombie.this_enemy.creature_gameobject.GetComponent<Animator>().GetBool("start"));
+        Assert.False(zombie.this_enemy.invincible);
+    }
+
+    [Fact]
+    public void a_woken_tree_demons_strike_hurts_the_player_under_it()
+    {
+        start_run();
+        player_s p = player_s.instance;
+        enemy demon = alone(16, 0, 3);
+        ((gameobjects.shuyao)demon.this_enemy).able = true;
+        demon.this_enemy.skillcd_time = -1000;
+        commands.frames(300);
+
+        Assert.True(p.this_player.hp < p.this_player.maxhp);
+    }
+
+    [Fact]
+    public void a_snow_totems_lasers_go_with_it()
+    {
+        start_run();
+        enemy totem = alone(37, 4, 4);
+        commands.frames(10);
+        int lasers() => Object.FindObjectsOfType<object_perfab>().Count(o => o.laser_is_on && o.gameObject.activeInHierarchy);
+        Assert.Equal(4, lasers());
+
+        totem.this_enemy.hp = 0;
+        commands.frames(5);
+
+        Assert.Equal(0, lasers());
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for Unity's 2D physics: bodies move by their velocity each fixed step; collider overlaps are reported as
-// OnTriggerEnter2D/Stay2D/Exit2D and OnCollisionEnter2D/Exit2D to the scripts of both objects. No collision response.
+// OnTriggerEnter2D/Stay2D/Exit2D and OnCollisionEnter2D/Stay2D/Exit2D to the scripts of both objects. No collision response.
 using System;
 using System.Collections.Generic;
 
@@ -247,7 +247,7 @@ namespace UnityEngine
             {
                 bool trigger = pair.Item1.isTrigger || pair.Item2.isTrigger;
                 if (!contacts.Contains(pair)) report(pair, trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D");
-                else if (trigger) report(pair, "OnTriggerStay2D");
+                else report(pair, trigger ? "OnTriggerStay2D" : "OnCollisionStay2D");
             }
             foreach (var pair in contacts)
             {
