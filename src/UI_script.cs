@@ -112,8 +112,10 @@ public class UI_script : MonoBehaviour
     public void delete_save()
     {
         System.IO.DirectoryInfo pdi = new System.IO.DirectoryInfo(Application.persistentDataPath);
-        // Deletes the whole persistent data folder recursively, not one save file.
+        // Deletes the whole persistent data folder recursively, not one save file, then makes it
+        // again empty, so later saves and a second delete still find it.
         pdi.Delete(true);
+        pdi.Create();
         datatransf_script.global_tips_display("删除成功", 1f, 1f, 1f);
         delete_save_UI();
     }

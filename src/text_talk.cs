@@ -44,10 +44,10 @@ public class text_talk : MonoBehaviour
             // Spaces become non-breaking spaces so the gap between name and text is not collapsed
             // or wrapped by the UI text.
             talk_string.text = talk_string.text.Replace(" ", "\u00A0");
-            // This reads index + 2, so a line must follow the current pair. With index 1 the list
-            // needs at least 4 entries or the lookup throws. The reward only appears when the next
-            // line is the last of the first spider conversation outside first_player mode.
-            if (datatransf_script.instance.game_mode!=gameobjects.game_modes.first_player && now_talk_string[index + 2].Contains("end") && select_map.instance.now_event.Contains("event_spider") && select_map.instance.event_progress==0)
+            // This reads index + 2 only when the list holds it, so the final pair skips the check.
+            // The reward only appears when the next line is the last of the first spider
+            // conversation outside first_player mode.
+            if (datatransf_script.instance.game_mode!=gameobjects.game_modes.first_player && index + 2 < now_talk_string.Count && now_talk_string[index + 2].Contains("end") && select_map.instance.now_event.Contains("event_spider") && select_map.instance.event_progress==0)
             {
                 // Random.Range with ints excludes the upper bound, so this picks accessorys 1 to 4
                 // and never slot 0.

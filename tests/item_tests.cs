@@ -299,4 +299,20 @@ public class item_tests : run_test
         }
         Assert.Equal(2, done.Count);
     }
+
+    [Fact]
+    public void the_events_last_conversation_closes_on_its_end_line()
+    {
+        start_run();
+        select_map.instance.event_progress = 5;
+        select_map.instance.stringlist_index = 21;
+        enter(select_map.instance.now_event);
+        commands.frames(40);
+        Assert.True(select_map.instance.talk_text.activeSelf);
+
+        press("player/talk_text/继续");
+        Assert.False(select_map.instance.talk_text.activeSelf);
+        Assert.Equal(6, select_map.instance.event_progress);
+        Assert.Empty(Engine.errors);
+    }
 }

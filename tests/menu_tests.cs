@@ -77,7 +77,7 @@ public class menu_tests : game_test
     }
 
     [Fact]
-    public void delete_save_removes_the_save_folder_and_the_defaults_come_back()
+    public void delete_save_empties_the_save_folder_and_the_defaults_come_back()
     {
         global_data.save_global_data(new global_data { is_new_player = false, player_name = "阿青" });
         world.start();
@@ -88,7 +88,8 @@ public class menu_tests : game_test
         commands.run("click Canvas/删除存档弹窗/确定");
 
         Assert.Empty(Engine.errors);
-        Assert.False(Directory.Exists(data_dir));
+        Assert.True(Directory.Exists(data_dir));
+        Assert.Empty(Directory.GetFileSystemEntries(data_dir));
         Assert.False(commands.find("Canvas/删除存档弹窗").activeSelf);
         Assert.True(global_data.load_global_data().is_new_player);
         Assert.Null(global_data.load_global_data().player_name);
