@@ -297,6 +297,7 @@ public class other_tests : run_test
     {
         start_run();
         bag.add_item_to_bag(p.real_bag.bag_item, 3, p.makings[2]);
+        bag.add_item_to_bag(p.de_prop_bag.bag_item, 2, p.de_props[9]);
         p.money = 12;
         p.now_guanqia = 2;
         Engine.load_scene_now(3);
@@ -313,6 +314,9 @@ public class other_tests : run_test
         Assert.Equal(select_map.instance.map_rooms[0].name, saved.map_rooms_name[0]);
         Assert.Equal(arm.instance.this_armobject.id, saved.this_armobject_id);
         Assert.Equal(select_map.instance.now_event, saved.now_event);
+        last_game_data.load_data_to_player(saved);
+        Assert.Equal(new item[] { p.de_props[9] }, p.de_prop_bag.bag_item);
+        Assert.Equal(2, p.de_props[9].num);
 
         world.start();
         commands.frames(3);

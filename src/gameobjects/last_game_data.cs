@@ -284,11 +284,13 @@ namespace gameobjects
                 // case, keeping bag index equal to save index.
                 the_player.real_bag.bag_item[i].num = ss.real_bag_num[i];
             }
-            // The debuff bag is not cleared first, unlike the real bag; each id is added once,
-            // then get_de_prop runs num times to reapply its stacks.
+            // The debuff bag is cleared first, like the real bag; each id is added once with its
+            // saved count, then get_de_prop runs num times to reapply its stacks.
+            the_player.de_prop_bag.bag_item.Clear();
             for (int i = 0; i < ss.de_prop_bag_id.Length; i++)
             {
                 the_player.de_prop_bag.bag_item.Add(the_player.de_props[ss.de_prop_bag_id[i]]);
+                the_player.de_prop_bag.bag_item[i].num = ss.de_prop_bag_num[i];
                 for (int ii = 0; ii < ss.de_prop_bag_num[i]; ii++)
                 {
                     de_prop.get_de_prop(ss.de_prop_bag_id[i]);
