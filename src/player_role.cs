@@ -2149,8 +2149,8 @@ public class player_role : MonoBehaviour
 
     public void continue_game()
     {
-        setting_planbool = false;
-        setting_plan.SetActive(setting_planbool);
+        setting_planbool = true;
+        setting_plan.SetActive(false);
     }
 
     public void close_game()
@@ -2628,6 +2628,7 @@ public class player_role : MonoBehaviour
         }
 
         int[] now_lv = new[] { 0 };
+        int[] polt_num = gameobjects.polt_class.fengu_polt_num;
         switch (now_select_plot_name)
         {
             case "fengu":
@@ -2635,23 +2636,27 @@ public class player_role : MonoBehaviour
                 break;
             case "wanhua":
                 now_lv = data.wanhua_polt_process;
+                polt_num = gameobjects.polt_class.wanhua_polt_num;
                 break;
             case "shenji":
                 now_lv = data.shenji_polt_process;
+                polt_num = gameobjects.polt_class.shenji_polt_num;
                 break;
             case "kui":
                 now_lv = data.kui_polt_process;
+                polt_num = gameobjects.polt_class.kui_polt_num;
                 break;
             case "zhujue":
                 now_lv = data.zhujue_polt_process;
+                polt_num = gameobjects.polt_class.zhujue_polt_num;
                 break;
         }
 
         if (polt_value != 0)
         {
             // A chapter above 0 unlocks only once the previous chapter's progress equals its
-            // section count.
-            if (now_lv[polt_value - 1] != gameobjects.polt_class.fengu_polt_num[polt_value - 1])
+            // section count, both of the character shown.
+            if (now_lv[polt_value - 1] != polt_num[polt_value - 1])
             {
                 datatransf_script.global_tips_display("需要解锁完前一章才能解锁该章节", 0, 0, 0);
                 return;
@@ -2776,17 +2781,18 @@ public class player_role : MonoBehaviour
             data1.canzhang_polt_process.Add(value);
             gameobjects.polt_data.save_polt_data(data1);
             canzhang_polt_button(value);
-            // Unlocking certain side stories announces newly available NPC dialogue.
+            // Unlocking certain side stories announces newly available NPC dialogue: the ids
+            // player_role_talk_system checks (1 kui, 3 fengu, 6 and 8 the hero).
             switch (value)
             {
-                case 0:
+                case 1:
                     datatransf_script.global_tips_display("解锁葵对话", 0, 0, 0);
                     break;
-                case 2:
+                case 3:
                     datatransf_script.global_tips_display("解锁焚谷对话",
                         float.Parse(Convert.ToInt32("fc", 16).ToString()) / 255, float.Parse(Convert.ToInt32("5e", 16).ToString()) / 255, float.Parse(Convert.ToInt32("5e", 16).ToString()) / 255);
                     break;
-                case 5:
+                case 6:
                     datatransf_script.global_tips_display("解锁"+this.player_name+"对话", 1, 1, 1);
                     break;
                 case 8:

@@ -110,7 +110,7 @@ public class hub_tests : game_test
     [Fact]
     public void a_memory_card_section_and_a_side_story_each_cost_a_memory_fragment()
     {
-        saved_player(d => d.memory_fragment = 2);
+        saved_player(d => d.memory_fragment = 3);
         enter_hub();
         walk(1, 0, 77);
         walk(0, 1, 12);
@@ -130,8 +130,11 @@ public class hub_tests : game_test
         click("Canvas/memory_card_child_plane/polt_info_unlockbutton_parent/0");
 
         Assert.Equal("　　残章三的记忆。", text("Canvas/memory_card_child_plane/polt_info_unlockbutton_parent/0"));
+        click("Canvas/memory_card_child_plane/polt_name_buttons_parent/0");
+        click("Canvas/memory_card_child_plane/polt_info_unlockbutton_parent/0");
+        Assert.Equal("解锁葵对话", tip);
         Assert.Equal(1, polt_data.load_polt_data().fengu_polt_process[0]);
-        Assert.Equal(new[] { 3 }, polt_data.load_polt_data().canzhang_polt_process);
+        Assert.Equal(new[] { 3, 1 }, polt_data.load_polt_data().canzhang_polt_process);
         Assert.Equal(0, player_data.load_player_data().memory_fragment);
     }
 
@@ -315,6 +318,9 @@ public class hub_tests : game_test
         click("Canvas/music_plane/music_transform/1");
         Assert.Equal("hub_music1", datatransf_script.instance.GetComponent<AudioSource>().clip.name);
         click("Canvas/setting_button");
+        click("Canvas/setting_plan/continue_game");
+        click("Canvas/setting_button");
+        Assert.True(shown("Canvas/setting_plan"));
         commands.run("slide Canvas/setting_plan/volume_slider -20");
         Assert.Equal(-20f, user_settings_data.load_user_settings_data().music_volume);
         click("Canvas/setting_plan/close_game");
