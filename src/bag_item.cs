@@ -315,7 +315,7 @@ public class bag_item : Button
     private void display_num()
     {
         // The count splits into digits, e.g. 23 gives tens 2 and ones 3. Below 10 the tens digit
-        // is hidden.
+        // is hidden; from 10 it shows as the ones digit does.
         int num = this_item.num;
         if(num-10<0)//小于十个
         {
@@ -324,6 +324,7 @@ public class bag_item : Button
         }
         else
         {
+            shi_num.color = ge_num.color;
             shi_num.sprite = this_playerscript.blod_numbers[num / 10];
             ge_num.sprite = this_playerscript.blod_numbers[num - (num / 10 * 10)];
         }

@@ -99,6 +99,23 @@ public class item_tests : run_test
     }
 
     [Fact]
+    public void a_bag_slot_shows_the_tens_digit_once_its_count_reaches_ten()
+    {
+        start_run();
+        bag.add_item_to_bag(p.real_bag.bag_item, 9, p.makings[2]);
+        commands.run("key B");
+        commands.frames(2);
+        bag_item slot = GameObject.Find("装备栏").transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<bag_item>();
+        Assert.Equal(0f, slot.shi_num.color.a);
+
+        give(p.makings_perfab, 2);
+        pick(1);
+        Assert.Equal(10, p.makings[2].num);
+        Assert.Equal(1f, slot.shi_num.color.a);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
     public void the_execute_prop_kills_the_nearest_enemy_that_is_not_one_person_and_recharges_by_a_kill()
     {
         start_run();
