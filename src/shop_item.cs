@@ -46,8 +46,9 @@ public class shop_item : MonoBehaviour
             // A refresh stand has no item but still has to bind the buy button.
             if(this_item != null || shop_tag != 0)
             {
-                // Listeners are cleared only on exit, so touching two stands at once binds both
-                // purchases to one click.
+                // The stand touched last takes the buy button, so touching two stands at once binds
+                // one purchase to a click.
+                this_playerscript.buy_item_button.onClick.RemoveAllListeners();
                 this_playerscript.buy_item_button.onClick.AddListener(buy_goods);
                 display_name_info_price();
             }
@@ -78,13 +79,14 @@ public class shop_item : MonoBehaviour
             // The numbers array must cover 0 to 9, so prices of 100 or more index past the digits.
             if(price - 10 < 0)
             {
-                // The tens digit is made transparent but never made visible again by the two-digit
+                // The tens digit is made transparent here and visible again by the two-digit
                 // branch.
                 shi_num.color = new Color(1, 1, 1, 0);
                 ge_num.sprite = this_playerscript.numbers[price];
             }
             else
             {
+                shi_num.color = ge_num.color;
                 shi_num.sprite = this_playerscript.numbers[price / 10];
                 ge_num.sprite = this_playerscript.numbers[price - (price / 10) * 10];
             }
