@@ -12,6 +12,8 @@ public class my_slider : Slider
     public int slide_type;
     public override void OnPointerUp(PointerEventData eventData)
     {
+        // The base release clears the slider's pressed state.
+        base.OnPointerUp(eventData);
         player_s player = player_s.instance;
         player.setting_plan.GetComponent<UnityEngine.UI.Image>().color = new Color(1,1,1,1);
         player.setting_plan.transform.GetChild(0).GetComponent<Image>().color = new Color(1, 1, 1, 1);

@@ -164,6 +164,8 @@ public class other_tests : run_test
         commands.run("toggle player/Canvas/setting_plan/显示/FPS_toggle on");
         commands.run("slide player/Canvas/setting_plan/显示/slider_change_pick_system_color_a 0.5");
         press("player/Canvas/setting_plan/tabs/显示");
+        press("player/Canvas/setting_plan/显示/slider_change_pick_system_color_a");
+        Assert.False(p.slider_change_pick_system_color_a.is_pressed);
         press("player/Canvas/setting_plan/显示/open_play_time_button");
         commands.run("toggle player/Canvas/setting_plan/操作/auto_aim_toggle off");
         commands.run("toggle player/Canvas/setting_plan/操作/reverse_bow_toggle on");

@@ -104,8 +104,10 @@ namespace UnityEngine.UI
     {
         public bool interactable = true;
         public Image image => GetComponent<Image>();
-        public virtual void OnPointerDown(PointerEventData eventData) { }
-        public virtual void OnPointerUp(PointerEventData eventData) { }
+        /// <summary>Unity's pressed state (Selectable.IsPressed): the base pointer down sets it, the base pointer up clears it.</summary>
+        public bool is_pressed { get; private set; }
+        public virtual void OnPointerDown(PointerEventData eventData) { is_pressed = true; }
+        public virtual void OnPointerUp(PointerEventData eventData) { is_pressed = false; }
         /// <summary>A press as a player makes it: pointer down, pointer up, then the click.</summary>
         public void press()
         {
