@@ -160,6 +160,7 @@ public class UI_script : MonoBehaviour
     public void close_about()
     {
         GameObject.Find("关于游戏面板").SetActive(false);
+        about_game_active = true;
     }
 
     public void update_plan_display()
@@ -187,9 +188,10 @@ public class UI_script : MonoBehaviour
         //依照耐久度显示信息
         durability_slider.value = (float)user_player_data.fengu_durability;
         // Durability 0 means the character is broken: weapon icons turn transparent and the id is
-        // not set, so a previously chosen id remains.
+        // cleared, so a previously chosen character can't be confirmed in its place.
         if (durability_slider.value == 0)//耐久为0时代表破损
         {
+            datatransf_script.instance.id = 0;
             select_text.text = "(焚谷已经残破不堪，无法出战)";
             //出战物体不可见
             arm_image1.color = new Color(1, 1, 1, 0);
@@ -235,6 +237,7 @@ public class UI_script : MonoBehaviour
         durability_slider.value = (float)user_player_data.wanhua_durability;
         if (durability_slider.value == 0)
         {
+            datatransf_script.instance.id = 0;
             select_text.text = "(万华已经残破不堪，无法出战)";
             arm_image1.color = new Color(1, 1, 1, 0);
             arm_image2.color = new Color(1, 1, 1, 0);
@@ -274,6 +277,7 @@ public class UI_script : MonoBehaviour
         durability_slider.value = (float)user_player_data.shenji_durability;
         if (durability_slider.value == 0)
         {
+            datatransf_script.instance.id = 0;
             select_text.text = "(神机已经残破不堪，无法出战)";
             arm_image1.color = new Color(1, 1, 1, 0);
             arm_image2.color = new Color(1, 1, 1, 0);
@@ -314,6 +318,7 @@ public class UI_script : MonoBehaviour
         durability_slider.value = (float)user_player_data.kui_durability;
         if (durability_slider.value == 0)
         {
+            datatransf_script.instance.id = 0;
             select_text.text = "(葵已经残破不堪，无法出战)";
             arm_image1.color = new Color(1, 1, 1, 0);
             arm_image2.color = new Color(1, 1, 1, 0);
