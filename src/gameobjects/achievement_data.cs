@@ -29,7 +29,7 @@ namespace gameobjects
 
             if (File.Exists(Application.persistentDataPath + "/game_data/achievement_data.bin"))
             {
-                FileStream file = File.Open(Application.persistentDataPath + "/game_data/achievement_data.bin", FileMode.Open);
+                using FileStream file = File.Open(Application.persistentDataPath + "/game_data/achievement_data.bin", FileMode.Open);
                 BinaryFormatter bf1 = new BinaryFormatter();
                 // The binder lets only System.String be deserialized; any other type throws
                 // instead of being created.

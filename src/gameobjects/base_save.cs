@@ -48,7 +48,7 @@ namespace gameobjects
             }
             if (File.Exists(Application.persistentDataPath + "/game_data/" + filename))
             {
-                FileStream file_filename = File.Open(Application.persistentDataPath + "/game_data/" + filename, FileMode.Open);
+                using FileStream file_filename = File.Open(Application.persistentDataPath + "/game_data/" + filename, FileMode.Open);
                 // The binder rejects every type lookup, so a file holding anything other than the
                 // plain string record fails with a SerializationException instead of building
                 // objects. The JSON inside is then mapped onto T.
