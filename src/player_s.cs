@@ -4505,8 +4505,8 @@ public class player_s : MonoBehaviour
         GameObject making_item;
         GameObject fall_item;
         // This loop repeats until a category produces a drop. A prop whose id is in the exclusion
-        // list, or a no-point prop for the kui type, causes another roll, and each pass spawns
-        // another batch of money.
+        // list, a no-point prop for the kui type, or a passive prop once that pool is empty, causes
+        // another roll, and each pass spawns another batch of money.
         while (true)
         {
             chest_position = GameObject.Find("宝箱").transform.position;
@@ -4530,16 +4530,16 @@ public class player_s : MonoBehaviour
             {
                 if (this_player.player_type != player_types.kui)
                 {
-                    int no_point_index = UnityEngine.Random.Range(1, no_point_prop_pool.Count);
+                    int no_point_index = UnityEngine.Random.Range(0, no_point_prop_pool.Count);
                     fall_item = no_point_props_perfab[no_point_prop_pool[no_point_index].id];
                     break;
                 }
             }
-            else
+            else if (de_prop_pool.Count > 0)
             {
                 // A passive prop that drops is taken out of the pool, so it cannot drop again in
-                // this run. Range(1, Count) never selects pool entry 0.
-                int de_prop_index = UnityEngine.Random.Range(1, de_prop_pool.Count);
+                // this run.
+                int de_prop_index = UnityEngine.Random.Range(0, de_prop_pool.Count);
                 fall_item = de_props_perfab[de_prop_pool[de_prop_index].id];
                 de_prop_pool.RemoveAt(de_prop_index);
                 break;
@@ -4557,20 +4557,21 @@ public class player_s : MonoBehaviour
     /// </summary>
     public void huanshuyaojing_chest_fall()
     {
-        // Two extra drops: each one is a no-point prop or a passive prop with equal odds. Passive
-        // props are removed from the pool, as with chest drops.
+        // Two extra drops: each one is a no-point prop or a passive prop with equal odds (the kui
+        // type, whose no-point pool is empty, always gets a passive prop). Passive props are
+        // removed from the pool, as with chest drops.
         for (int i = 0; i < 2; i++)
         {
             GameObject to_fall_item = null;
-            int randNum = UnityEngine.Random.Range(1, 3);
+            int randNum = this_player.player_type != player_types.kui ? UnityEngine.Random.Range(1, 3) : 2;
             switch (randNum)
             {
                 case 1:
-                    randNum = UnityEngine.Random.Range(1, no_point_prop_pool.Count);
+                    randNum = UnityEngine.Random.Range(0, no_point_prop_pool.Count);
                     to_fall_item = no_point_props_perfab[no_point_prop_pool[randNum].id];
                     break;
                 case 2:
-                    randNum = UnityEngine.Random.Range(1, de_prop_pool.Count);
+                    randNum = UnityEngine.Random.Range(0, de_prop_pool.Count);
                     to_fall_item = de_props_perfab[de_prop_pool[randNum].id];
                     de_prop_pool.RemoveAt(randNum);
                     break;

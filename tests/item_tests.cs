@@ -332,4 +332,26 @@ public class item_tests : run_test
         Assert.Equal(6, select_map.instance.event_progress);
         Assert.Empty(Engine.errors);
     }
+
+    [Fact]
+    public void the_magic_realms_bonus_and_a_chest_drop_passive_props_down_to_the_pools_last()
+    {
+        start_run(7, arm_types.fast_sword);
+        int left = p.de_prop_pool.Count;
+        for (int i = 0; i < 3; i++) commands.click("player", "huanshuyaojing_chest_fall", null);
+        commands.frames(2);
+        // 葵 has no no-point props: each of the six bonus drops is a passive prop out of the pool
+        Assert.Equal(left - 6, p.de_prop_pool.Count);
+
+        p.de_prop_pool.RemoveRange(1, p.de_prop_pool.Count - 1);
+        enter("chest");
+        for (int i = 0; i < 20 && p.de_prop_pool.Count > 0; i++)
+        {
+            p.can_get_chest_fall = true;
+            touch(GameObject.Find("宝箱"));
+            press("player/Canvas/investigation_button");
+        }
+        Assert.Empty(p.de_prop_pool);
+        Assert.Empty(Engine.errors);
+    }
 }
