@@ -1859,15 +1859,6 @@ public class player_s : MonoBehaviour
                 Destroy(arrow);
             }
 
-            // Saved run data is deleted and achievements are committed before the death screen, so
-            // a death cannot be resumed from the last save.
-            player_data.load_player_data();
-            last_game_data.delete_last_game_data();
-            dead_achievement_dual();
-            dead_achievement_add();
-            GameObject.FindGameObjectWithTag("data_transf").GetComponent<AudioSource>().clip =
-                GameObject.FindGameObjectWithTag("data_transf").GetComponent<player_music>().dead_music;
-            GameObject.FindGameObjectWithTag("data_transf").GetComponent<AudioSource>().Play();
             // A skill gives one revival per run at 10% of max HP. The counter makes sure it is
             // used only once.
             if (wanhua_player_right4_time == 0 && skill.instance.select_deskills.Contains(89))
@@ -1877,6 +1868,15 @@ public class player_s : MonoBehaviour
             }
             else
             {
+                // Saved run data is deleted and achievements are committed before the death screen,
+                // so a death cannot be resumed from the last save.
+                player_data.load_player_data();
+                last_game_data.delete_last_game_data();
+                dead_achievement_dual();
+                dead_achievement_add();
+                GameObject.FindGameObjectWithTag("data_transf").GetComponent<AudioSource>().clip =
+                    GameObject.FindGameObjectWithTag("data_transf").GetComponent<player_music>().dead_music;
+                GameObject.FindGameObjectWithTag("data_transf").GetComponent<AudioSource>().Play();
                 GameObject.Find("data_transf").GetComponent<player_music>().boss_music_deplayer();
                 Instantiate(dead_text);
                 dead_reward();

@@ -324,6 +324,9 @@ public class fight_tests : run_test
         launcherclass.all_pain(GameObject.Find("player"), 999, elements.physical);
         commands.frames(2);
         Assert.Equal(p.this_player.maxhp * 0.1f, p.this_player.hp, 3);
+        // a revival is no death: the run's save stays and the death music does not play
+        Assert.True(System.IO.File.Exists(System.IO.Path.Combine(data_dir, "game_data", "last_game_data.bin")));
+        Assert.NotEqual(GameObject.Find("data_transf").GetComponent<player_music>().dead_music, GameObject.Find("data_transf").GetComponent<AudioSource>().clip);
         p.money = 7;
         de_prop.get_de_prop(10);
         int souls = p.money;
