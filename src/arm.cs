@@ -12,11 +12,13 @@ using Object = UnityEngine.Object;
 public class arm : MonoBehaviour
 {
     /// <summary>
-    /// Set in Awake, so the last arm to wake wins; other code reaches the weapon through this.
+    /// Set in Awake, so the last arm to wake wins (but not the arm of a scene's own player while
+    /// one is carried over); other code reaches the weapon through this.
     /// </summary>
     public static arm instance { get; set; }
     void Awake()
     {
+        if (GameObject.FindGameObjectsWithTag("Player_s").Length > 1) return;
         instance = this;
         //设置生成武器模型和长枪头
         gameobjects.my_create_function.all_instance_set();

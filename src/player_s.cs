@@ -586,6 +586,13 @@ public class player_s : MonoBehaviour
 
 	private void Awake()
     {
+        // A player carried over from an earlier scene stays the instance; this one, the scene's
+        // own, is destroyed before it sets up anything.
+        if (GameObject.FindGameObjectsWithTag("Player_s").Length > 1)
+        {
+            Destroy(this.gameObject);
+            return;
+        }
 		instance = this;
         my_create_function.all_instance_set();
         datatransf_script.instance.this_player = instance;
@@ -690,8 +697,8 @@ public class player_s : MonoBehaviour
         }
         animator_start();
         fall_gameobject_info.clear_fall_gameobject_infos();
-        // A player object carried over between scenes keeps only the first instance. The new one
-        // is destroyed here, but the rest of this method still runs for it this frame.
+        // A player object carried over between scenes keeps only the first instance. Awake already
+        // destroys the new one before it calls this method, so here only one is found.
         if (GameObject.FindGameObjectsWithTag("Player_s").Length > 1)
         {
             Destroy(this.gameObject);

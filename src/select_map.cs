@@ -43,6 +43,8 @@ public class select_map : MonoBehaviour
 
     private void Awake()
     {
+        // A scene's own player is destroyed while one is carried over; its map is not the run's.
+        if (GameObject.FindGameObjectsWithTag("Player_s").Length > 1) return;
         instance = this;
     }
 

@@ -59,8 +59,10 @@ public class skill : MonoBehaviour
     public static skill instance{get;set;}
     void Awake()
     {
-        // Whichever skill component wakes last becomes the shared instance. All_instance_set runs
-        // here so the other singletons exist before any Start reads them.
+        // Whichever skill component wakes last becomes the shared instance, but not that of a
+        // scene's own player while one is carried over (that one is destroyed). All_instance_set
+        // runs here so the other singletons exist before any Start reads them.
+        if (GameObject.FindGameObjectsWithTag("Player_s").Length > 1) return;
         instance = this;
         gameobjects.my_create_function.all_instance_set();
     }

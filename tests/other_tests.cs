@@ -395,4 +395,20 @@ public class other_tests : run_test
         Assert.StartsWith("boss_", scene_name);
         Assert.Equal(rooms.find_bossroom(select_map.instance.map_rooms).position, p.now_position);
     }
+
+    [Fact]
+    public void the_test_room_loaded_during_a_run_keeps_the_runs_player()
+    {
+        start_run();
+        player_s kept = p;
+        commands.load("测试场");
+        commands.frames(30);
+        Assert.Same(kept, player_s.instance);
+        Assert.Same(kept, datatransf_script.instance.this_player);
+        Assert.Single(GameObject.FindGameObjectsWithTag("Player_s"));
+        Assert.Same(kept.GetComponent<skill>(), skill.instance);
+        Assert.Same(kept.GetComponentInChildren<arm>(), arm.instance);
+        Assert.Same(kept.GetComponentInChildren<select_map>(), select_map.instance);
+        Assert.Empty(Engine.errors);
+    }
 }
