@@ -940,12 +940,13 @@ public class player_s : MonoBehaviour
     /// </summary>
     private void wanhua_deskill()
     {
-        // Standing still for 150 physics steps (3 s at the default 50 Hz) grants +15% attack,
-        // lower shield multipliers and doubled recovery. Moving removes exactly what was added.
+        // For 万华 only, standing still for 150 physics steps (3 s at the default 50 Hz) grants
+        // +15% attack, lower shield multipliers and doubled recovery. Moving removes exactly what
+        // was added.
         if (this_rigidbody.velocity == Vector2.zero)
         {
             wanhua_deskill_timer += 1;
-            if (wanhua_deskill_timer == 150 && !wanhua_deskill_bool)
+            if (wanhua_deskill_timer == 150 && !wanhua_deskill_bool && this_player.player_type == player_types.wanhua)
             {
                 wanhua_deskill_bool = true;
                 arm.instance.this_zengyi.attack += 0.15f;

@@ -341,4 +341,19 @@ public class fight_tests : run_test
         Assert.Equal(before.wanhua_durability - 5, after.wanhua_durability);
         Assert.Equal(1, achievement_data.load_achievement()[8].now_progress);
     }
+
+    [Fact]
+    public void only_wanhua_gains_strength_by_standing_still()
+    {
+        foreach (int id in new[] { 1, 2 })
+        {
+            start_run(id, id == 1 ? arm_types.bow : arm_types.magic_plant);
+            Input.set_axes(1, 0);
+            commands.frames(5);
+            Input.set_axes(0, 0);
+            float attack = arm.instance.this_zengyi.attack;
+            commands.frames(160);
+            Assert.Equal(id == 2 ? attack + 0.15f : attack, arm.instance.this_zengyi.attack, 3);
+        }
+    }
 }

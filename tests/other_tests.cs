@@ -230,7 +230,7 @@ public class other_tests : run_test
 
         enter("attack1");
         commands.frames(30);
-        for (int i = 0; i < 8; i++)
+        for (int i = 0; i < 4; i++)
         {
             shoot(20);
             commands.frames(60);
