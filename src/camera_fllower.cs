@@ -238,11 +238,11 @@ public class camera_fllower : MonoBehaviour
     }
     /// <summary>
     /// Undoes weather modifiers only when weather_start applied them, which leaves weather_num at 0
-    /// or above.
+    /// or above; the scenes weather_start skips are skipped here too.
     /// </summary>
     public void reset_buff()
     {
-        if (SceneManager.GetActiveScene().name != "Home" && SceneManager.GetActiveScene().name != "iron_room" && SceneManager.GetActiveScene().name != "通关房")
+        if (!SceneManager.GetActiveScene().name.Contains("bug小屋") && SceneManager.GetActiveScene().name != "Home" && SceneManager.GetActiveScene().name != "iron_room" && SceneManager.GetActiveScene().name != "通关房" && !SceneManager.GetActiveScene().name.Contains("event_spider") && SceneManager.GetActiveScene().name != "nightmare_tomb_challenge")
             if (select_map.instance.weather_num >= 0)
                 weather_change_buff(1);
     }

@@ -92,4 +92,24 @@ public class map_tests : run_test
         Assert.Equal(0, GameObject.Find("map_manager").GetComponent<map_manager>().enemy_num);
         Assert.Equal(kills, player_s.instance.kill_ordinary_num);
     }
+
+    [Fact]
+    public void leaving_the_spider_event_room_undoes_no_weather_it_never_applied()
+    {
+        start_run(seed: 3);
+        Assert.Equal("event_spider", select_map.instance.now_event);
+        select_map.instance.now_weather = weather.dust_storm;
+        select_map.instance.weather_num = 2;
+        float speed = player_s.instance.this_zengyi.movespeed;
+        enter("event_spider");
+        Input.set_axes(0, player_s.instance.now_position.y < 0 ? 1 : -1);
+        commands.frames(80);
+        Input.set_axes(0, 0);
+        commands.frames(30);
+
+        Assert.StartsWith("attack", SceneManager.GetActiveScene().name);
+        // the corridor room's dust storm is the only change: speed down by a tenth
+        Assert.Equal(speed - 0.1f, player_s.instance.this_zengyi.movespeed, 3);
+        Assert.Equal(1, select_map.instance.weather_num);
+    }
 }
