@@ -572,21 +572,25 @@ public class map_manager : MonoBehaviour
                 s_skill.select_deskill_plane_display();
             }
             // In the tutorial the left door is always walled off. The boss room also walls off the
-            // right door, and these scenes do not check for neighbouring rooms.
+            // right door, and these scenes do not check for neighbouring rooms. A walled door's
+            // field is cleared, so door_destory_display does not wall it a second time.
             if (room_name == "first_player_boss_caoyuan")
             {
                 left_door_position = left_door.transform.position;
                 Instantiate(left_door.GetComponent<door>().Wall, left_door_position, Quaternion.identity);
                 Destroy(left_door);
+                left_door = null;
                 right_door_position = right_door.transform.position;
                 Instantiate(right_door.GetComponent<door>().Wall, right_door_position, Quaternion.identity);
                 Destroy(right_door);
+                right_door = null;
             }
             else
             {
                 left_door_position = left_door.transform.position;
                 Instantiate(left_door.GetComponent<door>().Wall, left_door_position, Quaternion.identity);
                 Destroy(left_door);
+                left_door = null;
             }
             if (room_name == "first_player_iron_caoyuan")
             {

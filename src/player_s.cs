@@ -629,14 +629,15 @@ public class player_s : MonoBehaviour
         display_now_no_point_porp_num();
         handle_wait_run(left_handle);
         handle_wait_run(right_handle);
-        // Expired buffs are removed during the loop. The element that shifts into slot i is not
-        // updated until the next step.
+        // Expired buffs are removed during the loop; i steps back so the element that shifts into
+        // slot i is still updated in this step.
         for (int i = 0; i < this_player.buff_list.Count; i++)
         {
             this_player.buff_list[i].buff_during(this_player);
             if (this_player.buff_list[i].now_time >= this_player.buff_list[i].during_time)
             {
                 this_player.buff_list.RemoveAt(i);
+                i--;
             }
         }
         // Paralysis or shackles freeze the body completely. Otherwise only rotation is locked.

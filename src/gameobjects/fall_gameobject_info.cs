@@ -97,9 +97,7 @@ namespace gameobjects
             for(int ii=0; ii < fall_gameobject_infos.Count; ii++)
             {
                 var ii1 = fall_gameobject_infos[ii];
-                // Contains rather than equality, so a room whose name contains the current scene
-                // name also matches.
-                if (ii1.room_name.Contains(room_name))
+                if (ii1.room_name == room_name)
                 {
                     if(ii1.type==1)
                     {
