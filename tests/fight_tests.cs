@@ -214,6 +214,33 @@ public class fight_tests : run_test
     }
 
     [Fact]
+    public void a_refreshed_slow_or_weakness_wears_off_to_the_stats_it_found_and_a_parasite_heals_the_other_side_every_second()
+    {
+        start_run();
+        enemy e = target(3, 8, 0);
+        float speed = p.this_zengyi.movespeed, attack = arm.instance.this_zengyi.attack;
+        buff.add_buff(p.this_player.buff_list, buff_type.slow, launcher_form.enemy);
+        buff.add_buff(p.this_player.buff_list, buff_type.unstrong, launcher_form.enemy);
+        // the slow refreshed at its tick 50, the weakness once its penalty is over
+        commands.frames(50);
+        buff.add_buff(p.this_player.buff_list, buff_type.slow, launcher_form.enemy);
+        commands.frames(110);
+        buff.add_buff(p.this_player.buff_list, buff_type.unstrong, launcher_form.enemy);
+        commands.frames(300);
+        Assert.Equal(speed, p.this_zengyi.movespeed, 3);
+        Assert.Equal(attack, arm.instance.this_zengyi.attack, 3);
+
+        e.this_enemy.hp = 1;
+        buff.add_buff(p.this_player.buff_list, buff_type.parasitic, launcher_form.enemy);
+        commands.frames(160);
+        Assert.Equal(1 + 3 * 3, e.this_enemy.hp, 3);
+        Object.Destroy(e.gameObject);
+        buff.add_buff(p.this_player.buff_list, buff_type.parasitic, launcher_form.enemy);
+        commands.frames(60);
+        Assert.Empty(UnityEngine.Engine.errors);
+    }
+
+    [Fact]
     public void the_grassland_thorns_hurt_who_stands_in_them_and_the_thorn_floor_slows()
     {
         start_run();
@@ -267,6 +294,9 @@ public class fight_tests : run_test
         Assert.Equal(life, p.this_player.hp);
         launcherclass.all_pain(GameObject.Find("player"), 20, elements.physical);
         Assert.Equal(life - 5 * shield.shield_find_element_num(p.this_player.shield_list, elements.physical), p.this_player.hp, 3);
+        // the spent gang air holds no debt: a hit straight after takes only its own damage
+        launcherclass.all_pain(GameObject.Find("player"), 5, elements.physical);
+        Assert.Equal(life - 10 * shield.shield_find_element_num(p.this_player.shield_list, elements.physical), p.this_player.hp, 3);
 
         enemy e = target(3, 5, 0);
         float hp = e.this_enemy.hp;
@@ -281,6 +311,23 @@ public class fight_tests : run_test
         commands.frames(500);
         press("player/Canvas/skill_button");
         Assert.Equal(2, Object.FindObjectsOfType<summon>().Length);
+    }
+
+    [Fact]
+    public void a_huodou_summon_holds_still_through_its_attack_and_then_moves_again()
+    {
+        start_run();
+        summon.summon_creat(3);
+        commands.frames(80);
+        huodou_summon h = (huodou_summon)Object.FindObjectOfType<summon>().this_summon;
+        Assert.True(h.can_move);
+        target(3, 5, 0);
+        h.attackspeed_time = h.attackspeed;
+        commands.frames(5);
+        Assert.True(h.creature_gameobject.GetComponent<Animator>().GetBool("attack"));
+        Assert.False(h.can_move);
+        commands.frames(40);
+        Assert.True(h.can_move);
     }
 
     [Fact]

@@ -172,8 +172,8 @@ namespace gameobjects
                         {
                             arm.instance.this_zengyi.attack -= 0.2f;
                         }
-                        // The restore fires at tick 150 although add_buff gives weakness a
-                        // 250-tick duration, so the last 100 ticks carry no penalty.
+                        // The restore fires at tick 150, where add_buff's duration ends, so a
+                        // refresh never restarts a window that is already restored.
                         if (now_time == 150)
                         {
                             arm.instance.this_zengyi.attack += 0.2f;
@@ -223,15 +223,15 @@ namespace gameobjects
                     {
                         launcherclass.all_pain(trager_object.creature_gameobject.transform.parent.gameObject, 3f, elements.wood);
                     }
-                    // Unlike the damage above, this heal runs every tick, not every 50, so 150
-                    // ticks heal the other side by 450.
-                    if (trager_object.GetType() == typeof(playerclass))
+                    // The heal goes with the damage above, every 50 ticks, so 150 ticks heal the
+                    // other side by 9.
+                    if (now_time % 50 == 0 && trager_object.GetType() == typeof(playerclass) && GameObject.FindGameObjectWithTag("Enemy") != null)
                     {
                         // Heals whichever object FindGameObjectWithTag returns for "Enemy", not a
-                        // particular attacker.
+                        // particular attacker; with no enemy left nobody is healed.
                         GameObject.FindGameObjectWithTag("Enemy").GetComponentInParent<enemy>().this_enemy.hp += 3;
                     }
-                    else if (trager_object is enemyclass)
+                    else if (now_time % 50 == 0 && trager_object is enemyclass)
                     {
                         player_s.instance.this_player.hp += 3;
                     }
@@ -355,10 +355,10 @@ namespace gameobjects
                 if (item.bufftype == bufftype)
                 {
                     // Refresh keeps the phase within the 50-tick period so the next periodic tick
-                    // is not skipped; e.g. now_time 120 becomes 20. It also restarts the
-                    // tick-1/tick-N stat windows, whose tick-1 step has already passed, so the
-                    // stat change is not applied twice.
-                    item.now_time = item.now_time % 50;
+                    // is not skipped; e.g. now_time 120 becomes 20, and 50 or 100 become 50, not
+                    // 0. It also restarts the tick-1/tick-N stat windows, whose tick-1 step has
+                    // already passed, so the stat change is not applied twice.
+                    item.now_time = item.now_time > 0 && item.now_time % 50 == 0 ? 50 : item.now_time % 50;
                     if (bufftype == buff_type.poison)
                     {
                         // Poison stack cap: base 15, +5 for weapon 61, +15 for weapon 72, +15 for
@@ -402,7 +402,7 @@ namespace gameobjects
                      buff_list.Add(new buff(buff_type.slow, 150));
                     break;
                 case buff_type.unstrong:
-                     buff_list.Add(new buff(buff_type.unstrong, 250));
+                     buff_list.Add(new buff(buff_type.unstrong, 150));
                     break;
                 case buff_type.palsy:
                      buff_list.Add(new buff(buff_type.palsy, 100));

@@ -72,9 +72,10 @@ namespace gameobjects
             // Each call adds a fixed 0.02, so timer and attackspeed_time track seconds only when
             // behaviour runs once per 0.02 s step.
             timer = timer + 0.02f;
-            // After about 1.33 s (4/3) of spawn animation, the summon plays "start" and begins
-            // moving.
-            if (can_move == false && timer > 4.0f / 3.0f)
+            // After about 1.33 s (4/3) of spawn animation, the summon plays "start" once and
+            // begins moving; later stops (an attack, the death animation) are left to their
+            // own code.
+            if (!creature_gameobject.GetComponent<Animator>().GetBool("start") && timer > 4.0f / 3.0f)
             {
                 creature_gameobject.GetComponent<Animator>().SetBool("start", true);
                 can_move = true;

@@ -513,7 +513,8 @@ namespace gameobjects
         /// Runs damage through the current hero's shield and returns what is left for hp. The
         /// gang_air_remove_attack bonus b makes the shield drain attack/(1+b). The overflow is
         /// scaled back up by (1+b), so damage past the shield is full strength. Example: b = 1,
-        /// gang_air = 5, attack 20: the shield drops to 5-10 = -5, and 5*2 = 10 is returned.
+        /// gang_air = 5, attack 20: the shield drops to 5-10 = -5, so 5*2 = 10 is returned and the
+        /// shield is left at 0.
         /// </summary>
         public static float gang_air_remove(float attack)
         {
@@ -522,10 +523,12 @@ namespace gameobjects
             if (attack <= 0)
                 return attack;
             this_player.gang_air -= attack / (1f+player_s.instance.this_zengyi.gang_air_remove_attack);
-            // gang_air can stay negative after this; nothing here clamps it back to zero.
+            // The overflow goes to hp, so the spent shield is left at zero, not carried as a debt
+            // into the next hit.
             if (this_player.gang_air < 0)
             {
                 attack = (-this_player.gang_air);
+                this_player.gang_air = 0;
             }
             else
             {
