@@ -139,6 +139,22 @@ public class enemy_tests : run_test
         Assert.True(dormant.is_active);
         Assert.True(zombie.this_enemy.creature_gameobject.GetComponent<Animator>().GetBool("start"));
         Assert.False(zombie.this_enemy.invincible);
+
+        // its poison skill holds it in place until the pool is down
+        zombie.transform.position = new Vector3(3, 0, 0);
+        zombie.this_enemy.skillcd_time = zombie.this_enemy.skillcd;
+        commands.frames(5);
+        Assert.True(zombie.this_enemy.creature_gameobject.GetComponent<Animator>().GetBool("poison_attack"));
+        Assert.Null(zombie.this_pathfinding.target);
+        commands.frames(40);
+        Assert.NotNull(zombie.this_pathfinding.target);
+
+        // a player who dies during the skill leaves it no error
+        zombie.this_enemy.skillcd_time = zombie.this_enemy.skillcd;
+        commands.frames(5);
+        gameobjects.launcherclass.all_pain(GameObject.Find("player"), 9999, gameobjects.elements.physical);
+        commands.frames(40);
+        Assert.DoesNotContain(Engine.errors, x => x.StackTrace.Contains("putongjiangshi"));
     }
 
     [Fact]
@@ -152,6 +168,30 @@ public class enemy_tests : run_test
         commands.frames(300);
 
         Assert.True(p.this_player.hp < p.this_player.maxhp);
+
+        // once the player is dead it stands on without error, and a bat's shot on its way is not fired
+        commands.spawn(23, 6, 0);
+        enemy bat = Object.FindObjectsOfType<enemy>().First(e => e.id == 23);
+        bat.this_enemy.attackspeed_time = bat.this_enemy.attackspeed;
+        commands.frames(2);
+        gameobjects.launcherclass.all_pain(GameObject.Find("player"), 9999, gameobjects.elements.physical);
+        commands.frames(30);
+        Assert.Null(GameObject.Find("player"));
+        Assert.DoesNotContain(Engine.errors, x => x.StackTrace.Contains("shuyao") || x.StackTrace.Contains("lvyifuyao"));
+    }
+
+    [Fact]
+    public void the_thorn_messenger_stands_still_through_its_teleport_skill()
+    {
+        start_run();
+        enemy boss = alone(15, 0, 8);
+        commands.frames(80);
+        Assert.False(boss.this_enemy.invincible);
+        boss.this_enemy.skillcd_time = boss.this_enemy.skillcd;
+        commands.frames(2);
+        Vector3 at = boss.transform.position;
+        commands.frames(100);
+        Assert.Equal(at, boss.transform.position);
     }
 
     [Fact]

@@ -398,9 +398,9 @@ namespace gameobjects
 
                 }
                 float player_angle = UnityEngine.Vector2.Angle(direction, Vector2.right);
-                // The sign test compares the fixed target with each new launcher's spawn point. If
-                // the enemy moves across the target's height, the sign can flip between shots.
-                if (player_position.y < launcher_gameobject.transform.position.y)
+                // The sign is read from the direction fixed at the first shot, so every shot of
+                // the burst flies the same way even if the enemy moves across the target's height.
+                if (direction.y < 0)
                 {
                     player_angle = -player_angle;
                 }

@@ -67,8 +67,7 @@ namespace gameobjects
                     attackspeed_time = 0;
 
                 }
-                // When the player is in range this timer advances twice per call, so the skill
-                // fires every 5 s instead of every 10 s.
+                // In range the timer advances here, once per call, so the skill fires every 10 s.
                 skillcd_time += 0.02f;
                 if (skillcd_time > skillcd && player != null)
                 {
@@ -77,14 +76,17 @@ namespace gameobjects
                     to_skill(this_gameobject.GetComponent<enemy>());
                 }
             }
-
-            // Advances even with no player, so recovery continues when the player is out of range.
-            skillcd_time += 0.02f;
-            if (skillcd_time > skillcd)
+            else
             {
+                // Advances even with no player, so recovery continues when the player is out of
+                // range.
+                skillcd_time += 0.02f;
+                if (skillcd_time > skillcd)
+                {
 
-                skillcd_time = 0;
-                to_skill(this_gameobject.GetComponent<enemy>());
+                    skillcd_time = 0;
+                    to_skill(this_gameobject.GetComponent<enemy>());
+                }
             }
             if (!bool_shackles)
             {

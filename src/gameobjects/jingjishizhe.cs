@@ -73,9 +73,9 @@ namespace gameobjects
                 invincible = true;
             }
             else if (during_time >= 1.25f && during_time <= 1.3f) {
-                // This only changes the local copy and is never written back to the animator, so
-                // the release below runs only on the call that lands between 1.25 and 1.3.
-                during_time = 2;
+                // Written back past the window, so the release runs once and later calls leave the
+                // constraints to the skill.
+                creature_gameobject.GetComponent<Animator>().SetFloat("during_time", 2);
                 invincible = false;
                 this_gameobject.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
             }

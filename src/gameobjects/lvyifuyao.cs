@@ -69,8 +69,9 @@ namespace gameobjects
         private IEnumerator longattack(GameObject this_gameobject, GameObject launcher_object, GameObject player, enemyzengyi this_enemyzengyi)
         {
             yield return new WaitForSeconds(0.41666666f); // 因为射击僵直时间和攻速相同，看着有点奇怪，就提前一点射
-            // The shot is aimed along +x and its rotation is forced to zero, whichever way the
-            // player is.
+            if (player == null) yield break; // 主角已死，不再射击
+            // The (1, 0, 0) is the spawn offset, mirrored to the side the bat faces; the shot is
+            // aimed at the player, and only its sprite's rotation is forced to zero.
             ordinary_attack(this_gameobject, launcher_object, player,
                 this_enemyzengyi, new Vector3(1, 0, 0)).transform.eulerAngles = new Vector3(0, 0, 0);
         }

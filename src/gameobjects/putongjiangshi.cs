@@ -74,8 +74,8 @@ namespace gameobjects
             {
                 creature_gameobject.GetComponent<Animator>().speed = 1;
                 // Chasing starts only after the animator's "start" flag is set, so the wake-up
-                // animation finishes first.
-                if (player != null && creature_gameobject.GetComponent<Animator>().GetBool("start"))
+                // animation finishes first, and waits while the poison skill plays.
+                if (player != null && creature_gameobject.GetComponent<Animator>().GetBool("start") && !creature_gameobject.GetComponent<Animator>().GetBool("poison_attack"))
                 {
                     this_gameobject.GetComponent<enemy>().this_pathfinding.target = player.transform;
                 }
@@ -112,6 +112,7 @@ namespace gameobjects
         private IEnumerator IE_poison_attack(enemy this_enemy)
         {
             yield return new WaitForSeconds(0.666666666f);
+            if (GameObject.Find("player") == null) yield break; // 主角已死，不再放毒
             // The target is restored by looking up the object named "player", not the player
             // passed to behaviour.
             this_enemy.this_pathfinding.target = GameObject.Find("player").transform;

@@ -74,8 +74,8 @@ namespace gameobjects
                         can_use_skill = true;
                     }
                 }
-                // Same spawn hardening as the boss, but shorter, 0.6 seconds, and with the same
-                // local-only reset of during_time.
+                // Same spawn hardening as the boss, but shorter, 0.6 seconds; the release writes
+                // during_time past the window, so it runs once.
                 float during_time = creature_gameobject.GetComponent<Animator>().GetFloat("during_time");
                 if (during_time < 0.6f)
                 {
@@ -85,15 +85,16 @@ namespace gameobjects
                 }
                 else if (during_time >= 0.6f && during_time <= 0.7f)
                 {
-                    during_time = 2;
+                    creature_gameobject.GetComponent<Animator>().SetFloat("during_time", 2);
                     invincible = false;
                     this_gameobject.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
                 }
 
                 //判断是否需要触发特定攻击效果
-                Vector2 view_player = new Vector2(this_gameobject.transform.position.x - player.transform.position.x, this_gameobject.transform.position.y - player.transform.position.y);
+                Vector2 view_player = player == null ? Vector2.zero : new Vector2(this_gameobject.transform.position.x - player.transform.position.x, this_gameobject.transform.position.y - player.transform.position.y);
                 // Close strike box: player 0 to 5 units below and within 2.5 units sideways. Being
-                // armed takes priority over the skill.
+                // armed takes priority over the skill. With no player the offset stays zero, which
+                // is in neither box.
                 if (view_player.y>0&& view_player.y<5& view_player.x>-2.5f&& view_player.x<2.5f&& can_near_attack)
                 {
                     this_gameobject.GetComponent<enemy>().StartCoroutine(this_gameobject.GetComponent<enemy>().enemy_attack_animation());
