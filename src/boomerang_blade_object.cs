@@ -186,9 +186,8 @@ public class boomerang_blade_object : MonoBehaviour
             boomerang_blade_about_arm_right4_times++;
             int attack_time = 25;
             // The interval in ticks shrinks with attack speed: a 0.2 bonus gives 25 - 5 = 20. A
-            // bonus of 1 or more gives 0 or a negative value, and % 0 throws a
-            // DivideByZeroException.
-            attack_time = 25 - (int)(25 * (arm_script.this_zengyi.attackspeed));
+            // bonus near 1 or more would give 0 or less, so the interval stays at least 1 tick.
+            attack_time = Mathf.Max(1, 25 - (int)(25 * (arm_script.this_zengyi.attackspeed)));
             if (boomerang_blade_about_arm_right4_times % attack_time == 0)
             {
                 float all_angle = transform.eulerAngles.z;
@@ -292,6 +291,9 @@ public class boomerang_blade_object : MonoBehaviour
             // is caught, so each enemy takes at most one such hit a throw from this path.
             if (r_enemyclass.invincible || collision.GetComponentInParent<enemy>().deboomerang_blade_attack)
             { return; }
+            // Each hit works on its own copy of the throw's attack, so the bonuses, near-hit cuts,
+            // crits and shields of one hit don't carry over into the next.
+            float hit_attack = attack;
 
             if (skill.instance.select_deskills.Contains(70))
             {
@@ -300,19 +302,17 @@ public class boomerang_blade_object : MonoBehaviour
                 int boli_num = (play_s_script.kill_power - play_s_script.kill_power % 10) / 10;
                 if (boli_num > 10)
                 { boli_num = 10; }
-                // attack is a field and is multiplied in place, so bonuses, near-hit cuts and
-                // crits compound across successive hits during the blade's life.
-                attack *= 1 + 0.08f * boli_num;
+                hit_attack *= 1 + 0.08f * boli_num;
             }
             if (is_near_attack)
             {
                 if (skill.instance.select_deskills.Contains(66))
                 {
-                    attack *= 0.6f;
+                    hit_attack *= 0.6f;
                 }
                 else
                 {
-                    attack *= 0.5f;
+                    hit_attack *= 0.5f;
                 }
 
             }
@@ -322,12 +322,12 @@ public class boomerang_blade_object : MonoBehaviour
             }
             if (arm_script.crit_probability != 0 && r_armclass.element == gameobjects.elements.physical && UnityEngine.Random.Range(0f, 1f) < arm_script.crit_probability)
             {
-                attack *= arm_script.crit;
+                hit_attack *= arm_script.crit;
             }
 
             //护盾判断
-            attack = gameobjects.shield.shield_removeattack(r_enemyclass.shield_list, attack, r_armclass.element, gameobjects.launcher_form.player); //护盾判断，返回护盾抵消后的伤害.
-            r_enemyclass.hp -= attack;
+            hit_attack = gameobjects.shield.shield_removeattack(r_enemyclass.shield_list, hit_attack, r_armclass.element, gameobjects.launcher_form.player); //护盾判断，返回护盾抵消后的伤害.
+            r_enemyclass.hp -= hit_attack;
             if (r_enemyclass.hp <= 0)
             {
 
@@ -437,10 +437,10 @@ public class boomerang_blade_object : MonoBehaviour
             }
 
             // get_blood heals by a fraction of the final damage; zero or negative gives no heal.
-            if (attack * (arm.instance.this_zengyi.get_blood) > 0)
+            if (hit_attack * (arm.instance.this_zengyi.get_blood) > 0)
             {
-                player_s.instance.this_player.hp += attack * (arm.instance.this_zengyi.get_blood);
-                launcher.pain_UI(GameObject.Find("player"), -attack * (arm.instance.this_zengyi.get_blood), gameobjects.elements.wood);
+                player_s.instance.this_player.hp += hit_attack * (arm.instance.this_zengyi.get_blood);
+                launcher.pain_UI(GameObject.Find("player"), -hit_attack * (arm.instance.this_zengyi.get_blood), gameobjects.elements.wood);
             }
 
             int poison = r_armclass.poison + arm_script.this_zengyi.poison;
@@ -486,8 +486,8 @@ public class boomerang_blade_object : MonoBehaviour
                 gameobjects.buff.add_buff(r_enemyclass.buff_list, gameobjects.buff_type.bleed, gameobjects.launcher_form.player);
             }
             
-            gameobjects.my_create_function.element_buff_detection(collision.gameObject, attack, r_armclass.element, 0.2f);
-            launcher.pain_UI(r_enemyclass.creature_gameobject, attack, r_armclass.element);
+            gameobjects.my_create_function.element_buff_detection(collision.gameObject, hit_attack, r_armclass.element, 0.2f);
+            launcher.pain_UI(r_enemyclass.creature_gameobject, hit_attack, r_armclass.element);
             gameobjects.launcherclass.extra_pain(r_enemyclass.creature_gameobject, play_s_script.this_extra_attack, gameobjects.launcher_form.player);
 
             // Enemy id 16 and bosses are never knocked back.

@@ -140,6 +140,35 @@ public class fight_tests : run_test
     }
 
     [Fact]
+    public void a_boomerang_throw_hits_each_enemy_it_passes_alike_and_talent_69_flies_at_any_attack_speed()
+    {
+        start_run(6, arm_types.boomerang_blade);
+        enemy near = target(3, 5, 0);
+        commands.spawn(3, 8, 0);
+        enemy far = System.Array.Find(Object.FindObjectsOfType<enemy>(), e => e != near);
+        far.GetComponent<Pathfinding.AIPath>().maxSpeed = 0;
+        boomerang_blade_object blade = Object.FindObjectOfType<boomerang_blade_object>();
+        // talent 70 with 10 kill power: each hit x1.08; the blade pierces (a knocked back enemy is met twice)
+        skill.instance.select_deskills.Add(70);
+        p.kill_power = 10;
+        arm.instance.this_zengyi.through_num = 3;
+        float near_hp = near.this_enemy.hp, far_hp = far.this_enemy.hp;
+        shoot(2);
+        for (int i = 0; i < 300 && (blade.boomerang_blade_is_fly || i == 0); i++) commands.frames(1);
+        Assert.True(near_hp - near.this_enemy.hp > 0);
+        Assert.Equal(near_hp - near.this_enemy.hp, far_hp - far.this_enemy.hp, 3);
+
+        // talent 69: the flying blade shoots every 25 ticks less the attack speed bonus's share, at least every tick
+        skill.instance.select_deskills.Add(69);
+        arm.instance.this_zengyi.attackspeed = 1;
+        int errors = UnityEngine.Engine.errors.Count;
+        shoot(2);
+        commands.frames(10);
+        Assert.Equal(errors, UnityEngine.Engine.errors.Count);
+        Assert.True(blade.transform.position.x > 2);
+    }
+
+    [Fact]
     public void the_iron_rooms_three_talent_rounds_apply_what_is_chosen_and_the_owned_ones_can_be_viewed()
     {
         start_run();
