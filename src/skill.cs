@@ -97,8 +97,8 @@ public class skill : MonoBehaviour
     {
         UI_lifepower();
         // The dash reads the key here in Update, because GetKeyDown is true for only one rendered
-        // frame and FixedUpdate could miss it.
-        if (Input.GetKeyDown(KeyCode.Space) && player_s.instance.this_player.player_type == gameobjects.player_types.kui)
+        // frame and FixedUpdate could miss it. Like the dash button, the key waits for the cooldown.
+        if (Input.GetKeyDown(KeyCode.Space) && player_s.instance.this_player.player_type == gameobjects.player_types.kui && kui_miss_timer == -1)
         {
             kui_miss_skill();
         }

@@ -16,6 +16,7 @@ public class summon : MonoBehaviour
     public gameobjects.summonzengyi this_summon_zengyi = new gameobjects.summonzengyi();
     public Vector3 start_localscale;
     public float life_time = 0;
+    bool is_dead;
 
     [Header("移动")]
     Vector2 move_rotate;
@@ -69,7 +70,7 @@ public class summon : MonoBehaviour
     private void OnDestroy()
     {
         // Removal by timer or scene change also decrements the count and grants the heal; a death
-        // from dead(0) triggers OnDestroy too, so both paths run remove_summon_num.
+        // from dead(0) triggers OnDestroy too, and is_dead keeps it from counting twice.
         dead(1);
     }
 
@@ -172,8 +173,8 @@ public class summon : MonoBehaviour
         life_time += 0.02f;
 
         // The final 4/3 seconds of life play the death animation and stop movement; this uses the
-        // same lifetime formula as Destroy but without the flat bonus.
-        if(this_summon.id == 3 && this_summon.life_time * (1f + this_summon_zengyi.lifetime) - life_time < 4f/3f)
+        // same lifetime formula as Destroy.
+        if(this_summon.id == 3 && this_summon.life_time * (1f + this_summon_zengyi.lifetime) + this_summon_zengyi.lifetime_value - life_time < 4f/3f)
         {
             this_summon.creature_gameobject.GetComponent<Animator>().SetBool("dead", true);
             ((gameobjects.huodou_summon)this_summon).can_move = false;
@@ -182,9 +183,11 @@ public class summon : MonoBehaviour
     
     void dead(int value)//0普通死亡 1删除死亡
     {
-        // && binds tighter than ||, so this reads (normal death with hp below 0.1) or deletion.
-        if(value == 0 && this_summon.hp < 0.1f || value == 1)
+        // && binds tighter than ||, so this reads (normal death with hp below 0.1) or deletion,
+        // and only the first of them counts.
+        if(!is_dead && (value == 0 && this_summon.hp < 0.1f || value == 1))
         {
+            is_dead = true;
             remove_summon_num();
             if(player_s.instance.id == 7 && skill.instance.select_deskills.Contains(163))//生命回光
             {

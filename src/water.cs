@@ -210,7 +210,7 @@ public class water : MonoBehaviour
                 {
                     if (skill.instance.select_deskills.Contains(153) == true)
                     {
-                        this_player_s.this_zengyi.maxhp -= (this_player_s.this_player.maxhp + this_player_s.this_zengyi.maxhp * this_player_s.this_player.maxhp + this_player_s.this_zengyi.maxhp_value) * 0.2f;
+                        this_player_s.this_zengyi.maxhp_value -= (this_player_s.this_player.maxhp + this_player_s.this_zengyi.maxhp * this_player_s.this_player.maxhp + this_player_s.this_zengyi.maxhp_value) * 0.2f;
                         arm.instance.this_zengyi.attack += 0.15f;
                     }
                     if (skill.instance.select_deskills.Contains(154) == true)

@@ -370,6 +370,10 @@ public class fight_tests : run_test
         commands.frames(20);
         Assert.False(p.this_player.invincible);
         Assert.True(Vector3.Distance(from, p.transform.position) > 3);
+        // the dash cools down 4 s: Space again before then does nothing
+        Input.press(KeyCode.Space);
+        commands.frames(2);
+        Assert.False(p.this_player.invincible);
 
         start_run(2, arm_types.magic_plant);
         enemy e = target(3, 5, 0);
@@ -379,6 +383,33 @@ public class fight_tests : run_test
         Assert.Equal(70, skill.instance.wanhua_lifepower);
         Assert.Equal(hp - 10, e.this_enemy.hp, 3);
         Assert.False(skill.instance.skill_button.enabled);
+    }
+
+    [Fact]
+    public void kuis_skill_kill_with_talents_153_155_163_costs_a_fifth_of_max_life_and_its_huodou_lives_its_bonus_and_heals_once()
+    {
+        start_run(7, arm_types.fast_sword);
+        enemy e = target(3, 2, 0);
+        e.this_enemy.hp = 10;
+        skill.instance.select_deskills.AddRange(new[] { 153, 155, 163 });
+        p.player_summonzengyi.lifetime_value = 5;
+        float max_life = p.this_player.maxhp * (1 + p.this_zengyi.maxhp) + p.this_zengyi.maxhp_value;
+        int huodous = huodou_summon.summon_num;
+        press("player/Canvas/skill_button");
+        commands.frames(40);
+        Assert.Equal(max_life * 0.8f, p.this_player.maxhp * (1 + p.this_zengyi.maxhp) + p.this_zengyi.maxhp_value, 3);
+
+        // huodou lives 40 s and the bonus 5 more; its last 4/3 s play its death
+        summon huodou = Object.FindObjectOfType<summon>();
+        Assert.Equal(huodous + 1, huodou_summon.summon_num);
+        huodou.life_time = 39;
+        commands.frames(2);
+        Assert.False(huodou.this_summon.creature_gameobject.GetComponent<Animator>().GetBool("dead"));
+        p.this_player.hp = 50;
+        huodou.this_summon.hp = 0;
+        commands.frames(3);
+        Assert.Equal(huodous, huodou_summon.summon_num);
+        Assert.Equal(55, p.this_player.hp, 3);
     }
 
     [Fact]
