@@ -19,6 +19,7 @@ public class water : MonoBehaviour
 
     [Header("特殊发射物")]
     public GameObject ice_box_break_launcher;//冰川冰箱发射碎片
+    private bool ice_box_broken = false;
 
     [Header("冰川碎冰陷阱参数")]
     public GameObject ice_trap_create_gameobject;
@@ -137,9 +138,11 @@ public class water : MonoBehaviour
         {
             if ((collision.CompareTag("arm_ob") || collision.CompareTag("launcher") || collision.CompareTag("player_near_arm")))
             {
-                // Shards carry id 999, so one box's shards cannot break other ice boxes.
-                if (!collision.gameObject.GetComponent<launcher>() || (collision.gameObject.GetComponent<launcher>() && collision.gameObject.GetComponent<launcher>().this_launcher.id != 999))
+                // Shards carry id 999, so one box's shards cannot break other ice boxes. A box
+                // breaks once; later hits in its last second do nothing.
+                if (!ice_box_broken && (!collision.gameObject.GetComponent<launcher>() || (collision.gameObject.GetComponent<launcher>() && collision.gameObject.GetComponent<launcher>().this_launcher.id != 999)))
                 {
+                    ice_box_broken = true;
                     this_animator.speed = 1f;
                     InvokeRepeating("color_a_remove", 0.02f, 0.02f);
                     for (int i = 0; i < 6; i++)

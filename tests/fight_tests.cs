@@ -314,6 +314,29 @@ public class fight_tests : run_test
     }
 
     [Fact]
+    public void the_glacier_ice_box_breaks_into_six_shards_once_however_often_it_is_shot()
+    {
+        start_run(5, arm_types.magic_stone, seed: 17);
+        enter("attack1_bingchuan");
+        foreach (enemy e in Object.FindObjectsOfType<enemy>()) Object.Destroy(e.gameObject);
+        GameObject box = GameObject.Find("冰箱");
+        // the player faces left: the stones fly into the box, several within its last second
+        GameObject.Find("player").transform.position = box.transform.position + new Vector3(3, 0, 0);
+        commands.frames(2);
+        HashSet<launcher> shards = new HashSet<launcher>();
+        Input.set_mouse(960, 540, true);
+        commands.click("player/attack_button", "OnPointerDown", null);
+        for (int i = 0; i < 40; i++)
+        {
+            commands.frames(1);
+            shards.UnionWith(System.Array.FindAll(Object.FindObjectsOfType<launcher>(), l => l.this_launcher.id == 999));
+        }
+        Input.set_mouse(960, 540, false);
+        commands.click("player/attack_button", "OnPointerUp", null);
+        Assert.Equal(6, shards.Count);
+    }
+
+    [Fact]
     public void shenjis_gang_air_takes_hits_first_and_the_summoned_stones_shoot_until_the_cooldown_ends()
     {
         start_run(5, arm_types.magic_stone);
