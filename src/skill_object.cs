@@ -124,12 +124,12 @@ public class skill_object : MonoBehaviour
                     }
 
                     int min_index = 0;
-                    // min_distance starts at 0 and distances are never negative, so the test never
-                    // passes and min_index stays 0: the new axe aims at the first enemy found.
-                    float min_distance = 0;
+                    // The new axe aims at the enemy nearest the killed one, other than the killed
+                    // one itself; with no other enemy it aims at index 0.
+                    float min_distance = float.MaxValue;
                     for (int i = 0; i < enemys.Length; i++)
                     {
-                        if (Vector2.Distance(collision.gameObject.transform.position, enemys[i].GetComponentInParent<enemy>().transform.position) < min_distance)
+                        if (enemys[i].GetComponentInParent<enemy>() != collision.gameObject.GetComponentInParent<enemy>() && Vector2.Distance(collision.gameObject.transform.position, enemys[i].GetComponentInParent<enemy>().transform.position) < min_distance)
                         {
                             min_distance = Vector2.Distance(collision.gameObject.transform.position, enemys[i].GetComponentInParent<enemy>().transform.position);
                             min_index = i;

@@ -314,6 +314,28 @@ public class fight_tests : run_test
     }
 
     [Fact]
+    public void with_talent_34_an_axe_skill_kill_throws_a_new_axe_at_the_enemy_nearest_the_killed_one()
+    {
+        start_run(4, arm_types.axe);
+        target(3, 3, -8);
+        commands.spawn(3, 3, 0);
+        commands.spawn(3, 3, 4);
+        enemy killed = null;
+        foreach (enemy e in Object.FindObjectsOfType<enemy>())
+        {
+            e.GetComponent<Pathfinding.AIPath>().maxSpeed = 0;
+            if (Mathf.Abs(e.transform.position.y) < 1) killed = e;
+        }
+        killed.this_enemy.hp = 10;
+        skill.instance.select_deskills.Add(34);
+        press("player/Canvas/skill_button");
+        commands.frames(20);
+        Assert.True(killed == null);
+        // the one 4 above, not the one 8 below
+        Assert.Contains(Object.FindObjectsOfType<skill_object>(), a => a.id == 4 && Mathf.Abs(a.transform.eulerAngles.z - 90) < 1);
+    }
+
+    [Fact]
     public void the_glacier_ice_box_breaks_into_six_shards_once_however_often_it_is_shot()
     {
         start_run(5, arm_types.magic_stone, seed: 17);
