@@ -371,15 +371,15 @@ public class arm_object:ScriptableObject
                         for (int i = 0; i < 2; i++)
                         {
                             // These shots go through magic_plant_attack, so each one plays the
-                            // sound again, can use up fire charges, and takes the aim from input,
-                            // not from the stored direction.
+                            // sound again and can use up fire charges; the aim it reads from input
+                            // (none once the stick is let go) is replaced by the charged shot's.
                             var list = magic_plant_attack(this_armobject, launcher_create_point, this_zengyi, handle,
                                 crit, crit_probability, 1);
                             float fff =UnityEngine.Random.Range(-30f,30f);
                         list[0].GetComponent<launcher>().this_launcher.direction =
-                            gameobjects.my_create_function.vector_rotate(list[0].GetComponent<launcher>().this_launcher.direction,
+                            gameobjects.my_create_function.vector_rotate(launch_script.this_launcher.direction,
                                 fff);
-                        list[0].transform.eulerAngles = new Vector3(0,0, list[0].transform.eulerAngles.z + fff);
+                        list[0].transform.eulerAngles = new Vector3(0,0, angle + fff);
                         list[0].GetComponent<launcher>().this_launcher.attack =
                             launch_script.this_launcher.attack;
                         list[0].GetComponent<launcher>().this_launcher.speed =

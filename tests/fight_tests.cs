@@ -83,6 +83,30 @@ public class fight_tests : run_test
         }
     }
 
+    [Fact]
+    public void on_android_a_full_charge_of_the_bow_with_passive_19_sends_its_two_extra_arrows_the_stick_aimed_way()
+    {
+        Application.platform = RuntimePlatform.Android;
+        try
+        {
+            start_run(1, arm_types.bow);
+            p.auto_aim_toggle.isOn = false;
+            bag.add_item_to_bag(p.de_prop_bag.bag_item, 1, p.de_props[19]);
+            p.right_handle.input = new Vector2(0, 1);
+            commands.frames(130);
+            p.right_handle.input = Vector2.zero;
+            commands.frames(2);
+            launcher[] arrows = Object.FindObjectsOfType<launcher>();
+            Assert.Equal(3, arrows.Length);
+            // up, each extra one turned at most 30 degrees
+            Assert.All(arrows, a => Assert.True(a.this_launcher.direction.normalized.y > 0.86f));
+        }
+        finally
+        {
+            Application.platform = RuntimePlatform.WindowsPlayer;
+        }
+    }
+
     [Theory]
     [InlineData(1, arm_types.bow, 10f)]
     [InlineData(2, arm_types.magic_plant, 7f)]
