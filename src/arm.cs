@@ -442,7 +442,7 @@ public class arm : MonoBehaviour
         {
             if (play_s_script.right_handle.enabled & is_device)
             {
-                if (attackspeed_time > this_armobject.attackspeed)
+                if (attackspeed_time > this_armobject.attackspeed - this_zengyi.attackspeed * this_armobject.attackspeed)
                 {
                     bool was_attacking = magic_start_attack;
                     magic_start_attack = true;

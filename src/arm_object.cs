@@ -117,14 +117,14 @@ public class arm_object:ScriptableObject
                 this_plant_launcher_script.this_launcher.direction = gameobjects.my_create_function.vector_rotate(new Vector2(1, 0), angle);
                 if (i % 2 == 1)
                 {
-                    // Even count, odd i: i=1 gives +0.32, i=3 gives 2*0.64+0.32=1.6, which keeps
+                    // Even count, odd i: i=1 gives +0.32, i=3 gives 2*0.64-0.32=0.96, which keeps
                     // the pair centred around the aim line.
-                    this_plant_launcher.transform.Translate(0f, (i + 1) / 2 * (i == 1 ? 0.32f : 0.64f) +(i == 1?0:1)*0.32f, 0f, Space.Self);
+                    this_plant_launcher.transform.Translate(0f, (i + 1) / 2 * 0.64f - 0.32f, 0f, Space.Self);
                 }
                 else
                 {
-                    // Even count, even i: i=2 gives -0.32, i=4 gives -(2*0.64)-0.32=-1.6.
-                    this_plant_launcher.transform.Translate(0f, -(i / 2 * (i == 2 ? 0.32f : 0.64f)) - (i == 2 ? 0 : 1) * 0.32f, 0, Space.Self);
+                    // Even count, even i: i=2 gives -0.32, i=4 gives -(2*0.64)+0.32=-0.96.
+                    this_plant_launcher.transform.Translate(0f, -(i / 2 * 0.64f) + 0.32f, 0, Space.Self);
                 }
             }
 

@@ -13,6 +13,10 @@ public class water : MonoBehaviour
     /// until they have left all patches.
     /// </summary>
     public static int ground_thorn_num = 0;
+    /// <summary>
+    /// Static in the same way: the slowing patches the player stands in.
+    /// </summary>
+    public static int jingjidimian_num = 0;
     public special_map_tag this_special_map_tag;
     [HideInInspector]
     public float this_bomb_attack = 0f;
@@ -80,7 +84,8 @@ public class water : MonoBehaviour
             if (collision.CompareTag("Player"))
             {
                 // The flag keeps the slow and shield shift from stacking when several slowing
-                // patches overlap.
+                // patches overlap; they go when the last patch is left.
+                jingjidimian_num++;
                 if (!player_s.instance.jingjidimian_slow) 
                 {
                     player_s.instance.jingjidimian_slow = true;
@@ -311,7 +316,8 @@ public class water : MonoBehaviour
         {
             if (collision.CompareTag("Player"))
             {
-                if (player_s.instance.jingjidimian_slow)
+                jingjidimian_num--;
+                if (player_s.instance.jingjidimian_slow && jingjidimian_num == 0)
                 {
                     player_s.instance.jingjidimian_slow = false;
                     player_s.instance.this_zengyi.movespeed += 0.5f;
