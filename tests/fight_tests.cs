@@ -59,23 +59,13 @@ public class fight_tests : run_test
         Assert.True(above.this_enemy.hp < hp);
     }
 
-    [Fact]
-    public void on_android_the_left_stick_moves_and_the_right_stick_aims_and_fires()
+    /// <summary>Runs the steps as on Android (the on-screen sticks), then back to Windows.</summary>
+    static void on_android(System.Action steps)
     {
         Application.platform = RuntimePlatform.Android;
         try
         {
-            start_run(3, arm_types.shenji_crossbow);
-            p.auto_aim_toggle.isOn = false;
-            enemy right = target(3, 5, 0);
-            float hp = right.this_enemy.hp;
-            p.left_handle.input = new Vector2(0, 1);
-            p.right_handle.input = new Vector2(1, 0);
-            commands.frames(10);
-            p.left_handle.input = p.right_handle.input = Vector2.zero;
-            commands.frames(40);
-            Assert.True(p.transform.position.y > 2);
-            Assert.True(right.this_enemy.hp < hp);
+            steps();
         }
         finally
         {
@@ -84,28 +74,36 @@ public class fight_tests : run_test
     }
 
     [Fact]
-    public void on_android_a_full_charge_of_the_bow_with_passive_19_sends_its_two_extra_arrows_the_stick_aimed_way()
+    public void on_android_the_left_stick_moves_and_the_right_stick_aims_and_fires() => on_android(() =>
     {
-        Application.platform = RuntimePlatform.Android;
-        try
-        {
-            start_run(1, arm_types.bow);
-            p.auto_aim_toggle.isOn = false;
-            bag.add_item_to_bag(p.de_prop_bag.bag_item, 1, p.de_props[19]);
-            p.right_handle.input = new Vector2(0, 1);
-            commands.frames(130);
-            p.right_handle.input = Vector2.zero;
-            commands.frames(2);
-            launcher[] arrows = Object.FindObjectsOfType<launcher>();
-            Assert.Equal(3, arrows.Length);
-            // up, each extra one turned at most 30 degrees
-            Assert.All(arrows, a => Assert.True(a.this_launcher.direction.normalized.y > 0.86f));
-        }
-        finally
-        {
-            Application.platform = RuntimePlatform.WindowsPlayer;
-        }
-    }
+        start_run(3, arm_types.shenji_crossbow);
+        p.auto_aim_toggle.isOn = false;
+        enemy right = target(3, 5, 0);
+        float hp = right.this_enemy.hp;
+        p.left_handle.input = new Vector2(0, 1);
+        p.right_handle.input = new Vector2(1, 0);
+        commands.frames(10);
+        p.left_handle.input = p.right_handle.input = Vector2.zero;
+        commands.frames(40);
+        Assert.True(p.transform.position.y > 2);
+        Assert.True(right.this_enemy.hp < hp);
+    });
+
+    [Fact]
+    public void on_android_a_full_charge_of_the_bow_with_passive_19_sends_its_two_extra_arrows_the_stick_aimed_way() => on_android(() =>
+    {
+        start_run(1, arm_types.bow);
+        p.auto_aim_toggle.isOn = false;
+        bag.add_item_to_bag(p.de_prop_bag.bag_item, 1, p.de_props[19]);
+        p.right_handle.input = new Vector2(0, 1);
+        commands.frames(130);
+        p.right_handle.input = Vector2.zero;
+        commands.frames(2);
+        launcher[] arrows = Object.FindObjectsOfType<launcher>();
+        Assert.Equal(3, arrows.Length);
+        // up, each extra one turned at most 30 degrees
+        Assert.All(arrows, a => Assert.True(a.this_launcher.direction.normalized.y > 0.86f));
+    });
 
     [Theory]
     [InlineData(1, arm_types.bow, 10f)]
