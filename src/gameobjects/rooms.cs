@@ -34,11 +34,11 @@ namespace gameobjects
             tips = false;
         }
 
-        public static bool exist_room(List<rooms> list_rooms, Vector2Int ss)
+        public static bool exist_room(List<rooms> list_rooms, Vector2Int position)
         {
             foreach (var room in list_rooms)
             {
-                if (room.position == ss)
+                if (room.position == position)
                 {
                     
                     return true;
@@ -95,12 +95,12 @@ namespace gameobjects
         /// <summary>
         /// An unknown position reads as no enemies.
         /// </summary>
-        public static bool room_haveenemy(List<rooms> list_rooms, Vector2Int ss)
+        public static bool room_haveenemy(List<rooms> list_rooms, Vector2Int position)
         {
             bool have = false;
             foreach (var room in list_rooms)
             {
-                if (room.position == ss)
+                if (room.position == position)
                 {
                     have = room.have_enemy;
                     break;
@@ -114,12 +114,12 @@ namespace gameobjects
         /// If nothing matches, it returns a fresh untagged room at (0,0), so the name checks in
         /// get_room_sprite never meet null.
         /// </summary>
-        public static rooms find_room(List<rooms> list_rooms, Vector2Int ss)
+        public static rooms find_room(List<rooms> list_rooms, Vector2Int position)
         {
             rooms result = new rooms(new Vector2Int(0, 0));
             foreach (var room in list_rooms)
             {
-                if (room.position == ss)
+                if (room.position == position)
                 {
                     result = room;
                     break;
@@ -131,11 +131,11 @@ namespace gameobjects
         /// <summary>
         /// Clears every room at this position, not just the first, in case of duplicates.
         /// </summary>
-        public static void set_noenemy(List<rooms> list_rooms,Vector2Int ss)
+        public static void set_noenemy(List<rooms> list_rooms,Vector2Int position)
         {
             foreach (var room in list_rooms)
             {
-                if (room.position == ss)
+                if (room.position == position)
                 {
                     room.have_enemy = false;
                 }
@@ -148,7 +148,7 @@ namespace gameobjects
         /// indices must match the prefab. Without a room the cell is made transparent and null is
         /// returned.
         /// </summary>
-        public static Sprite get_room_sprite(List<rooms> list_rooms, Vector2Int ss,GameObject this_object)
+        public static Sprite get_room_sprite(List<rooms> list_rooms, Vector2Int position,GameObject this_object)
         {
             Sprite[] sprite = player_s.instance.default_map_sprites;
             Sprite[] sprite_boss = player_s.instance.boss_map_sprites;
@@ -156,7 +156,7 @@ namespace gameobjects
             Sprite[] sprite_chest= player_s.instance.chest_map_sprites;
             Sprite[] sprite_way = player_s.instance.small_map_way_sprite;
             Sprite result = null;
-            if (!exist_room(list_rooms, ss))
+            if (!exist_room(list_rooms, position))
             {
                 this_object.GetComponent<Image>().color = new Color(1f, 1f, 1f, 0f);
                 return result;
@@ -164,10 +164,10 @@ namespace gameobjects
             bool left=false, right=false, up=false;//判断是否有相邻的门
             // The grid axes are swapped against the names: y+1 is "down", y-1 is "left" and x-1 is
             // "up". The child order 0-3 follows these names.
-            bool down = exist_room(list_rooms, new Vector2Int(ss.x, ss.y + 1));
-            left = exist_room(list_rooms, new Vector2Int(ss.x, ss.y -1));
-            up = exist_room(list_rooms, new Vector2Int(ss.x - 1, ss.y));
-            right = exist_room(list_rooms, new Vector2Int(ss.x + 1, ss.y));
+            bool down = exist_room(list_rooms, new Vector2Int(position.x, position.y + 1));
+            left = exist_room(list_rooms, new Vector2Int(position.x, position.y -1));
+            up = exist_room(list_rooms, new Vector2Int(position.x - 1, position.y));
+            right = exist_room(list_rooms, new Vector2Int(position.x + 1, position.y));
 
             // Corridors are only ever switched on, never off. A reused cell keeps stubs from a
             // room drawn there earlier.
@@ -176,7 +176,7 @@ namespace gameobjects
                 this_object.transform.GetChild(0).gameObject.SetActive(true);
                 // The corridor tint follows this room's cleared state, not the neighbour's: way[0]
                 // while enemies remain, way[1] once cleared.
-                if (room_haveenemy(list_rooms, ss))
+                if (room_haveenemy(list_rooms, position))
                 {
                     this_object.transform.GetChild(0).gameObject.GetComponent<Image>().sprite = sprite_way[0];
                 }
@@ -188,7 +188,7 @@ namespace gameobjects
             if (left)
             {
                 this_object.transform.GetChild(1).gameObject.SetActive(true);
-                if (room_haveenemy(list_rooms, ss))
+                if (room_haveenemy(list_rooms, position))
                 {
                     this_object.transform.GetChild(1).gameObject.GetComponent<Image>().sprite = sprite_way[0];
                 }
@@ -200,7 +200,7 @@ namespace gameobjects
             if (up)
             {
                 this_object.transform.GetChild(2).gameObject.SetActive(true);
-                if (room_haveenemy(list_rooms, ss))
+                if (room_haveenemy(list_rooms, position))
                 {
                     this_object.transform.GetChild(2).gameObject.GetComponent<Image>().sprite = sprite_way[0];
                 }
@@ -212,7 +212,7 @@ namespace gameobjects
             if (right)
             {
                 this_object.transform.GetChild(3).gameObject.SetActive(true);
-                if (room_haveenemy(list_rooms, ss))
+                if (room_haveenemy(list_rooms, position))
                 {
                     this_object.transform.GetChild(3).gameObject.GetComponent<Image>().sprite = sprite_way[0];
                 }
@@ -224,14 +224,14 @@ namespace gameobjects
             // Each icon array is indexed 0 uncleared, 1 cleared, 2 current room. Later tag checks
             // override this default, so event beats chest, which beats boss, if a name holds
             // several tags.
-            if (ss == player_s.instance.now_position)
+            if (position == player_s.instance.now_position)
             {
                 result = sprite[2];
                 this_object.transform.GetChild(4).gameObject.SetActive(true);
             }
             else
             {
-                if (!room_haveenemy(list_rooms, ss))
+                if (!room_haveenemy(list_rooms, position))
                 {
                     result = sprite[1];
                 }
@@ -241,15 +241,15 @@ namespace gameobjects
                 }
             }
 
-            if (find_room(list_rooms,ss).name.Contains("boss"))
+            if (find_room(list_rooms,position).name.Contains("boss"))
             {
-                if (ss == player_s.instance.now_position)
+                if (position == player_s.instance.now_position)
                 {
                     result = sprite_boss[2];
                 }
                 else
                 {
-                    if (!room_haveenemy(list_rooms, ss))
+                    if (!room_haveenemy(list_rooms, position))
                     {
                         result = sprite_boss[1];
                     }
@@ -261,26 +261,26 @@ namespace gameobjects
             }
             // An uncleared chest room keeps the default icon, so its type is hidden until cleared
             // or entered.
-            if (find_room(list_rooms, ss).name.Contains("chest"))
+            if (find_room(list_rooms, position).name.Contains("chest"))
             {
-                if (ss == player_s.instance.now_position)
+                if (position == player_s.instance.now_position)
                 {
                     result = sprite_chest[2];
                 }
-                else if (!room_haveenemy(list_rooms, ss))
+                else if (!room_haveenemy(list_rooms, position))
                 {
                     result = sprite_chest[1];
                 }
             }
             // If now_event is an empty string, Contains matches every room and all of them get
             // event icons.
-            if (find_room(list_rooms, ss).name.Contains(select_map.instance.now_event))
+            if (find_room(list_rooms, position).name.Contains(select_map.instance.now_event))
             {
-                if (ss == player_s.instance.now_position)
+                if (position == player_s.instance.now_position)
                 {
                     result = sprite_event[2];
                 }
-                else if(!room_haveenemy(list_rooms, ss))
+                else if(!room_haveenemy(list_rooms, position))
                 {
                     result = sprite_event[1];
                 }
