@@ -67,16 +67,16 @@ namespace gameobjects
             GameObject[] money_array = GameObject.FindGameObjectsWithTag("money");
             if (item_array!=null&&item_array.Length!=0)
             {
-                foreach (var ii in item_array)
+                foreach (var item_object in item_array)
                 {
-                    fall_gameobject_infos.Add(new fall_gameobject_info(ii.transform.position, 0, ii.GetComponent<this_item>().thisitem, room_name));
+                    fall_gameobject_infos.Add(new fall_gameobject_info(item_object.transform.position, 0, item_object.GetComponent<this_item>().thisitem, room_name));
                 }
             }
             if(money_array!=null&&money_array.Length!=0)
             {
-                foreach (var ii in money_array)
+                foreach (var money_object in money_array)
                 {
-                    fall_gameobject_infos.Add(new fall_gameobject_info(ii.transform.position, 1, null, room_name, ii.GetComponent<this_item>().money_num));
+                    fall_gameobject_infos.Add(new fall_gameobject_info(money_object.transform.position, 1, null, room_name, money_object.GetComponent<this_item>().money_num));
 
                 }
             }
@@ -96,37 +96,37 @@ namespace gameobjects
             List<int> to_romove_list=new List<int>();
             for(int ii=0; ii < fall_gameobject_infos.Count; ii++)
             {
-                var ii1 = fall_gameobject_infos[ii];
-                if (ii1.room_name == room_name)
+                var info = fall_gameobject_infos[ii];
+                if (info.room_name == room_name)
                 {
-                    if(ii1.type==1)
+                    if(info.type==1)
                     {
-                        GameObject.Instantiate(the_player.money_gameobject, ii1.position, Quaternion.identity).GetComponent<this_item>().money_num = ii1.money_num;
+                        GameObject.Instantiate(the_player.money_gameobject, info.position, Quaternion.identity).GetComponent<this_item>().money_num = info.money_num;
                     }
                     else
                     {
                         // A type other than the four listed spawns nothing, though the record is
                         // still removed.
-                        switch (ii1.this_item.itemtype)
+                        switch (info.this_item.itemtype)
                         {
                             case item_type.accessory:
                                 {
-                                    GameObject.Instantiate(the_player.accessorys_perfab[ii1.this_item.id], ii1.position, Quaternion.identity);
+                                    GameObject.Instantiate(the_player.accessorys_perfab[info.this_item.id], info.position, Quaternion.identity);
                                     break;
                                 }
                             case item_type.prop:
                                 {
-                                    GameObject.Instantiate(the_player.props_perfab[ii1.this_item.id], ii1.position, Quaternion.identity);
+                                    GameObject.Instantiate(the_player.props_perfab[info.this_item.id], info.position, Quaternion.identity);
                                     break;
                                 }
                             case item_type.making:
                                 {
-                                    GameObject.Instantiate(the_player.makings_perfab[ii1.this_item.id], ii1.position, Quaternion.identity);
+                                    GameObject.Instantiate(the_player.makings_perfab[info.this_item.id], info.position, Quaternion.identity);
                                     break;
                                 }
                             case item_type.de_prop:
                                 {
-                                    GameObject.Instantiate(the_player.de_props_perfab[ii1.this_item.id], ii1.position, Quaternion.identity);
+                                    GameObject.Instantiate(the_player.de_props_perfab[info.this_item.id], info.position, Quaternion.identity);
                                     break;
                                 }
                         }
@@ -144,9 +144,9 @@ namespace gameobjects
                 {
                     if(to_romove_list[j]<to_romove_list[j+1])
                     {
-                        int ans = to_romove_list[j + 1];
+                        int swap = to_romove_list[j + 1];
                         to_romove_list[j + 1] = to_romove_list[j];
-                        to_romove_list[j] = ans;
+                        to_romove_list[j] = swap;
                     }
                 }
             }
