@@ -70,7 +70,7 @@ public class help_line : MonoBehaviour
         }
 
 
-        bool pass_ = false;
+        bool is_pressed = false;
         //安卓设备为UI触控
         if (Application.platform == RuntimePlatform.Android)
         {
@@ -78,7 +78,7 @@ public class help_line : MonoBehaviour
             // the left mouse button counts; other platforms never count as pressed.
             if (Mathf.Abs(right_handle.Direction.x) + Mathf.Abs(right_handle.Direction.y) > 0.01f)
             {
-                pass_ = true;
+                is_pressed = true;
             }
         }
         //PC设备为鼠标输入
@@ -86,13 +86,13 @@ public class help_line : MonoBehaviour
         {
             if (Input.GetMouseButton(0))
             {
-                pass_ = true;
+                is_pressed = true;
             }
         }
 
 
         //非远程无后坐力武器
-        if (can_help_line && pass_)
+        if (can_help_line && is_pressed)
         {
             // The boomerang blade starts its line at the guide itself because its muzzle sits too
             // far from the aim point.
@@ -166,17 +166,17 @@ public class help_line : MonoBehaviour
     /// </summary>
     public void help_heart_open(bool value)
     {
-        user_settings_data tmp = gameobjects.user_settings_data.load_user_settings_data();
-        tmp.open_helpheart = value;
+        user_settings_data settings = gameobjects.user_settings_data.load_user_settings_data();
+        settings.open_helpheart = value;
         can_help_heart = value;
         if(can_help_heart) 
         {     
             can_help_line = false;
             thisplayer_script.helpline_toggle.isOn = false;
-            tmp.open_helpline = false;
+            settings.open_helpline = false;
         }
-        transform.GetChild(0).localPosition = new Vector3(tmp.length_helpheart,0,0);
-        gameobjects.user_settings_data.save_user_settings_data(tmp);
+        transform.GetChild(0).localPosition = new Vector3(settings.length_helpheart,0,0);
+        gameobjects.user_settings_data.save_user_settings_data(settings);
     }
     
     public void help_width_set(float value)
@@ -184,9 +184,9 @@ public class help_line : MonoBehaviour
         this_line.startWidth = value;
         this_line.endWidth = value;
         
-        user_settings_data tmp = gameobjects.user_settings_data.load_user_settings_data();
-        tmp.width_helpline = value;
-        gameobjects.user_settings_data.save_user_settings_data(tmp);
+        user_settings_data settings = gameobjects.user_settings_data.load_user_settings_data();
+        settings.width_helpline = value;
+        gameobjects.user_settings_data.save_user_settings_data(settings);
     }
     /// <summary>
     /// Both length setters move the same child; only the saved field differs.
@@ -195,17 +195,17 @@ public class help_line : MonoBehaviour
     {
         transform.GetChild(0).localPosition = new Vector3(value,0,0);
         
-        user_settings_data tmp = gameobjects.user_settings_data.load_user_settings_data();
-        tmp.length_helpline = value;
-        gameobjects.user_settings_data.save_user_settings_data(tmp);
+        user_settings_data settings = gameobjects.user_settings_data.load_user_settings_data();
+        settings.length_helpline = value;
+        gameobjects.user_settings_data.save_user_settings_data(settings);
     }
     public void helpheart_length_set(float value)
     {
         transform.GetChild(0).localPosition = new Vector3(value,0,0);
         
-        user_settings_data tmp = gameobjects.user_settings_data.load_user_settings_data();
-        tmp.length_helpheart = value;
-        gameobjects.user_settings_data.save_user_settings_data(tmp);
+        user_settings_data settings = gameobjects.user_settings_data.load_user_settings_data();
+        settings.length_helpheart = value;
+        gameobjects.user_settings_data.save_user_settings_data(settings);
     }
 
     /// <summary>
@@ -214,30 +214,30 @@ public class help_line : MonoBehaviour
     /// </summary>
     public void help_line_open(bool value)
     {
-        user_settings_data tmp = gameobjects.user_settings_data.load_user_settings_data();
-        tmp.open_helpline = value;
+        user_settings_data settings = gameobjects.user_settings_data.load_user_settings_data();
+        settings.open_helpline = value;
         can_help_line = value;
         if(can_help_line) 
         {
             can_help_heart = false;
             thisplayer_script.helpheart_toggle.isOn = false;
-            tmp.open_helpheart = false;
+            settings.open_helpheart = false;
         }
-        transform.GetChild(0).localPosition = new Vector3(tmp.length_helpline,0,0);
-        gameobjects.user_settings_data.save_user_settings_data(tmp);
+        transform.GetChild(0).localPosition = new Vector3(settings.length_helpline,0,0);
+        gameobjects.user_settings_data.save_user_settings_data(settings);
     }
 
-    private void color_set(user_settings_data cc)
+    private void color_set(user_settings_data settings)
     {
-        this_line.endColor = new Color(cc.red_helpline,cc.green_helpline,cc.blue_helpline);
-        this_line.startColor = new Color(cc.red_helpline,cc.green_helpline,cc.blue_helpline);
+        this_line.endColor = new Color(settings.red_helpline,settings.green_helpline,settings.blue_helpline);
+        this_line.startColor = new Color(settings.red_helpline,settings.green_helpline,settings.blue_helpline);
     }
 
     public void color_set()
     {
-        user_settings_data tmp = gameobjects.user_settings_data.load_user_settings_data();
-        this_line.endColor = new Color(tmp.red_helpline,tmp.green_helpline,tmp.blue_helpline);
-        this_line.startColor = new Color(tmp.red_helpline,tmp.green_helpline,tmp.blue_helpline);
+        user_settings_data settings = gameobjects.user_settings_data.load_user_settings_data();
+        this_line.endColor = new Color(settings.red_helpline,settings.green_helpline,settings.blue_helpline);
+        this_line.startColor = new Color(settings.red_helpline,settings.green_helpline,settings.blue_helpline);
     }
 
     /// <summary>
@@ -245,24 +245,24 @@ public class help_line : MonoBehaviour
     /// </summary>
     public void color_red_set(float value)
     {
-        user_settings_data tmp = gameobjects.user_settings_data.load_user_settings_data();
-        tmp.red_helpline = value;
-        gameobjects.user_settings_data.save_user_settings_data(tmp);
-        color_set(tmp);
+        user_settings_data settings = gameobjects.user_settings_data.load_user_settings_data();
+        settings.red_helpline = value;
+        gameobjects.user_settings_data.save_user_settings_data(settings);
+        color_set(settings);
     }
     public void color_blue_set(float value)
     {
-        user_settings_data tmp = gameobjects.user_settings_data.load_user_settings_data();
-        tmp.blue_helpline = value;
-        gameobjects.user_settings_data.save_user_settings_data(tmp);
-        color_set(tmp);
+        user_settings_data settings = gameobjects.user_settings_data.load_user_settings_data();
+        settings.blue_helpline = value;
+        gameobjects.user_settings_data.save_user_settings_data(settings);
+        color_set(settings);
     }
     public void color_green_set(float value)
     {
-        user_settings_data tmp = gameobjects.user_settings_data.load_user_settings_data();
-        tmp.green_helpline = value;
-        gameobjects.user_settings_data.save_user_settings_data(tmp);
-        color_set(tmp);
+        user_settings_data settings = gameobjects.user_settings_data.load_user_settings_data();
+        settings.green_helpline = value;
+        gameobjects.user_settings_data.save_user_settings_data(settings);
+        color_set(settings);
     }
 
 }
