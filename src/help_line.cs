@@ -43,7 +43,6 @@ public class help_line : MonoBehaviour
     void Update()
     {
         Vector2 direction = right_handle.Direction;
-        GameObject cameraraa = GameObject.FindGameObjectWithTag("MainCamera");
         //触摸位置随屏幕转换而改变
 
         if (Mathf.Abs(direction.x) + Mathf.Abs(direction.y) != 0 )
