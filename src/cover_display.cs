@@ -12,7 +12,7 @@ public class cover_display : MonoBehaviour
 
     private Transform player_transform;
 
-    private SpriteRenderer this_pariterender;
+    private SpriteRenderer this_sprite_renderer;
 
     private void Start()
     {
@@ -28,7 +28,7 @@ public class cover_display : MonoBehaviour
             player_transform = GameObject.Find("player_role").transform;
         }
 
-        this_pariterender = GetComponent<SpriteRenderer>();
+        this_sprite_renderer = GetComponent<SpriteRenderer>();
     }
 
 
@@ -38,11 +38,11 @@ public class cover_display : MonoBehaviour
         // as behind the cover, so the cover is drawn at order 10.
         if (player_transform.position.y > transform.position.y + this_center_off_y)
         {
-            this_pariterender.sortingOrder = 10;
+            this_sprite_renderer.sortingOrder = 10;
         }
         else
         {
-            this_pariterender.sortingOrder = 2;
+            this_sprite_renderer.sortingOrder = 2;
         }
     }
 }
