@@ -20,9 +20,9 @@ public class background : MonoBehaviour
         // cloud_gameobjects must be non-empty, or the random pick below fails.
         now_clouds.Clear();
         load_cloud();
-        int a = Random.Range(0, now_clouds.Count);
-        next_cloud = now_clouds[a];
-        now_clouds.RemoveAt(a);
+        int index = Random.Range(0, now_clouds.Count);
+        next_cloud = now_clouds[index];
+        now_clouds.RemoveAt(index);
     }
     void FixedUpdate()
     {
@@ -40,9 +40,9 @@ public class background : MonoBehaviour
             {
                 load_cloud();
             }
-            int a = Random.Range(0, now_clouds.Count);
-            next_cloud = now_clouds[a];
-            now_clouds.RemoveAt(a);
+            int index = Random.Range(0, now_clouds.Count);
+            next_cloud = now_clouds[index];
+            now_clouds.RemoveAt(index);
         }
     }
 
