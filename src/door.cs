@@ -67,9 +67,9 @@ public class door : MonoBehaviour
                         if (datatransf_script.instance.game_mode == gameobjects.game_modes.first_player)
                         {
                             datatransf_script.instance.game_mode = gameobjects.game_modes.ordinary;
-                            gameobjects.global_data tmp = gameobjects.global_data.load_global_data();
-                            tmp.is_new_player = false;
-                            gameobjects.global_data.save_global_data(tmp);
+                            gameobjects.global_data data = gameobjects.global_data.load_global_data();
+                            data.is_new_player = false;
+                            gameobjects.global_data.save_global_data(data);
                         }
                         player_s.instance.now_guanqia = 0;
                         gameobjects.last_game_data.delete_last_game_data();
