@@ -17,9 +17,9 @@ public class player_coll : MonoBehaviour
     {
         return from_room;
     }
-    public void set_from_room(player_coll.from ss)
+    public void set_from_room(player_coll.from side)
     {
-        from_room = ss;
+        from_room = side;
     }
 
     private void OnCollisionEnter2D(Collision2D collision)
