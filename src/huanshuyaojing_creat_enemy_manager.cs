@@ -39,35 +39,35 @@ public class huanshuyaojing_creat_enemy_manager : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
         for(int i = 0;i<this.transform.childCount;i++)
         {
-            GameObject tmp = Instantiate(enemy_perfab,this.transform.GetChild(i).position,Quaternion.identity);
-            int ttt = 0;
+            GameObject enemy_object = Instantiate(enemy_perfab,this.transform.GetChild(i).position,Quaternion.identity);
+            int enemy_id = 0;
             // Name checks run in this order, so a scene whose name contains several biome words
             // takes the first match.
             if(room_name.Contains("huangye"))
             {
-                ttt = huangye[Random.Range(0,huangye.Length)];
+                enemy_id = huangye[Random.Range(0,huangye.Length)];
             }
             else if(room_name.Contains("duanjianshanzhuang"))
             {
-                ttt = duanjianshanzhuang[Random.Range(0,duanjianshanzhuang.Length)];
+                enemy_id = duanjianshanzhuang[Random.Range(0,duanjianshanzhuang.Length)];
             }
             else if(room_name.Contains("caoyuan"))
             {
-                ttt = caoyuan[Random.Range(0,caoyuan.Length)];
+                enemy_id = caoyuan[Random.Range(0,caoyuan.Length)];
             }
             else if(room_name.Contains("huoshan"))
             {
-                ttt = huoshan[Random.Range(0,huoshan.Length)];
+                enemy_id = huoshan[Random.Range(0,huoshan.Length)];
             }
             else if(room_name.Contains("bingchuan"))
             {
-                ttt = bingchuan[Random.Range(0,bingchuan.Length)];
+                enemy_id = bingchuan[Random.Range(0,bingchuan.Length)];
             }
             else if(room_name.Contains("senlin"))
             {
-                ttt = senlin[Random.Range(0,senlin.Length)];
+                enemy_id = senlin[Random.Range(0,senlin.Length)];
             }
-            tmp.GetComponent<enemy>().id = ttt;
+            enemy_object.GetComponent<enemy>().id = enemy_id;
         }
     }
 
