@@ -80,9 +80,9 @@ public class huanshuyaojing_map_manager : MonoBehaviour
         // the inspector assigned.
         for(int i = 0;i<11;i++)
         {
-            int tmp = Random.Range(0,all_creat_enemy_gameobjects.Count);
-            creat_enemy_gameobjects_array[i] = all_creat_enemy_gameobjects[tmp];
-            all_creat_enemy_gameobjects.RemoveAt(tmp);
+            int index = Random.Range(0,all_creat_enemy_gameobjects.Count);
+            creat_enemy_gameobjects_array[i] = all_creat_enemy_gameobjects[index];
+            all_creat_enemy_gameobjects.RemoveAt(index);
         }
     }
 
@@ -114,28 +114,28 @@ public class huanshuyaojing_map_manager : MonoBehaviour
         //剩余波数不足敌人预设个数
         else
         {
-            int tmp_id = 0;
+            int boss_id = 0;
             // An unknown boss name leaves the id at 0.
             switch(select_map.instance.boss_name)
             {
                 case "bailangwang" :
-                    tmp_id = 12;
+                    boss_id = 12;
                     break;
                 case "huodou" :
-                    tmp_id = 5;
+                    boss_id = 5;
                     break;
                 case "yezhuwang" :
-                    tmp_id = 4;
+                    boss_id = 4;
                     break;
                 case "jingjishizhe" :
-                    tmp_id = 15;
+                    boss_id = 15;
                     break;
                 case "wannianshuyao" :
-                    tmp_id = 41;
+                    boss_id = 41;
                     break;
             }
-            GameObject tmp = Instantiate(enemy_perfab,new Vector3(0,0,0),Quaternion.identity);
-            tmp.GetComponent<enemy>().id = tmp_id;
+            GameObject boss = Instantiate(enemy_perfab,new Vector3(0,0,0),Quaternion.identity);
+            boss.GetComponent<enemy>().id = boss_id;
             now_enemy_num ++;
         }
 
