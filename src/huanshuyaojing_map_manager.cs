@@ -107,7 +107,7 @@ public class huanshuyaojing_map_manager : MonoBehaviour
         if(wave_num < 11)
         {
             now_creat_enemy_gameobjects = creat_enemy_gameobjects_array[wave_num];
-            GameObject tmp = Instantiate(now_creat_enemy_gameobjects,new Vector3(0,0,0),Quaternion.identity);
+            Instantiate(now_creat_enemy_gameobjects,new Vector3(0,0,0),Quaternion.identity);
             now_enemy_num += now_creat_enemy_gameobjects.transform.childCount;
             now_creat_enemy_gameobjects = null;
         }
