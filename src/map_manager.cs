@@ -369,42 +369,42 @@ public class map_manager : MonoBehaviour
         {
             // The chest sprite is index 0 when the stage can still drop a chest and index 1
             // otherwise. Each theme's array needs at least 2 sprites.
-            int num = 0;
+            int sprite_index = 0;
             if (player_s.instance.can_get_chest_fall)//关卡是否有宝箱掉落
             {
-                num = 0;
+                sprite_index = 0;
             }
             else
             {
-                num = 1;
+                sprite_index = 1;
             }
             if (room_name.Contains("senlin"))
             {
-                GameObject.Find("宝箱").GetComponent<SpriteRenderer>().sprite = senlinchest_sprites[num];
+                GameObject.Find("宝箱").GetComponent<SpriteRenderer>().sprite = senlinchest_sprites[sprite_index];
             }
             else if (room_name.Contains("duanjianshanzhuang"))
             {
-                GameObject.Find("宝箱").GetComponent<SpriteRenderer>().sprite = duanjianshanzhuangchest_sprites[num];
+                GameObject.Find("宝箱").GetComponent<SpriteRenderer>().sprite = duanjianshanzhuangchest_sprites[sprite_index];
             }
             else if (room_name.Contains("bingchuan"))
             {
-                GameObject.Find("宝箱").GetComponent<SpriteRenderer>().sprite = bingchuanchest_sprites[num];
+                GameObject.Find("宝箱").GetComponent<SpriteRenderer>().sprite = bingchuanchest_sprites[sprite_index];
             }
             else if (room_name.Contains("huangye"))
             {
-                GameObject.Find("宝箱").GetComponent<SpriteRenderer>().sprite = huangyechest_sprites[num];
+                GameObject.Find("宝箱").GetComponent<SpriteRenderer>().sprite = huangyechest_sprites[sprite_index];
             }
             else if (room_name.Contains("shenshe"))
             {
-                GameObject.Find("宝箱").GetComponent<SpriteRenderer>().sprite = shenshechest_sprites[num];
+                GameObject.Find("宝箱").GetComponent<SpriteRenderer>().sprite = shenshechest_sprites[sprite_index];
             }
             else if (room_name.Contains("huoshan"))
             {
-                GameObject.Find("宝箱").GetComponent<SpriteRenderer>().sprite = huoshanchest_sprites[num];
+                GameObject.Find("宝箱").GetComponent<SpriteRenderer>().sprite = huoshanchest_sprites[sprite_index];
             }
             else if (room_name.Contains("caoyuan"))
             {
-                GameObject.Find("宝箱").GetComponent<SpriteRenderer>().sprite = caoyuanchest_sprites[num];
+                GameObject.Find("宝箱").GetComponent<SpriteRenderer>().sprite = caoyuanchest_sprites[sprite_index];
             }
         }
         creat_challenge_tips();
@@ -898,12 +898,12 @@ public class map_manager : MonoBehaviour
                     instantiate_position = GameObject.Find("上门_传送点").transform.position;
                 }
                 GameObject go = Instantiate(talk_boards_perfab, instantiate_position, Quaternion.identity);
-                string room_name = challengeroom.name;
-                if(room_name.Contains("dead_flower_sea"))
+                string challenge_room_name = challengeroom.name;
+                if(challenge_room_name.Contains("dead_flower_sea"))
                 {
                     go.GetComponent<talk_boards>().tips_text = "\"前面是一片活着的花海，进去的人没有再出来过的......\"";
                 }
-                else if(room_name.Contains("nightmare_tomb"))
+                else if(challenge_room_name.Contains("nightmare_tomb"))
                 {
                     go.GetComponent<talk_boards>().tips_text = "\"此处为养尸禁地，非请勿入，生死自负。\"";
                 }
