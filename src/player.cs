@@ -91,8 +91,8 @@ public class player : MonoBehaviour
     {
         // Only a value of 1 waits three seconds before the transition; any other value starts at
         // once.
-        float my_time = value == 1 ? 3 : 0;
-        yield return new WaitForSeconds(my_time);
+        float wait_time = value == 1 ? 3 : 0;
+        yield return new WaitForSeconds(wait_time);
         //改变出房动画播放速度
         player_s.instance.comeover_animator.speed = 1;
         player_s.instance.comeover_animator.Play("pass0-1");
