@@ -689,7 +689,7 @@ public class player_s : MonoBehaviour
     public void player_start()
     {
         
-        user_settings_data global_data = user_settings_data.load_user_settings_data();
+        user_settings_data settings_data = user_settings_data.load_user_settings_data();
         bag_item_start();
         no_point_prop_start();
         if (datatransf_script.instance.game_mode == game_modes.load_game)
@@ -767,9 +767,9 @@ public class player_s : MonoBehaviour
         enemy_reset_position_button.onClick.AddListener(enemy_reset_position);
         player_reset_position_button.onClick.AddListener(player_reset_position);
         open_play_time_button.onClick.AddListener(open_play_time_display);
-        slider_change_left_handle.value = global_data.left_handle_size;
-        slider_change_right_handle.value = global_data.right_handle_size;
-        slider_change_pick_system_color_a.value = global_data.pick_sys_color_a;
+        slider_change_left_handle.value = settings_data.left_handle_size;
+        slider_change_right_handle.value = settings_data.right_handle_size;
+        slider_change_pick_system_color_a.value = settings_data.pick_sys_color_a;
         slider_change_left_handle.onValueChanged.AddListener(change_left_handle_size);
         slider_change_right_handle.onValueChanged.AddListener(change_right_handle_size);
         red_material_button.onClick.AddListener(red_material_button_click);
@@ -858,29 +858,29 @@ public class player_s : MonoBehaviour
         helpheart_length_slider.onValueChanged.AddListener(GameObject.FindGameObjectWithTag("helpline").GetComponent<help_line>().helpheart_length_set);
         GameObject.FindGameObjectWithTag("helpline").GetComponent<help_line>().color_set();
         FPS_toggle.onValueChanged.AddListener(change_FPS_bool);
-        user_settings_data global_data = user_settings_data.load_user_settings_data();
+        user_settings_data settings_data = user_settings_data.load_user_settings_data();
         // Heart guide and aim line cannot both be on; the heart guide takes priority, and the
         // setting is saved.
-        if (global_data.open_helpheart && global_data.open_helpline)
+        if (settings_data.open_helpheart && settings_data.open_helpline)
         {
-            global_data.open_helpline = false;
-            user_settings_data.save_user_settings_data(global_data);
+            settings_data.open_helpline = false;
+            user_settings_data.save_user_settings_data(settings_data);
         }
 
-        FPS_toggle.isOn = global_data.FPS_bool;
-        auto_aim_toggle.isOn = global_data.is_auto_aim;
-        reverse_bow_toggle.isOn = global_data.reverse_bow;
-        red_slider.value = global_data.red_helpline;
-        green_slider.value = global_data.green_helpline;
-        blue_slider.value = global_data.blue_helpline;
-        helpline_toggle.isOn = global_data.open_helpline;
-        helpheart_toggle.isOn = global_data.open_helpheart;
-        helpline_length_slider.value = global_data.length_helpline;
-        helpline_width_slider.value = global_data.width_helpline;
-        helpheart_length_slider.value = global_data.length_helpheart;
-        datatransf_script.instance.FPS_text.gameObject.SetActive(global_data.FPS_bool);
-        GameObject.FindGameObjectWithTag("helpline").GetComponent<help_line>().help_width_set(global_data.width_helpline);
-        GameObject.FindGameObjectWithTag("helpline").GetComponent<help_line>().help_length_set(global_data.length_helpline);
+        FPS_toggle.isOn = settings_data.FPS_bool;
+        auto_aim_toggle.isOn = settings_data.is_auto_aim;
+        reverse_bow_toggle.isOn = settings_data.reverse_bow;
+        red_slider.value = settings_data.red_helpline;
+        green_slider.value = settings_data.green_helpline;
+        blue_slider.value = settings_data.blue_helpline;
+        helpline_toggle.isOn = settings_data.open_helpline;
+        helpheart_toggle.isOn = settings_data.open_helpheart;
+        helpline_length_slider.value = settings_data.length_helpline;
+        helpline_width_slider.value = settings_data.width_helpline;
+        helpheart_length_slider.value = settings_data.length_helpheart;
+        datatransf_script.instance.FPS_text.gameObject.SetActive(settings_data.FPS_bool);
+        GameObject.FindGameObjectWithTag("helpline").GetComponent<help_line>().help_width_set(settings_data.width_helpline);
+        GameObject.FindGameObjectWithTag("helpline").GetComponent<help_line>().help_length_set(settings_data.length_helpline);
         reverse_bow_toggle.onValueChanged.AddListener(change_reverse_bow);
         helpline_toggle.onValueChanged.AddListener(GameObject.FindGameObjectWithTag("helpline").GetComponent<help_line>().help_line_open);
         helpheart_toggle.onValueChanged.AddListener(GameObject.FindGameObjectWithTag("helpline").GetComponent<help_line>().help_heart_open);
@@ -1224,9 +1224,9 @@ public class player_s : MonoBehaviour
     /// </summary>
     private void set_handle_position()
     {
-        user_settings_data global_data = user_settings_data.load_user_settings_data();
-        left_handle.gameObject.transform.localScale = new Vector3(global_data.left_handle_size, global_data.left_handle_size, 1);
-        right_handle.gameObject.transform.localScale = new Vector3(global_data.right_handle_size, global_data.right_handle_size, 1);
+        user_settings_data settings_data = user_settings_data.load_user_settings_data();
+        left_handle.gameObject.transform.localScale = new Vector3(settings_data.left_handle_size, settings_data.left_handle_size, 1);
+        right_handle.gameObject.transform.localScale = new Vector3(settings_data.right_handle_size, settings_data.right_handle_size, 1);
     }
 
     /// <summary>
