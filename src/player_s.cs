@@ -918,21 +918,21 @@ public class player_s : MonoBehaviour
     /// </summary>
     private void huanshuyaojing_reward_add()
     {
-        player_data a = player_data.load_player_data();
-        this_zengyi.maxhp_value += a.hp_lv;
-        this_zengyi.movespeed += a.movespeed_lv * 0.005f;
-        arm.instance.this_zengyi.attack += a.attack_lv * 0.005f;
-        arm.instance.this_zengyi.attackspeed += a.attackspeed_lv * 0.005f;
-        arm.instance.this_zengyi.ballspeed += a.ballspeed_lv * 0.005f;
+        player_data data = player_data.load_player_data();
+        this_zengyi.maxhp_value += data.hp_lv;
+        this_zengyi.movespeed += data.movespeed_lv * 0.005f;
+        arm.instance.this_zengyi.attack += data.attack_lv * 0.005f;
+        arm.instance.this_zengyi.attackspeed += data.attackspeed_lv * 0.005f;
+        arm.instance.this_zengyi.ballspeed += data.ballspeed_lv * 0.005f;
         if (id == 2)
         {
-            skill.instance.wanhua_maxlifepower += a.wanhua_lifepower_lv * 2;
+            skill.instance.wanhua_maxlifepower += data.wanhua_lifepower_lv * 2;
         }
-        arm.instance.this_zengyi.launcher_count += a.launcher_count_lv * 2;
-        arm.instance.this_zengyi.launcher_recovery_speed += a.launcher_recovery_speed_lv * 0.2f;
+        arm.instance.this_zengyi.launcher_count += data.launcher_count_lv * 2;
+        arm.instance.this_zengyi.launcher_recovery_speed += data.launcher_recovery_speed_lv * 0.2f;
         if (id == 3 || id == 5)
         {
-            this_zengyi.gang_air_remove_attack += a.gang_air_remove_attack_lv * 0.25f;
+            this_zengyi.gang_air_remove_attack += data.gang_air_remove_attack_lv * 0.25f;
         }
     }
 
@@ -1205,9 +1205,9 @@ public class player_s : MonoBehaviour
     /// </summary>
     private void enemy_reset_position()
     {
-        foreach (GameObject a in GameObject.FindGameObjectsWithTag("enemy"))
+        foreach (GameObject enemy_object in GameObject.FindGameObjectsWithTag("enemy"))
         {
-            a.transform.position = a.GetComponent<enemy>().start_position;
+            enemy_object.transform.position = enemy_object.GetComponent<enemy>().start_position;
         }
     }
 
@@ -1397,11 +1397,11 @@ public class player_s : MonoBehaviour
             // current angle. It stays hidden unless the no-point prop is in use.
             if (p_item.id != now_no_point_prop.id)
             {
-                float a = now_no_point_prop_object.transform.eulerAngles.z;
+                float arm_angle = now_no_point_prop_object.transform.eulerAngles.z;
                 Destroy(now_no_point_prop_object);
                 now_no_point_prop_object = Instantiate(no_point_props[p_item.id].no_point_prop_gameobject,
                     GameObject.Find("arm").transform.position, Quaternion.identity, GameObject.Find("arm").transform);
-                now_no_point_prop_object.transform.eulerAngles = new Vector3(0, 0, a);
+                now_no_point_prop_object.transform.eulerAngles = new Vector3(0, 0, arm_angle);
                 if (!is_use_no_point_prop)
                 {
                     now_no_point_prop_object.SetActive(false);
@@ -1954,8 +1954,8 @@ public class player_s : MonoBehaviour
         tip_time += 2;
         if (tip_time >= 1000)
         {
-            int a = UnityEngine.Random.Range(0, tips.Count);
-            tip_text.text = tips[a];
+            int tip_index = UnityEngine.Random.Range(0, tips.Count);
+            tip_text.text = tips[tip_index];
             tip_time = 0;
         }
     }
@@ -2011,34 +2011,34 @@ public class player_s : MonoBehaviour
         // 45 gives 2.25, so 2 full hearts, a quarter heart in the third slot, and empty hearts in
         // slots 4 and 5.
         float full_heart_num = this_player.hp / 20;
-        float hp_float = (this_player.maxhp + this_zengyi.maxhp * this_player.maxhp + this_zengyi.maxhp_value) / 20;
-        int full_int = Mathf.FloorToInt(hp_float);
+        float max_heart_num = (this_player.maxhp + this_zengyi.maxhp * this_player.maxhp + this_zengyi.maxhp_value) / 20;
+        int full_int = Mathf.FloorToInt(max_heart_num);
         int one_int = Mathf.FloorToInt(full_heart_num);
-        float yushu = hp_float - full_int;
+        float yushu = max_heart_num - full_int;
         float yushu2 = full_heart_num - one_int;
-        int a = 0;
-        int b = 0;
+        int heart_slot_num = 0;
+        int filled_heart_num = 0;
         if (yushu > 0f)
         {
-            a = full_int + 1;
+            heart_slot_num = full_int + 1;
         }
         else
         {
-            a = full_int;
+            heart_slot_num = full_int;
         }
         if (yushu2 > 0f)
         {
-            b = one_int + 1;
+            filled_heart_num = one_int + 1;
         }
         else
         {
-            b = one_int;
+            filled_heart_num = one_int;
         }
         // First pass: show as many heart slots as the maximum needs, rounding up, and hide the
         // rest of the 20.
         for (int i = 0; i < 20; i++)
         {
-            if (i < a)
+            if (i < heart_slot_num)
             {
                 hp_UI_heart[i].color = new Color(1, 1, 1, 1);
             }
@@ -2047,15 +2047,15 @@ public class player_s : MonoBehaviour
                 hp_UI_heart[i].color = new Color(1, 1, 1, 0);
             }
         }
-        for (int i = 0; i < a; i++)
+        for (int i = 0; i < heart_slot_num; i++)
         {
-            if (i < b)
+            if (i < filled_heart_num)
             {
                 hp_UI_heart[i].color = new Color(1, 1, 1, 1);
                 hp_UI_heart[i].sprite = full_heart;
                 // Only the last partly filled heart takes a fractional sprite. Its fraction is the
                 // leftover of hp / 20.
-                if (i == b - 1)
+                if (i == filled_heart_num - 1)
                 {
                     if (yushu2 >= 0.75f)
                     {
@@ -4659,11 +4659,11 @@ public class player_s : MonoBehaviour
             }
             if (3 != now_no_point_prop.id)
             {
-                float a = now_no_point_prop_object.transform.eulerAngles.z;
+                float arm_angle = now_no_point_prop_object.transform.eulerAngles.z;
                 Destroy(now_no_point_prop_object);
                 now_no_point_prop_object = Instantiate(no_point_props[3].no_point_prop_gameobject,
                     GameObject.Find("arm").transform.position, Quaternion.identity, GameObject.Find("arm").transform);
-                now_no_point_prop_object.transform.eulerAngles = new Vector3(0, 0, a);
+                now_no_point_prop_object.transform.eulerAngles = new Vector3(0, 0, arm_angle);
                 if (!is_use_no_point_prop)
                 {
                     now_no_point_prop_object.SetActive(false);
