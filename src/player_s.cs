@@ -1451,13 +1451,12 @@ public class player_s : MonoBehaviour
 
     public void display_update_goods_num_ui()
     {
-        // update_goods_num is split into tens and units. The names are swapped, but the sprites
-        // line up: ge_num holds the tens digit and goes to the tens image. Example: 27 shows 2
-        // then 7. Values of 100 or more would index past a 10-sprite table.
-        int ge_num = update_goods_num / 10;
-        int shi_num = update_goods_num % 10;
-        goods_gameobjects[6].GetComponent<shop_item>().shi_num.sprite = numbers[ge_num];
-        goods_gameobjects[6].GetComponent<shop_item>().ge_num.sprite = numbers[shi_num];
+        // update_goods_num is split into tens and units. Example: 27 shows 2 then 7. Values of
+        // 100 or more would index past a 10-sprite table.
+        int shi_num = update_goods_num / 10;
+        int ge_num = update_goods_num % 10;
+        goods_gameobjects[6].GetComponent<shop_item>().shi_num.sprite = numbers[shi_num];
+        goods_gameobjects[6].GetComponent<shop_item>().ge_num.sprite = numbers[ge_num];
     }
 
     /// <summary>
