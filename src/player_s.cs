@@ -2967,7 +2967,7 @@ public class player_s : MonoBehaviour
         bag_item.now_click_item = null;
         salt_button.SetActive(false);
         item_price.SetActive(false);
-        GameObject item_perfab =
+        GameObject item_parent =
             GameObject.Find("装备栏").transform.GetChild(0).GetChild(0).gameObject;//要在哪个父物体生成的预制体
         for (int i = 0; i < real_bag.bag_item.Count; i++)
         {
@@ -2976,7 +2976,7 @@ public class player_s : MonoBehaviour
             {
                 if (real_bag.bag_item[i].num > 0)
                 {
-                    GameObject real_item = Instantiate(bag_item_perfab, item_perfab.transform);
+                    GameObject real_item = Instantiate(bag_item_perfab, item_parent.transform);
                     real_item.GetComponent<bag_item>().this_item = real_bag.bag_item[i];
                     real_item.GetComponent<bag_item>().item_image.sprite = real_bag.bag_item[i].item_image;
                     real_item.GetComponent<bag_item>().item_image.color = new Color(1, 1, 1, 1);
@@ -3075,11 +3075,11 @@ public class player_s : MonoBehaviour
 
     private void de_prop_bag_item_display()
     {
-        GameObject item_perfab =
+        GameObject item_parent =
             de_prop_bag_plan.transform.GetChild(0).GetChild(0).gameObject;//要在哪个父物体生成的预制体
         for (int i = 0; i < de_prop_bag.bag_item.Count; i++)
         {
-            GameObject real_item = Instantiate(bag_item_perfab, item_perfab.transform);
+            GameObject real_item = Instantiate(bag_item_perfab, item_parent.transform);
             real_item.GetComponent<bag_item>().this_item = de_prop_bag.bag_item[i];
             real_item.GetComponent<bag_item>().item_image.sprite = de_prop_bag.bag_item[i].item_image;
             real_item.GetComponent<bag_item>().item_image.color = new Color(1, 1, 1, 1);
@@ -3088,11 +3088,11 @@ public class player_s : MonoBehaviour
 
     private void de_prop_bag_item_destroy()
     {
-        GameObject item_perfab =
+        GameObject item_parent =
             de_prop_bag_plan.transform.GetChild(0).GetChild(0).gameObject;//要在哪个父物体生成的预制体
-        for (int i = 0; i < item_perfab.transform.childCount; i++)
+        for (int i = 0; i < item_parent.transform.childCount; i++)
         {
-            Destroy(item_perfab.transform.GetChild(i).gameObject);
+            Destroy(item_parent.transform.GetChild(i).gameObject);
         }
     }
     #endregion
