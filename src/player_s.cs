@@ -1465,7 +1465,6 @@ public class player_s : MonoBehaviour
     public void display_goods()
     {
         get_goods_gameobjects();
-        GameObject item_perfab = GameObject.Find("商品区域");
         for (int i = 0; i < 6; i++)
         {
             GameObject item = goods_gameobjects[i];
@@ -4585,7 +4584,7 @@ public class player_s : MonoBehaviour
                     break;
             }
 
-            GameObject item = Instantiate(to_fall_item, new Vector2(0, 0),
+            Instantiate(to_fall_item, new Vector2(0, 0),
                 Quaternion.identity);
         }
     }
