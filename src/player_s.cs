@@ -1536,13 +1536,13 @@ public class player_s : MonoBehaviour
             {
                 // A 10% chance gives an accessory, another 10% a making, and the remaining 80% a
                 // passive prop from the pool.
-                float change_of_kind = UnityEngine.Random.Range(0.0f, 1.0f);
-                if (change_of_kind < 0.1f)
+                float chance_of_kind = UnityEngine.Random.Range(0.0f, 1.0f);
+                if (chance_of_kind < 0.1f)
                 {
                     goods_item[i] = accessorys[UnityEngine.Random.Range(1, 8)];
                     continue;
                 }
-                else if (change_of_kind < 0.2f)
+                else if (chance_of_kind < 0.2f)
                 {
                     goods_item[i] = makings[UnityEngine.Random.Range(1, 5)];
                     continue;
@@ -2249,12 +2249,12 @@ public class player_s : MonoBehaviour
             now_no_point_porp_ge.color = new Color(1, 1, 1, 1);
             now_no_point_porp_shi.color = new Color(1, 1, 1, 1);
             now_no_point_porp_bai.color = new Color(1, 1, 1, 1);
-            int armno_num = now_no_point_prop.now_count;
+            int prop_count = now_no_point_prop.now_count;
             // The count is shown as three digits, hundreds, tens and units. Example: 137 gives 1,
             // 3, 7. The default no-point prop with id 0 always shows 000.
-            int hun_num = armno_num / 100;
-            int shi_num = (armno_num - 100 * hun_num) / 10;
-            int ge_num = armno_num % 10;
+            int hun_num = prop_count / 100;
+            int shi_num = (prop_count - 100 * hun_num) / 10;
+            int ge_num = prop_count % 10;
             if (now_no_point_prop.id == 0)
             {
                 ge_num = 0;
@@ -2753,13 +2753,13 @@ public class player_s : MonoBehaviour
                 meta2 = 3;
                 break;
         }
-        GetMetaColor(ref new_sb, meta1);
+        append_meta_name(ref new_sb, meta1);
         new_sb.Append("*1   ");
-        GetMetaColor(ref new_sb, meta2);
+        append_meta_name(ref new_sb, meta2);
         new_sb.Append("*1");
         return new_sb.ToString();
 
-        void GetMetaColor(ref StringBuilder sb, int meta)
+        void append_meta_name(ref StringBuilder sb, int meta)
         {
             switch (meta)
             {
