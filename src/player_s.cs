@@ -3135,11 +3135,11 @@ public class player_s : MonoBehaviour
         Transform parent = blacksmith_able_plane;
         for (int i = 1; i < 8; i++)
         {
-            GameObject test_item = Instantiate(black_smith_item, parent);
-            test_item.GetComponent<blacksmith_item>().blacksmith_tag = 4;
-            test_item.GetComponent<blacksmith_item>().this_accessory = accessorys[i];
-            test_item.GetComponent<blacksmith_item>().item_image.sprite = accessorys[i].item_image;
-            test_item.GetComponent<blacksmith_item>().item_image.color = new Color(1, 1, 1, 1);
+            GameObject able_item = Instantiate(black_smith_item, parent);
+            able_item.GetComponent<blacksmith_item>().blacksmith_tag = 4;
+            able_item.GetComponent<blacksmith_item>().this_accessory = accessorys[i];
+            able_item.GetComponent<blacksmith_item>().item_image.sprite = accessorys[i].item_image;
+            able_item.GetComponent<blacksmith_item>().item_image.color = new Color(1, 1, 1, 1);
         }
         clear_accessory_metrial();
     }
@@ -3335,12 +3335,12 @@ public class player_s : MonoBehaviour
         Transform parent = blacksmith_able_plane;
         for (int i = 0; i < arm.instance.this_armobject.next_arms.Length; i++)
         {
-            GameObject test_item = Instantiate(black_smith_item, parent);
-            test_item.GetComponent<blacksmith_item>().blacksmith_tag = 3;
-            test_item.GetComponent<blacksmith_item>().this_armobject = arm.instance.this_armobject.next_arms[i];
-            test_item.GetComponent<blacksmith_item>().item_image.sprite =
+            GameObject able_item = Instantiate(black_smith_item, parent);
+            able_item.GetComponent<blacksmith_item>().blacksmith_tag = 3;
+            able_item.GetComponent<blacksmith_item>().this_armobject = arm.instance.this_armobject.next_arms[i];
+            able_item.GetComponent<blacksmith_item>().item_image.sprite =
                 arm.instance.this_armobject.next_arms[i].image;
-            test_item.GetComponent<blacksmith_item>().item_image.color = new Color(1, 1, 1, 1);
+            able_item.GetComponent<blacksmith_item>().item_image.color = new Color(1, 1, 1, 1);
         }
         clear_arm_metrial();
     }
