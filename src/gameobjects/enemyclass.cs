@@ -512,12 +512,12 @@ namespace gameobjects
             {
                 // There must be at least number summon points. With none left, Range(0, 0) returns
                 // 0 and indexing the empty list throws.
-                int Ax = Random.Range(0, list_summonpoint.Count);
-                GameObject enemy = GameObject.Instantiate(player_s.instance.enemy_perfab, list_summonpoint[Ax].transform.position, Quaternion.identity);
-                enemy.GetComponent<enemy>().id = summon_id;
-                enemy.GetComponent<enemy>().is_summon = true;
+                int point_index = Random.Range(0, list_summonpoint.Count);
+                GameObject summoned = GameObject.Instantiate(player_s.instance.enemy_perfab, list_summonpoint[point_index].transform.position, Quaternion.identity);
+                summoned.GetComponent<enemy>().id = summon_id;
+                summoned.GetComponent<enemy>().is_summon = true;
                 // Removing the point keeps two summons from stacking on one spot.
-                list_summonpoint.RemoveAt(Ax);
+                list_summonpoint.RemoveAt(point_index);
 
             }
         }
@@ -538,10 +538,10 @@ namespace gameobjects
             // Heals every object tagged "Enemy" by recovery_num, with no cap at maxhp. The popup
             // always shows -5 regardless of the amount.
             GameObject[] all_enemy = GameObject.FindGameObjectsWithTag("Enemy");
-            foreach (var i in all_enemy)
+            foreach (var item in all_enemy)
             {
-                i.GetComponentInParent<enemy>().this_enemy.hp += recovery_num;
-                launcher.pain_UI(i.GetComponentInParent<enemy>().gameObject, -5, elements.wood);
+                item.GetComponentInParent<enemy>().this_enemy.hp += recovery_num;
+                launcher.pain_UI(item.GetComponentInParent<enemy>().gameObject, -5, elements.wood);
             }
         }
         //惊鸡技能
