@@ -158,11 +158,11 @@ namespace gameobjects
                 GameObject launcher_gameobject = Instantiate(launcher_object,
                     this_object.transform.position, Quaternion.identity);
                 launcher launcher_script = launcher_gameobject.GetComponent<launcher>();
-                Vector2 player_information = (Vector2)player.transform.position;
+                Vector2 player_position = player.transform.position;
                 // Vector2.Angle is unsigned (0 to 180), so the sign is taken from whether the
                 // player is below. Without that, downward targets would be mirrored upward.
-                float player_angle = UnityEngine.Vector2.Angle(new Vector2(player_information.x - launcher_gameobject.transform.position.x, player_information.y - launcher_gameobject.transform.position.y), Vector2.right);
-                if (player_information.y < launcher_gameobject.transform.position.y)
+                float player_angle = UnityEngine.Vector2.Angle(new Vector2(player_position.x - launcher_gameobject.transform.position.x, player_position.y - launcher_gameobject.transform.position.y), Vector2.right);
+                if (player_position.y < launcher_gameobject.transform.position.y)
                 {
                     player_angle = -player_angle;
                 }
@@ -234,9 +234,9 @@ namespace gameobjects
             //计算发射子弹的方向
             if (this_object.gameObject.GetComponentInParent<enemy>().this_enemy.id != 34)
             {
-                Vector2 player_postion = (Vector2)player.transform.position;
-                float player_angle = UnityEngine.Vector2.Angle(new Vector2(player_postion.x - launcher_gameobject.transform.position.x, player_postion.y - launcher_gameobject.transform.position.y), Vector2.right);
-                if (player_postion.y < launcher_gameobject.transform.position.y)
+                Vector2 player_position = player.transform.position;
+                float player_angle = UnityEngine.Vector2.Angle(new Vector2(player_position.x - launcher_gameobject.transform.position.x, player_position.y - launcher_gameobject.transform.position.y), Vector2.right);
+                if (player_position.y < launcher_gameobject.transform.position.y)
                 {
                     player_angle = -player_angle;
                 }
@@ -308,16 +308,16 @@ namespace gameobjects
             GameObject launcher_gameobject = Instantiate(launcher_object, (this_object.transform.position + attack_off), Quaternion.identity);
             launcher launcher_script = launcher_gameobject.GetComponent<launcher>();
             //计算发射子弹的方向
-            Vector2 player_information = (Vector2)player.transform.position;
-            float player_angle = UnityEngine.Vector2.Angle(new Vector2(player_information.x - launcher_gameobject.transform.position.x, player_information.y - launcher_gameobject.transform.position.y), Vector2.right);
-            if (player_information.y < launcher_gameobject.transform.position.y)
+            Vector2 player_position = player.transform.position;
+            float player_angle = UnityEngine.Vector2.Angle(new Vector2(player_position.x - launcher_gameobject.transform.position.x, player_position.y - launcher_gameobject.transform.position.y), Vector2.right);
+            if (player_position.y < launcher_gameobject.transform.position.y)
             {
                 player_angle = -player_angle;
             }
             // Id 19 shoots only straight left or right, toward the side the player is on.
             if (id == 19)
             {
-                if (player_information.x < launcher_gameobject.transform.position.x)
+                if (player_position.x < launcher_gameobject.transform.position.x)
                 {
                     player_angle = 180;
                 }
