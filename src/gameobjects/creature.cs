@@ -335,12 +335,12 @@ namespace gameobjects
         /// Adds a buff or refreshes an existing one of the same type; at most one entry per type is
         /// kept in the list.
         /// </summary>
-        public static void add_buff(List<buff> buff_list, buff_type bufftype, launcher_form l)
+        public static void add_buff(List<buff> buff_list, buff_type bufftype, launcher_form launcherform)
         {
             // When the player has is_zhouyuanbuliao, any buff an enemy would give (except
             // wild_call) is also copied to every non-invincible "enemy"-tagged object, passed as
             // player-sourced so the copy does not recurse again.
-            if (l == launcher_form.enemy && bufftype != buff_type.wild_call && player_s.instance.is_zhouyuanbuliao == true)
+            if (launcherform == launcher_form.enemy && bufftype != buff_type.wild_call && player_s.instance.is_zhouyuanbuliao == true)
             {
                 foreach (var item in GameObject.FindGameObjectsWithTag("enemy"))
                 {
