@@ -146,7 +146,7 @@ namespace gameobjects
                         // Must equal the tick at which the -0.4 was applied plus the span before
                         // removal; if the buff is removed before tick 150 the slow stays on
                         // permanently.
-                        if (now_time == (int)(3 * 50))
+                        if (now_time == 3 * 50)
                         {
                             player_s.instance.this_zengyi.movespeed += 0.4f;
                         }
