@@ -128,24 +128,23 @@ namespace gameobjects
                     // Converts the enemy direction into a signed angle in -90..90 so the arm never
                     // turns upside down. Left-side targets are mirrored, because the hero sprite
                     // is flipped by the scale code below rather than by rotating the arm.
-                    var dd = (player_s.instance.near_enemy.transform.position - player_s.instance.transform.position);
-                    float k = 0;
+                    var direction = (player_s.instance.near_enemy.transform.position - player_s.instance.transform.position);
                     // Vector2.Angle is unsigned (0..180), so a target below the hero gets a
                     // negative angle.
-                    k = Vector2.Angle(dd, Vector2.right);
-                    if (dd.y < 0)
+                    float angle = Vector2.Angle(direction, Vector2.right);
+                    if (direction.y < 0)
                     {
-                        k = -k;
+                        angle = -angle;
                     }
 
                     // Example: an enemy up and to the left at 135 degrees becomes -(180-135) =
                     // -45, which reads as 45 degrees upward once the sprite is mirrored.
-                    if (Mathf.Abs(k) > 90)
+                    if (Mathf.Abs(angle) > 90)
                     {
-                        k = 180 - k;
-                        k = -k;
+                        angle = 180 - angle;
+                        angle = -angle;
                     }
-                    arm.instance.transform.eulerAngles = new Vector3(0, 0, k);
+                    arm.instance.transform.eulerAngles = new Vector3(0, 0, angle);
                 }
                 else
                 {
@@ -418,11 +417,11 @@ namespace gameobjects
                 {
                     if (player_s.instance.near_enemy.transform.position.x < player_s.instance.transform.position.x)
                     {
-                        Vector3 t = player_s.instance.this_player.creature_gameobject.transform.localScale;
+                        Vector3 scale = player_s.instance.this_player.creature_gameobject.transform.localScale;
                         player_s.instance.this_player.creature_gameobject.transform.localScale = new Vector3(
-                        -Mathf.Abs(t.x),
-                        t.y,
-                        t.z);
+                        -Mathf.Abs(scale.x),
+                        scale.y,
+                        scale.z);
 
                         if (arm.instance.this_armobject.arm_type == arm_types.bow)
                         {
@@ -431,11 +430,11 @@ namespace gameobjects
                     }
                     else
                     {
-                        Vector3 g = player_s.instance.this_player.creature_gameobject.transform.localScale;
+                        Vector3 scale = player_s.instance.this_player.creature_gameobject.transform.localScale;
                         player_s.instance.this_player.creature_gameobject.transform.localScale = new Vector3(
-                        Mathf.Abs(g.x),
-                        g.y,
-                        g.z);
+                        Mathf.Abs(scale.x),
+                        scale.y,
+                        scale.z);
 
                         if (arm.instance.this_armobject.arm_type == arm_types.bow)
                         {
