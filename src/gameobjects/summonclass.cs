@@ -73,17 +73,17 @@ namespace gameobjects
             // Spawns one projectile at the summon plus the offset and aims it at the target.
             GameObject created_launcher = GameObject.Instantiate(launcher_object, this_object.transform.position + attack_off, Quaternion.identity);
             launcher created_launcher_script = created_launcher.GetComponent<launcher>();
-            Vector2 attack_direction = target.transform.position;
+            Vector2 target_position = target.transform.position;
             // Vector2.Angle gives 0..180 only; negating it when the target is lower gives the full
             // -180..180 turn.
-            float f_attack = Vector2.Angle(new Vector2(attack_direction.x - created_launcher.transform.position.x, attack_direction.y - created_launcher.transform.position.y), Vector2.right);
+            float angle = Vector2.Angle(new Vector2(target_position.x - created_launcher.transform.position.x, target_position.y - created_launcher.transform.position.y), Vector2.right);
             //解决公式线性问题
-            if (attack_direction.y < created_launcher.transform.position.y)
+            if (target_position.y < created_launcher.transform.position.y)
             {
-                f_attack = -f_attack;
+                angle = -angle;
             }
-            created_launcher.transform.eulerAngles = new Vector3(0f, 0f, f_attack);
-            created_launcher_script.this_launcher.direction = my_create_function.vector_rotate(new Vector2(1,0), f_attack);
+            created_launcher.transform.eulerAngles = new Vector3(0f, 0f, angle);
+            created_launcher_script.this_launcher.direction = my_create_function.vector_rotate(new Vector2(1,0), angle);
             created_launcher_script.this_launcher.attacker = this_object.gameObject;
             // Bonuses are fractional: attack 1.5 with bonus 0.1 gives 1.65; speed scales the same
             // way.
@@ -167,30 +167,30 @@ namespace gameobjects
             {
                 GameObject created_launcher = GameObject.Instantiate(launcher_object, this_object.transform.position + attack_off, Quaternion.identity);
                 launcher created_launcher_script = created_launcher.GetComponent<launcher>();
-                Vector2 attack_direction = target.transform.position;
-                float f_attack = Vector2.Angle(new Vector2(attack_direction.x - created_launcher.transform.position.x, attack_direction.y - created_launcher.transform.position.y), Vector2.right);
+                Vector2 target_position = target.transform.position;
+                float angle = Vector2.Angle(new Vector2(target_position.x - created_launcher.transform.position.x, target_position.y - created_launcher.transform.position.y), Vector2.right);
                 //解决公式线性问题
-                if (attack_direction.y < created_launcher.transform.position.y)
+                if (target_position.y < created_launcher.transform.position.y)
                 {
-                    f_attack = -f_attack;
+                    angle = -angle;
                 }
 
                 //修正攻击方向
                 if (ii == 0)
                 {
-                    created_launcher.transform.eulerAngles = new Vector3(0f, 0f, f_attack - 20);
-                    created_launcher_script.this_launcher.direction = my_create_function.vector_rotate(new Vector2(1, 0), f_attack -20);
+                    created_launcher.transform.eulerAngles = new Vector3(0f, 0f, angle - 20);
+                    created_launcher_script.this_launcher.direction = my_create_function.vector_rotate(new Vector2(1, 0), angle -20);
                 }
                 else if (ii == 1)
                 {
-                    created_launcher.transform.eulerAngles = new Vector3(0f, 0f, f_attack);
-                    created_launcher_script.this_launcher.direction = my_create_function.vector_rotate(new Vector2(1, 0), f_attack);
+                    created_launcher.transform.eulerAngles = new Vector3(0f, 0f, angle);
+                    created_launcher_script.this_launcher.direction = my_create_function.vector_rotate(new Vector2(1, 0), angle);
 
                 }
                 else if (ii == 2)
                 {
-                    created_launcher.transform.eulerAngles = new Vector3(0f, 0f, f_attack + 20);
-                    created_launcher_script.this_launcher.direction = my_create_function.vector_rotate(new Vector2(1, 0), f_attack + 20);
+                    created_launcher.transform.eulerAngles = new Vector3(0f, 0f, angle + 20);
+                    created_launcher_script.this_launcher.direction = my_create_function.vector_rotate(new Vector2(1, 0), angle + 20);
 
                 }
 
