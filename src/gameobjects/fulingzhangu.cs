@@ -26,24 +26,24 @@ namespace gameobjects
         public override void to_attack(GameObject this_object, GameObject launcher_object, GameObject player, enemyzengyi thiszengyi)
         {
             // Stays empty if the tag lookup throws, so the loop below then does nothing.
-            GameObject[] havedead = new GameObject[0];
+            GameObject[] all_enemy = new GameObject[0];
             try
             {
                 // Unity throws if the "Enemy" tag is not defined in the project.
-                havedead = GameObject.FindGameObjectsWithTag("Enemy");
+                all_enemy = GameObject.FindGameObjectsWithTag("Enemy");
             }
             catch
             {
                 Debug.Log("no_our_enenmy");
             }
 
-            foreach(GameObject my_gameobject in havedead){
-                enemy this_enemy = my_gameobject.GetComponentInParent<enemy>();
+            foreach(GameObject enemy_object in all_enemy){
+                enemy enemy_script = enemy_object.GetComponentInParent<enemy>();
                 // Id 28 is skipped, so the boost never applies to enemies with that id.
-                if(this_enemy.this_enemy.id!=28){
+                if(enemy_script.this_enemy.id!=28){
                     // Adds a full interval to the timer, so such an enemy passes its limit on its
                     // next check and attacks almost at once.
-                    this_enemy.this_enemy.attackspeed_time+= this_enemy.this_enemy.attackspeed;
+                    enemy_script.this_enemy.attackspeed_time+= enemy_script.this_enemy.attackspeed;
                 }
                 
             }     

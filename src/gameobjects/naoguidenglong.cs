@@ -72,17 +72,17 @@ namespace gameobjects
         /// </summary>
         void have_enemy_dead()
         {
-            GameObject[] havedead = GameObject.FindGameObjectsWithTag("Enemy");
-            bool havedeads = false;
-            foreach (GameObject my_gameobject in havedead)
+            GameObject[] all_enemy = GameObject.FindGameObjectsWithTag("Enemy");
+            bool have_other_enemy = false;
+            foreach (GameObject enemy_object in all_enemy)
             {
-                if (!my_gameobject.GetComponentInParent<enemy>().this_enemy.id.Equals(30))
+                if (!enemy_object.GetComponentInParent<enemy>().this_enemy.id.Equals(30))
                 {
-                    havedeads = true;
+                    have_other_enemy = true;
                     break;
                 }
             }
-            if (!havedeads)
+            if (!have_other_enemy)
             {
                 hp = 0;
             }
