@@ -33,7 +33,7 @@ namespace gameobjects
         /// Orbit radius, equal to the detection range of 6.4.
         /// </summary>
         public float _radius_length = 6.4f;
-        float temp_angle = 0f;
+        float orbit_angle = 0f;
         public override void to_attack(GameObject this_object, GameObject launcher_object, GameObject player, enemyzengyi thiszengyi)
         {
             
@@ -62,8 +62,8 @@ namespace gameobjects
             if (is_follow_player == true)
             {
                 // Each call adds 0.04 rad, so one lap is 2π / 0.04 ≈ 157 calls.
-                temp_angle += 0.04f;
-                this_gameobject.transform.localPosition = new Vector3(Mathf.Cos(temp_angle) * _radius_length, 0f + Mathf.Sin(temp_angle) * _radius_length, 0);
+                orbit_angle += 0.04f;
+                this_gameobject.transform.localPosition = new Vector3(Mathf.Cos(orbit_angle) * _radius_length, 0f + Mathf.Sin(orbit_angle) * _radius_length, 0);
             }
         }
         /// <summary>
