@@ -53,7 +53,7 @@ namespace gameobjects
                     // 右上，左上，右下，左下创建激光子弹
                     for (int i = 0; i < 4; i++)
                     {
-                        RaycastHit2D a = new RaycastHit2D();
+                        RaycastHit2D hit = new RaycastHit2D();
                         Vector3 direction_way = new Vector3();
                         // The upper pair starts 0.75 higher and the lower pair 2.25 higher
                         // (origin_position * 3). For example, the lower-right laser starts at
@@ -76,14 +76,14 @@ namespace gameobjects
                         }
                         // The ray is cast from the unshifted centre, so the end point does not
                         // include the start-point lift.
-                        a = Physics2D.Raycast(this_gameobject.transform.position, direction_way, 50, this_gameobject.GetComponent<enemy>().map_layer);
+                        hit = Physics2D.Raycast(this_gameobject.transform.position, direction_way, 50, this_gameobject.GetComponent<enemy>().map_layer);
                         if (i < 2)
                         {
-                            laser_s[i] = object_pool.use_laser_object(this_gameobject.transform.position + direction_way + origin_position, a.point, 10000.000f, launcher_form.enemy, 5, elements.ice, false, new Color(0f, 0.92578125f, 1f, 1f), 0f);  // 射速
+                            laser_s[i] = object_pool.use_laser_object(this_gameobject.transform.position + direction_way + origin_position, hit.point, 10000.000f, launcher_form.enemy, 5, elements.ice, false, new Color(0f, 0.92578125f, 1f, 1f), 0f);  // 射速
                         }
                         else
                         {
-                            laser_s[i] = object_pool.use_laser_object(this_gameobject.transform.position + direction_way + origin_position * 3, a.point, 10000.000f, launcher_form.enemy, 5, elements.ice, false, new Color(0f, 0.92578125f, 1f, 1f), 0f);  // 射速
+                            laser_s[i] = object_pool.use_laser_object(this_gameobject.transform.position + direction_way + origin_position * 3, hit.point, 10000.000f, launcher_form.enemy, 5, elements.ice, false, new Color(0f, 0.92578125f, 1f, 1f), 0f);  // 射速
                         }
                     }
                     is_laser = true; // 防止循环触发
@@ -100,10 +100,10 @@ namespace gameobjects
         {
             try
             {
-                foreach (var a in laser_s)
+                foreach (var laser in laser_s)
                 {
                     // A hide_time of -1 is passed to the pooled object to hide it.
-                    a.GetComponent<object_perfab>().hide_time = -1f;
+                    laser.GetComponent<object_perfab>().hide_time = -1f;
                 }
             }
             catch

@@ -56,9 +56,9 @@ namespace gameobjects
                     // 上，下，右，左创建激光子弹
                     for (int i = 0; i < 4; i++)
                     {
-                        // Each ray starts at the totem centre against the map layer; a.point is
+                        // Each ray starts at the totem centre against the map layer; hit.point is
                         // where the laser ends, and is zero if nothing within 50 units is hit.
-                        RaycastHit2D a = new RaycastHit2D();
+                        RaycastHit2D hit = new RaycastHit2D();
                         Vector3 direction_way = new Vector3();
                         switch (i)
                         {
@@ -77,14 +77,14 @@ namespace gameobjects
                                 direction_way = new Vector3(-0.75f, 0, 0);
                                 break;
                         }
-                        a = Physics2D.Raycast(this_gameobject.transform.position, direction_way, 50, this_gameobject.GetComponent<enemy>().map_layer);
+                        hit = Physics2D.Raycast(this_gameobject.transform.position, direction_way, 50, this_gameobject.GetComponent<enemy>().map_layer);
                         if (i == 0)
                         {
-                            laser_s[i] = object_pool.use_laser_object(this_gameobject.transform.position + direction_way, a.point, 10000.000f, launcher_form.enemy, 5, elements.ice, false, new Color(0f, 0.92578125f, 1f, 1f), 0f);  // 射速
+                            laser_s[i] = object_pool.use_laser_object(this_gameobject.transform.position + direction_way, hit.point, 10000.000f, launcher_form.enemy, 5, elements.ice, false, new Color(0f, 0.92578125f, 1f, 1f), 0f);  // 射速
                         }
                         else
                         {
-                            laser_s[i] = object_pool.use_laser_object(this_gameobject.transform.position + direction_way, a.point, 10000.000f, launcher_form.enemy, 5, elements.ice, false, new Color(0f, 0.92578125f, 1f, 1f), 0f);  // 射速
+                            laser_s[i] = object_pool.use_laser_object(this_gameobject.transform.position + direction_way, hit.point, 10000.000f, launcher_form.enemy, 5, elements.ice, false, new Color(0f, 0.92578125f, 1f, 1f), 0f);  // 射速
                         }
                     }
                     // The lasers are spawned only once for this enemy's lifetime.
@@ -101,10 +101,10 @@ namespace gameobjects
             // not hidden.
             try
             {
-                foreach (var a in laser_s)
+                foreach (var laser in laser_s)
                 {
                     // A hide_time of -1 is passed to the pooled object to hide it.
-                    a.GetComponent<object_perfab>().hide_time = -1f;
+                    laser.GetComponent<object_perfab>().hide_time = -1f;
                 }
             }
             catch
