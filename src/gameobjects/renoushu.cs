@@ -64,15 +64,15 @@ namespace gameobjects
             }
             //阶段转换
             invincible = true;//临时无敌
-            bool look=false;
+            bool summons_dead=false;
             // An empty list counts as all dead, which lets the first wave start.
             if (summons.Count == 0)
             {
-                look = true;
+                summons_dead = true;
             }
             else
             {
-                look= check_summon_all_is_dead();
+                summons_dead= check_summon_all_is_dead();
             }
             // After each wave starts, checks wait 4 s so the new puppets can spawn and join the
             // list first.
@@ -81,7 +81,7 @@ namespace gameobjects
             {
                 // Wave n drops child slots 0-1, then 2-4, then 5-8; the "change" animations for
                 // the next slots start one phase early.
-                if (summon_wave == 0 & look)
+                if (summon_wave == 0 & summons_dead)
                 {
                     this_gameobject.GetComponent<enemy>().StartCoroutine(summon_renou(1));
                     for (int i = 2; i < 5; i++)
@@ -91,7 +91,7 @@ namespace gameobjects
                     summon_wave++;
                     cant_check_timer = 4f;
                 }
-                else if (summon_wave == 1 & look)
+                else if (summon_wave == 1 & summons_dead)
                 {
                     this_gameobject.GetComponent<enemy>().StartCoroutine(summon_renou(2));
                     for (int i = 5; i < 9; i++)
@@ -102,14 +102,14 @@ namespace gameobjects
                     summon_wave++;
                     cant_check_timer = 4f;
                 }
-                else if (summon_wave == 2 & look)
+                else if (summon_wave == 2 & summons_dead)
                 {
                     this_gameobject.GetComponent<enemy>().StartCoroutine(summon_renou(3));
                     hp = 10000;
                     summon_wave++;
                     cant_check_timer = 4f;
                 }
-                else if (summon_wave == 3 & look)
+                else if (summon_wave == 3 & summons_dead)
                 {
                     annular_attack(this_gameobject, launcher_object, player, this_enemyzengyi,36, 0);
                     // After the third wave dies, one ring of 36 shots is fired and hp goes below
@@ -120,13 +120,13 @@ namespace gameobjects
         }
         private bool check_summon_all_is_dead()
         {
-            foreach (var i in summons)
+            foreach (var summon_object in summons)
             {
                 try
                 {
                     // A puppet whose object or component is gone makes the check throw; the catch
                     // counts it as dead.
-                    if (i.GetComponent<enemy>().this_enemy.hp > 0)
+                    if (summon_object.GetComponent<enemy>().this_enemy.hp > 0)
                     {
                         return false;
                     }
@@ -167,24 +167,24 @@ namespace gameobjects
             // The children fall under gravity for 1.6 s before being swapped for puppets at the
             // spot where they land.
             yield return new WaitForSeconds(1.6f);
-                int toi = 0;
-                int toi2 = 0;
+                int first_child = 0;
+                int end_child = 0;
                 switch (wave)
                 {
                     case 1:
-                        toi = 0;
-                        toi2 = 2;
+                        first_child = 0;
+                        end_child = 2;
                         break;
                     case 2:
-                        toi = 2;
-                        toi2 = 5;
+                        first_child = 2;
+                        end_child = 5;
                         break;
                     case 3:
-                        toi = 5;
-                        toi2 = 9;
+                        first_child = 5;
+                        end_child = 9;
                         break;
                 }
-                for (int i = toi; i < toi2; i++)
+                for (int i = first_child; i < end_child; i++)
                 {
                     UnityEngine.Object.Destroy(creature_gameobject.GetComponent<enemy_childobject>().renoushu_childrens[i]);
                     var renou = UnityEngine.Object.Instantiate(player_s.instance.enemy_perfab, creature_gameobject.GetComponent<enemy_childobject>().renoushu_childrens[i].transform.position, Quaternion.identity);
