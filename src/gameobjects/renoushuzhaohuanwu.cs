@@ -54,13 +54,13 @@ namespace gameobjects
                 // ranged shot.
                 if (attackspeed_time > (attackspeed - this_enemyzengyi.attackspeed * attackspeed) && player != null)
                 {
-                    float playdis = Vector2.Distance(player.transform.position, this_gameobject.transform.position);
-                    if (playdis < 3.84f)
+                    float player_distance = Vector2.Distance(player.transform.position, this_gameobject.transform.position);
+                    if (player_distance < 3.84f)
                     {
                         this_gameobject.GetComponent<enemy>().StartCoroutine(near_attack(this_gameobject));
                         attackspeed_time = 0;
                     }
-                    else if (playdis>5.35f&& playdis < 8.65f && Mathf.Abs(player.transform.position.y - this_gameobject.transform.position.y) < 1.2f)
+                    else if (player_distance>5.35f&& player_distance < 8.65f && Mathf.Abs(player.transform.position.y - this_gameobject.transform.position.y) < 1.2f)
                     {
                         this_gameobject.GetComponent<enemy>().StartCoroutine(long_near_attack(this_gameobject, launcher_object, player, this_enemyzengyi));
                         // Setting this to -1 adds one second to the next cooldown, covering the
