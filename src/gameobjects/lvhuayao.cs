@@ -38,14 +38,14 @@ namespace gameobjects
                 GameObject g = ordinary_attack(this_object, launcher_object, player, thiszengyi);
                 // Float overload, so the spread is any angle in the range -60 to 60 degrees around
                 // the facing.
-                float ramdom = Random.Range(-60, 60f);
+                float random_angle = Random.Range(-60, 60f);
                 if (x < 0)
                 {
                     // Turning 180 degrees mirrors the cone to the left side.
-                    ramdom += 180;
+                    random_angle += 180;
                 }
-                g.GetComponent<launcher>().this_launcher.direction = my_create_function.vector_rotate(new Vector2(1, 0), ramdom);
-                g.transform.eulerAngles = new Vector3(0, 0, ramdom);
+                g.GetComponent<launcher>().this_launcher.direction = my_create_function.vector_rotate(new Vector2(1, 0), random_angle);
+                g.transform.eulerAngles = new Vector3(0, 0, random_angle);
                 // The int overload has an exclusive upper bound, so speeds are whole numbers from
                 // 10 to 39.
                 g.GetComponent<launcher>().this_launcher.speed = Random.Range(10, 4 * 10);

@@ -75,11 +75,11 @@ namespace gameobjects
                         {
                             // ordinary_attack aims at the player, then the rotation and direction
                             // are overwritten with a random angle.
-                            var sector_attack = ordinary_attack(this_gameobject, launcher_object, player, this_enemyzengyi);
-                            var sector_enular_rotate = Random.Range(0, 360f);
-                            var launcher_script = sector_attack.GetComponent<launcher>();
-                            launcher_script.transform.eulerAngles = new Vector3(0, 0, sector_enular_rotate);
-                            launcher_script.this_launcher.direction = my_create_function.vector_rotate(new Vector2(1, 0), (sector_enular_rotate));
+                            var launcher_gameobject = ordinary_attack(this_gameobject, launcher_object, player, this_enemyzengyi);
+                            var random_angle = Random.Range(0, 360f);
+                            var launcher_script = launcher_gameobject.GetComponent<launcher>();
+                            launcher_script.transform.eulerAngles = new Vector3(0, 0, random_angle);
+                            launcher_script.this_launcher.direction = my_create_function.vector_rotate(new Vector2(1, 0), (random_angle));
                         }
                     }
 
