@@ -99,14 +99,14 @@ namespace gameobjects
         /// Three shockwaves, 0.25 s apart. Each is placed 5 units from the previous one toward the
         /// player's current position, so they step toward the player.
         /// </summary>
-        public IEnumerator down_attack_wava(enemy e)
+        public IEnumerator down_attack_wava(enemy enemy_script)
         {
-            base_position_object = e.gameObject;
+            base_position_object = enemy_script.gameObject;
             for (int i = 0; i < 3; i++)
             {
                 // Finds the object named "player" on every step. Without one, this throws.
-                Vector3 player_position = (GameObject.Find("player").transform.position - base_position_object.transform.position).normalized;
-                GameObject wava = Instantiate(e.yezhuwang_attack_wava, base_position_object.transform.position + player_position * 5, Quaternion.identity);
+                Vector3 player_direction = (GameObject.Find("player").transform.position - base_position_object.transform.position).normalized;
+                GameObject wava = Instantiate(enemy_script.yezhuwang_attack_wava, base_position_object.transform.position + player_direction * 5, Quaternion.identity);
                 // The next wave is measured from this one. Each wave lasts 13/12 s, longer than
                 // the 0.5 s chain, so it still exists when the next is placed.
                 base_position_object = wava;
