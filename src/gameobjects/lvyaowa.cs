@@ -57,16 +57,16 @@ namespace gameobjects
             }
             float plus_or_subtract = Random.Range(-1f, 1f);
             // Example: x = 0.6 gives y = ±0.8, so the vector length is always 1.
-            float another_float = Mathf.Sqrt(1 - random_x * random_x);
+            float move_y = Mathf.Sqrt(1 - random_x * random_x);
             if (plus_or_subtract >= 0)
             {
-                another_float = 0 + another_float;
+                move_y = 0 + move_y;
             }
             else
             {
-                another_float = -another_float;
+                move_y = -move_y;
             }
-            move_rotate = new Vector2(random_x, another_float);
+            move_rotate = new Vector2(random_x, move_y);
         }
         public override void behaviour(GameObject player, enemyzengyi this_enemyzengyi, GameObject this_gameobject, GameObject launcher_object)
         {
