@@ -39,8 +39,8 @@ namespace gameobjects
             this_object.GetComponent<enemy>().StartCoroutine(return_attack());
             // The offset spawns the projectile 2 units to the side; ballspeed is 0, so it stays
             // there until launcher_run gives it speed.
-            GameObject l = ordinary_attack(this_object, launcher_object, player, thiszengyi, new Vector3(2f, 0, 0));
-            this_object.GetComponent<enemy>().StartCoroutine(launcher_run(l.GetComponent<launcher>()));
+            GameObject launcher_gameobject = ordinary_attack(this_object, launcher_object, player, thiszengyi, new Vector3(2f, 0, 0));
+            this_object.GetComponent<enemy>().StartCoroutine(launcher_run(launcher_gameobject.GetComponent<launcher>()));
         }
 
         public override void to_skill(enemy this_enemy_script)
@@ -77,29 +77,29 @@ namespace gameobjects
         /// After the wind-up, aims the parked projectile at wherever the player is at that moment
         /// and fires it at speed 40.
         /// </summary>
-        IEnumerator launcher_run(launcher l)
+        IEnumerator launcher_run(launcher launcher_script)
         {
 
             yield return new WaitForSeconds(35f / 60);
 
             // The projectile may have been destroyed during the wait, for example by expiring
             // after duringtime, which is 3 s.
-            if (l != null)
+            if (launcher_script != null)
             {
-                Vector2 player_positon = GameObject.Find("player").transform.position;
+                Vector2 player_position = GameObject.Find("player").transform.position;
                 // Vector2.Angle returns 0 to 180 only, so the sign is restored below from whether
                 // the player is beneath the projectile.
-                float a = Vector2.Angle(new Vector2(player_positon.x - l.transform.position.x, player_positon.y - l.transform.position.y), Vector2.right);
-                if (player_positon.y < l.transform.position.y)
+                float angle = Vector2.Angle(new Vector2(player_position.x - launcher_script.transform.position.x, player_position.y - launcher_script.transform.position.y), Vector2.right);
+                if (player_position.y < launcher_script.transform.position.y)
                 {
-                    a = -a;
+                    angle = -angle;
                 }
 
                 // Rotation of the sprite and the flight direction both use the same angle so the
                 // projectile faces where it flies.
-                l.transform.eulerAngles = new Vector3(0, 0, a);
-                l.this_launcher.direction = my_create_function.vector_rotate(new Vector2(1, 0), a);
-                l.this_launcher.speed = 40f;
+                launcher_script.transform.eulerAngles = new Vector3(0, 0, angle);
+                launcher_script.this_launcher.direction = my_create_function.vector_rotate(new Vector2(1, 0), angle);
+                launcher_script.this_launcher.speed = 40f;
 
 
 
