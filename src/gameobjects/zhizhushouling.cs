@@ -66,10 +66,10 @@ namespace gameobjects
                 if (attackspeed_time > attackspeed - this_enemyzengyi.attackspeed * attackspeed && player != null)
                 {
 
-                    Vector3 playerpposition_minus_thisgameobjectposition = player.transform.position - this_gameobject.transform.position;
+                    Vector3 player_offset = player.transform.position - this_gameobject.transform.position;
                     // Bites only when the player is inside a box 5 units wide and 2 high on each
                     // side, a horizontal strike zone rather than a radius.
-                    if (Mathf.Abs(playerpposition_minus_thisgameobjectposition.y) < 2f && Mathf.Abs(playerpposition_minus_thisgameobjectposition.x) < 5f)
+                    if (Mathf.Abs(player_offset.y) < 2f && Mathf.Abs(player_offset.x) < 5f)
                     {
 
                         to_attack(this_gameobject, launcher_object, player, this_enemyzengyi);
