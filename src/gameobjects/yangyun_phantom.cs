@@ -239,15 +239,15 @@ namespace gameobjects
             // More blasts as hp drops: above 75% gives 10, above 50% gives 20, above 25% gives 30,
             // otherwise 40. Each lands at a random point in the active room and is removed after
             // 1.33 s.
-            if ((float)hp / (float)maxhp > 0.75f)
+            if (hp / maxhp > 0.75f)
             {
                 guai = 10;
             }
-            else if ((float)hp / (float)maxhp > 0.5f)
+            else if (hp / maxhp > 0.5f)
             {
                 guai = 20;
             }
-            else if ((float)hp / (float)maxhp > 0.25f)
+            else if (hp / maxhp > 0.25f)
             {
                 guai = 30;
             }else
