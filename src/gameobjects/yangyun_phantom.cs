@@ -235,33 +235,33 @@ namespace gameobjects
             invincible = true;
             yield return new WaitForSeconds(2.0833333f);
 
-            int guai = 0;
+            int blast_count = 0;
             // More blasts as hp drops: above 75% gives 10, above 50% gives 20, above 25% gives 30,
             // otherwise 40. Each lands at a random point in the active room and is removed after
             // 1.33 s.
             if (hp / maxhp > 0.75f)
             {
-                guai = 10;
+                blast_count = 10;
             }
             else if (hp / maxhp > 0.5f)
             {
-                guai = 20;
+                blast_count = 20;
             }
             else if (hp / maxhp > 0.25f)
             {
-                guai = 30;
+                blast_count = 30;
             }else
             {
-                guai = 40;
+                blast_count = 40;
             }
-            for (int dowatch = 0; dowatch < guai; dowatch++)
+            for (int i = 0; i < blast_count; i++)
             {
                 float x, y;
-                var v2 = new Vector2(GameObject.Find("map_manager").GetComponent<map_manager>().room_active_width,
+                var map_size = new Vector2(GameObject.Find("map_manager").GetComponent<map_manager>().room_active_width,
                     GameObject.Find("map_manager").GetComponent<map_manager>().room_active_high);
-                var v2_2 = GameObject.Find("map_manager").GetComponent<map_manager>().room_centre_posion;
-                x = UnityEngine.Random.Range(v2_2.x - v2.x / 2, v2_2.x + v2.x / 2);
-                y = UnityEngine.Random.Range(v2_2.y - v2.y / 2, v2_2.y + v2.y / 2);
+                var map_center = GameObject.Find("map_manager").GetComponent<map_manager>().room_centre_posion;
+                x = UnityEngine.Random.Range(map_center.x - map_size.x / 2, map_center.x + map_size.x / 2);
+                y = UnityEngine.Random.Range(map_center.y - map_size.y / 2, map_center.y + map_size.y / 2);
                 UnityEngine.Object.Destroy(UnityEngine.Object.Instantiate(this_gameobject.GetComponent<enemy>().tianzhi_object, new Vector3(x, y, 0), Quaternion.identity), 1.33f);
             }
             yield return new WaitForSeconds(0.5f);
