@@ -27,7 +27,7 @@ namespace gameobjects
         /// </summary>
         private now_active_type now_state = now_active_type.run; //现在的状态
         private float run_time = 3;//逃跑时间
-        private int attack_timers; //记录攻击次数
+        private int attack_count; //记录攻击次数
         /// <summary>
         /// Flips after every big move, so the room-wide blast and the heavy slash alternate,
         /// starting with the blast.
@@ -106,7 +106,7 @@ namespace gameobjects
                 {
                     // reset_state adds one per finished attack, so this fires on the sixth.
                     // Subtracting 5 leaves 1 and keeps the count from growing.
-                    if(attack_timers>5)//大招
+                    if(attack_count>5)//大招
                     {
                         if(tianzhi)//天至
                         {
@@ -122,7 +122,7 @@ namespace gameobjects
                         }
                        
                         tianzhi = !tianzhi;
-                        attack_timers -= 5;
+                        attack_count -= 5;
                     }
                     else
                     {
@@ -280,7 +280,7 @@ namespace gameobjects
             {
                 now_state = now_active_type.wait;
             }
-            attack_timers++;
+            attack_count++;
             // Clears the hit flag even if the attack never set it.
             can_near_attack = false;//确保
         }
