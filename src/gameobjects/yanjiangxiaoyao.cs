@@ -38,8 +38,8 @@ namespace gameobjects
         {
             for(int i = 0;i<3;i++)
             {
-                GameObject a = GameObject.Instantiate(launcher_object, this_object.transform.position + new Vector3(0, 0.5f, 0), Quaternion.identity);
-                launcher this_launcher = a.GetComponent<launcher>();
+                GameObject blob = GameObject.Instantiate(launcher_object, this_object.transform.position + new Vector3(0, 0.5f, 0), Quaternion.identity);
+                launcher this_launcher = blob.GetComponent<launcher>();
                 this_launcher.this_launcher.attacker = this_object.gameObject; this_launcher.this_launcher.attack = attack + thiszengyi.attack * attack; this_launcher.this_launcher.speed = 10f;
                 this_launcher.this_launcher.id = id; this_launcher.this_launcher.this_extra_attack = this_object.gameObject.GetComponentInParent<enemy>().this_extra_attack;
                 this_launcher.this_launcher.duringtime = duringtime; this_launcher.this_launcher.launcherform = launcher_form.enemy;
@@ -49,42 +49,42 @@ namespace gameobjects
                 {
                     if (i == 0)
                     {
-                        a.GetComponent<Rigidbody2D>().velocity = new Vector2(-2f, 8);
+                        blob.GetComponent<Rigidbody2D>().velocity = new Vector2(-2f, 8);
                     }
                     else if (i == 1)
                     {
-                        a.GetComponent<Rigidbody2D>().velocity = new Vector2(2, 8);
+                        blob.GetComponent<Rigidbody2D>().velocity = new Vector2(2, 8);
                     }
                     else if (i == 2)
                     {
-                        a.GetComponent<Rigidbody2D>().velocity = new Vector2(0, 8);
+                        blob.GetComponent<Rigidbody2D>().velocity = new Vector2(0, 8);
                         // Only the centre blob gets extra gravity, so it falls back sooner than
                         // the side blobs.
-                        a.GetComponent<Rigidbody2D>().gravityScale = 1.2f;
+                        blob.GetComponent<Rigidbody2D>().gravityScale = 1.2f;
                     }
                 }
                 else
                 {
                     if (i == 0)
                     {
-                        a.GetComponent<Rigidbody2D>().velocity = new Vector2(-4, 8);
+                        blob.GetComponent<Rigidbody2D>().velocity = new Vector2(-4, 8);
                     }
                     else if (i == 1)
                     {
-                        a.GetComponent<Rigidbody2D>().velocity = new Vector2(4, 8);
+                        blob.GetComponent<Rigidbody2D>().velocity = new Vector2(4, 8);
                     }
                     else if (i == 2)
                     {
-                        a.GetComponent<Rigidbody2D>().velocity = new Vector2(0, 8);
-                        a.GetComponent<Rigidbody2D>().gravityScale = 1.3f;
+                        blob.GetComponent<Rigidbody2D>().velocity = new Vector2(0, 8);
+                        blob.GetComponent<Rigidbody2D>().gravityScale = 1.3f;
                     }
                 }
                 // Starts frozen, and the timer below resumes it at 1.2 s.
-                a.GetComponent<Animator>().speed = 0f;
+                blob.GetComponent<Animator>().speed = 0f;
                 // Both timers run on the launcher's own component, so Unity stops them if the blob
                 // is destroyed first.
-                this_launcher.StartCoroutine(yuanjiangtuan_animation_IE(a));
-                this_launcher.StartCoroutine(yuanjiangtuan_create_bomb(a));
+                this_launcher.StartCoroutine(yuanjiangtuan_animation_IE(blob));
+                this_launcher.StartCoroutine(yuanjiangtuan_create_bomb(blob));
                 this_launcher.this_launcher.element = element;
 
             }
@@ -132,10 +132,10 @@ namespace gameobjects
         {
             // 1.7 s is just under the 1.75 duringtime given to the blob.
             yield return new WaitForSeconds(1.7f);
-            GameObject a = GameObject.Instantiate(this.creature_gameobject.GetComponentInParent<enemy>().huoshan_bomb_effect, this_launcher.transform.position, Quaternion.identity);
-            a.GetComponent<water>().this_bomb_attack = 10f;
+            GameObject bomb_object = GameObject.Instantiate(this.creature_gameobject.GetComponentInParent<enemy>().huoshan_bomb_effect, this_launcher.transform.position, Quaternion.identity);
+            bomb_object.GetComponent<water>().this_bomb_attack = 10f;
             // The explosion lasts 0.45 s, and its damage is fixed at 10 whatever the buff.
-            GameObject.Destroy(a, 0.45f);
+            GameObject.Destroy(bomb_object, 0.45f);
         }
 
     }
