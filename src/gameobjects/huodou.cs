@@ -38,7 +38,7 @@ namespace gameobjects
         /// </summary>
         public override void to_attack(GameObject this_object, GameObject launcher_object, GameObject player, enemyzengyi thiszengyi)
         {
-            annular_attack(this_object, launcher_object, player, thiszengyi, 16, 00f);
+            annular_attack(this_object, launcher_object, player, thiszengyi, 16, 0f);
 
         }
 
