@@ -95,31 +95,31 @@ public class enemy_childobject : MonoBehaviour
     public void shuyao_attack_set()
     {
         //设置蜀妖可对主角造成伤害
-        shuyao tmp_shuyao = (shuyao)GetComponentInParent<enemy>().this_enemy;
-        tmp_shuyao.can_pain_player = true;
+        shuyao this_shuyao = (shuyao)GetComponentInParent<enemy>().this_enemy;
+        this_shuyao.can_pain_player = true;
     }
 
     public void shuyao_skill_end()
     {
-        shuyao tmp_shuyao = (shuyao)GetComponentInParent<enemy>().this_enemy;
-        tmp_shuyao.have_onehand = true;
+        shuyao this_shuyao = (shuyao)GetComponentInParent<enemy>().this_enemy;
+        this_shuyao.have_onehand = true;
         this.GetComponent<Animator>().SetBool("longattack_bool",false);
     }
 
     public void lvyaowa_move_reset()
     {
         //关闭碧眼嵬攒射移动
-        lvyaowa tmp_lvyaowa = (lvyaowa)GetComponentInParent<enemy>().this_enemy;
-        tmp_lvyaowa.is_move = false;
-        tmp_lvyaowa.canmove = false;
+        lvyaowa this_lvyaowa = (lvyaowa)GetComponentInParent<enemy>().this_enemy;
+        this_lvyaowa.is_move = false;
+        this_lvyaowa.canmove = false;
         GetComponentInParent<Rigidbody2D>().velocity = new Vector2(0,0);
     }
 
     public void lvyaowa_move_start()
     {
         //开启碧眼嵬移动
-        lvyaowa tmp_lvyaowa = (lvyaowa)GetComponentInParent<enemy>().this_enemy;
-        tmp_lvyaowa.canmove = true;
+        lvyaowa this_lvyaowa = (lvyaowa)GetComponentInParent<enemy>().this_enemy;
+        this_lvyaowa.canmove = true;
     }
 
     /// <summary>
@@ -128,16 +128,16 @@ public class enemy_childobject : MonoBehaviour
     /// </summary>
     public void yezhuwang_behaviour_code() 
     {
-        yezhu_wang tmp_yezhu_wang = (yezhu_wang)GetComponentInParent<enemy>().this_enemy;
-        tmp_yezhu_wang.behivaviour_code ++ ;
+        yezhu_wang this_yezhu_wang = (yezhu_wang)GetComponentInParent<enemy>().this_enemy;
+        this_yezhu_wang.behivaviour_code ++ ;
 
-        switch (tmp_yezhu_wang.behivaviour_code)
+        switch (this_yezhu_wang.behivaviour_code)
         {
             case 2 : 
-                tmp_yezhu_wang.herd_summon(GetComponentInParent<enemy>());
+                this_yezhu_wang.herd_summon(GetComponentInParent<enemy>());
                 // Slows the boss to a third of its move speed while summoning, and to a tenth in
                 // stage 3.
-                GetComponentInParent<enemy>().gameObject.GetComponent<Pathfinding.AIPath>().maxSpeed = tmp_yezhu_wang.movespeed/3; 
+                GetComponentInParent<enemy>().gameObject.GetComponent<Pathfinding.AIPath>().maxSpeed = this_yezhu_wang.movespeed/3; 
                 break;
             case 3 :
                 // With an axe or fast sword equipped the stage 3 animation plays at half speed,
@@ -146,7 +146,7 @@ public class enemy_childobject : MonoBehaviour
                 {
                     this.GetComponent<Animator>().speed = 0.5f;
                 }
-                GetComponentInParent<enemy>().gameObject.GetComponent<Pathfinding.AIPath>().maxSpeed = tmp_yezhu_wang.movespeed/10;
+                GetComponentInParent<enemy>().gameObject.GetComponent<Pathfinding.AIPath>().maxSpeed = this_yezhu_wang.movespeed/10;
                 break;
             case 1 :
             case 4 :
@@ -154,16 +154,16 @@ public class enemy_childobject : MonoBehaviour
                 {
                     this.GetComponent<Animator>().speed = 1f;
                 }
-                tmp_yezhu_wang.behivaviour_code = 1;
+                this_yezhu_wang.behivaviour_code = 1;
                 break;
         }
-        this.GetComponent<Animator>().SetInteger("behivaviour_code",tmp_yezhu_wang.behivaviour_code);
+        this.GetComponent<Animator>().SetInteger("behivaviour_code",this_yezhu_wang.behivaviour_code);
     }
 
     public void yezhuwang_down_attack()
     {
-        yezhu_wang tmp_yezhu_wang = (yezhu_wang)GetComponentInParent<enemy>().this_enemy;
-        StartCoroutine(tmp_yezhu_wang.down_attack_wava(GetComponentInParent<enemy>()));
+        yezhu_wang this_yezhu_wang = (yezhu_wang)GetComponentInParent<enemy>().this_enemy;
+        StartCoroutine(this_yezhu_wang.down_attack_wava(GetComponentInParent<enemy>()));
     }
 
     public void renoushuzhaohuanwu_reset_position()
