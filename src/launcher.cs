@@ -284,23 +284,23 @@ public class launcher : MonoBehaviour
         {
             gameObject.GetComponent<Text>().color = new Color(218f / 255f, 112f / 255f, 214f / 255f);
         }
-        GameObject gameObject2 = null;
-        gameObject2 = Object.Instantiate(gameObject, position_object.transform.position, Quaternion.identity, GameObject.Find("Canvas").transform);
+        GameObject shown_text = null;
+        shown_text = Object.Instantiate(gameObject, position_object.transform.position, Quaternion.identity, GameObject.Find("Canvas").transform);
         // Sibling index 0 draws the number behind the other canvas children.
-        gameObject2.transform.SetSiblingIndex(0);
-        gameObject2.GetComponent<pain_num>().target_transform = position_object.transform;
+        shown_text.transform.SetSiblingIndex(0);
+        shown_text.GetComponent<pain_num>().target_transform = position_object.transform;
         // The rounded text is parsed back so the sign can be added. Negative values mean healing.
         // Example: -5 shows "+5", and 12.34 shows "-12.3".
-        float num = float.Parse(gameObject2.GetComponent<Text>().text);
+        float shown_value = float.Parse(shown_text.GetComponent<Text>().text);
         if (painnum < 0f)
         {
-            gameObject2.GetComponent<Text>().text = "+" + Mathf.Abs(num);
+            shown_text.GetComponent<Text>().text = "+" + Mathf.Abs(shown_value);
         }
         else if (painnum > 0f)
         {
-            gameObject2.GetComponent<Text>().text = "-" + Mathf.Abs(num);
+            shown_text.GetComponent<Text>().text = "-" + Mathf.Abs(shown_value);
         }
-        Object.Destroy(gameObject2, 0.5f);
+        Object.Destroy(shown_text, 0.5f);
     }
 
     public static void pain_miss_UI(GameObject position_object)
@@ -308,11 +308,11 @@ public class launcher : MonoBehaviour
         GameObject gameObject = datatransf_script.instance.pain_text;
         // Dodge text is grey and lasts 0.6 s, slightly longer than damage numbers.
         gameObject.GetComponent<Text>().color = new Color(0.52156866f, 0.52156866f, 0.52156866f);
-        GameObject gameObject2 = Object.Instantiate(gameObject, position_object.transform.position, Quaternion.identity, GameObject.Find("Canvas").transform);
-        gameObject2.transform.SetSiblingIndex(0);
-        gameObject2.GetComponent<pain_num>().target_transform = position_object.transform;
-        gameObject2.GetComponent<Text>().text = "闪避";
-        Object.Destroy(gameObject2, 0.6f);
+        GameObject shown_text = Object.Instantiate(gameObject, position_object.transform.position, Quaternion.identity, GameObject.Find("Canvas").transform);
+        shown_text.transform.SetSiblingIndex(0);
+        shown_text.GetComponent<pain_num>().target_transform = position_object.transform;
+        shown_text.GetComponent<Text>().text = "闪避";
+        Object.Destroy(shown_text, 0.6f);
     }
 
     private IEnumerator shenji_skill()
@@ -436,10 +436,10 @@ public class launcher : MonoBehaviour
     /// The arrow is parented to the target and plays two child effects, 0.7 s and then 0.5 s,
     /// before it is removed. It can still be removed sooner by the duringtime destroy.
     /// </summary>
-    private IEnumerator bow_attack_animation(GameObject p)
+    private IEnumerator bow_attack_animation(GameObject target)
     {
         // Parenting makes the stuck arrow move with the target.
-        base.transform.parent = p.transform;
+        base.transform.parent = target.transform;
         this_launcher.speed = 0f;
         base.transform.GetChild(0).gameObject.SetActive(value: true);
         yield return new WaitForSeconds(7f / 10f);
@@ -598,11 +598,11 @@ public class launcher : MonoBehaviour
 
     private void follow_target()
     {
-        Vector2 vector = (Vector2)GameObject.Find("player").transform.position;
+        Vector2 player_position = (Vector2)GameObject.Find("player").transform.position;
         // Vector2.Angle is unsigned (0 to 180), so it is negated when the player is below.
         // Example: a player down and to the right at 45 degrees gives -45.
-        float z = Vector2.Angle(new Vector2(vector.x - base.transform.position.x, vector.y - base.transform.position.y), Vector2.right);
-        if (vector.y < base.transform.position.y)
+        float z = Vector2.Angle(new Vector2(player_position.x - base.transform.position.x, player_position.y - base.transform.position.y), Vector2.right);
+        if (player_position.y < base.transform.position.y)
         {
             z = 0f - z;
         }
