@@ -284,8 +284,7 @@ public class launcher : MonoBehaviour
         {
             gameObject.GetComponent<Text>().color = new Color(218f / 255f, 112f / 255f, 214f / 255f);
         }
-        GameObject shown_text = null;
-        shown_text = Object.Instantiate(gameObject, position_object.transform.position, Quaternion.identity, GameObject.Find("Canvas").transform);
+        GameObject shown_text = Object.Instantiate(gameObject, position_object.transform.position, Quaternion.identity, GameObject.Find("Canvas").transform);
         // Sibling index 0 draws the number behind the other canvas children.
         shown_text.transform.SetSiblingIndex(0);
         shown_text.GetComponent<pain_num>().target_transform = position_object.transform;
@@ -519,8 +518,7 @@ public class launcher : MonoBehaviour
                 component.this_launcher.element = gameobjects.elements.wood;
                 j++;
             }
-            int num = i;
-            i = num + 1;
+            i++;
         }
     }
 
@@ -598,7 +596,7 @@ public class launcher : MonoBehaviour
 
     private void follow_target()
     {
-        Vector2 player_position = (Vector2)GameObject.Find("player").transform.position;
+        Vector2 player_position = GameObject.Find("player").transform.position;
         // Vector2.Angle is unsigned (0 to 180), so it is negated when the player is below.
         // Example: a player down and to the right at 45 degrees gives -45.
         float z = Vector2.Angle(new Vector2(player_position.x - base.transform.position.x, player_position.y - base.transform.position.y), Vector2.right);
