@@ -441,11 +441,11 @@ public class launcher : MonoBehaviour
         base.transform.parent = target.transform;
         this_launcher.speed = 0f;
         base.transform.GetChild(0).gameObject.SetActive(value: true);
-        yield return new WaitForSeconds(7f / 10f);
+        yield return new WaitForSeconds(0.7f);
         base.transform.GetChild(0).gameObject.SetActive(value: false);
         GetComponent<SpriteRenderer>().sprite = null;
         base.transform.GetChild(1).gameObject.SetActive(value: true);
-        yield return new WaitForSeconds(1f / 2f);
+        yield return new WaitForSeconds(0.5f);
         base.transform.GetChild(1).gameObject.SetActive(value: false);
         Object.Destroy(base.gameObject);
     }
@@ -459,7 +459,7 @@ public class launcher : MonoBehaviour
     {
         // This waits 0.48 s, then fires six shots at 30, 90 and so on up to 330 degrees, each
         // lasting 0.5 s.
-        yield return new WaitForSeconds(12f / 25f);
+        yield return new WaitForSeconds(0.48f);
         for (int i = 0; i < 6; i++)
         {
             // The prefab is taken from the first object tagged "Enemy", so at least one enemy must
@@ -489,7 +489,7 @@ public class launcher : MonoBehaviour
         // first.
         while (i < 10)
         {
-            yield return new WaitForSeconds(12f / 25f);
+            yield return new WaitForSeconds(0.48f);
             int j = 0;
             while (j < 6)
             {
@@ -526,7 +526,7 @@ public class launcher : MonoBehaviour
     {
         // After 4.9 s, three shots fly at the current angle and at plus and minus 60 degrees from
         // it.
-        yield return new WaitForSeconds(49f / 10f);
+        yield return new WaitForSeconds(4.9f);
         for (int i = 0; i < 3; i++)
         {
             GameObject gameObject = Object.Instantiate(GameObject.FindGameObjectWithTag("Enemy").GetComponentInParent<enemy>().ordinary_launcher_yellow[1], base.transform.position, Quaternion.identity);
