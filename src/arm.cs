@@ -138,7 +138,7 @@ public class arm : MonoBehaviour
             change_shield(play_s_script.this_player.shield_list, -0.1f, gameobjects.elements.physical);
         }
 
-        if ((int)player_s.instance.this_player.player_type == 0)
+        if (player_s.instance.this_player.player_type == gameobjects.player_types.fengu)
         {
             play_s_script.bow_slider = GameObject.FindGameObjectWithTag("Player").transform.GetChild(0).transform
                 .GetChild(0).GetComponent<Slider>();
