@@ -306,10 +306,10 @@ public class arm : MonoBehaviour
             else
             {
                 is_can_attack = true;
-                Vector2 a = new Vector2(play_s_script.right_handle.Horizontal, play_s_script.right_handle.Vertical);
+                Vector2 stick = new Vector2(play_s_script.right_handle.Horizontal, play_s_script.right_handle.Vertical);
                 // The joystick ring border is at magnitude 0.5: past it the weapon fires, inside
                 // it only the aim direction changes.
-                if (a.magnitude > 0.5f)
+                if (stick.magnitude > 0.5f)
                     is_device = true;
                 else
                 {
@@ -354,10 +354,10 @@ public class arm : MonoBehaviour
                 }
                 else if(Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.WindowsPlayer)
             {
-                Vector2 a= (Vector2)(Camera.main.ScreenToWorldPoint(Input.mousePosition) -
+                Vector2 mouse_offset= (Vector2)(Camera.main.ScreenToWorldPoint(Input.mousePosition) -
                             transform.position);
-                fly_direction_x = a.x;
-                fly_direction_y = a.y;
+                fly_direction_x = mouse_offset.x;
+                fly_direction_y = mouse_offset.y;
             }
             }
             else//自动锁怪就不用判定了
@@ -373,9 +373,9 @@ public class arm : MonoBehaviour
                     angle = -angle;
                 }
 
-                Vector2 test = vector_rotate(new Vector2(1, 0), angle);
-                fly_direction_x = test.x;
-                fly_direction_y = test.y;
+                Vector2 enemy_direction = vector_rotate(new Vector2(1, 0), angle);
+                fly_direction_x = enemy_direction.x;
+                fly_direction_y = enemy_direction.y;
             }
 
             // The blade is only thrown if it is not already in flight; it is unparented so it
@@ -641,9 +641,9 @@ public class arm : MonoBehaviour
         // then cleared on every enemy so they can be hit again.
         yield return new WaitForSeconds(0.5f-0.5f*this_zengyi.attackspeed);
         arm_animator.SetBool("attack", false);//重置动画
-        foreach (GameObject i in GameObject.FindGameObjectsWithTag("enemy"))
+        foreach (GameObject enemy_object in GameObject.FindGameObjectsWithTag("enemy"))
         {
-            i.GetComponent<enemy>().denear_attack = false;//重置伤害
+            enemy_object.GetComponent<enemy>().denear_attack = false;//重置伤害
         }
     }
 
