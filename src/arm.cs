@@ -354,18 +354,17 @@ public class arm : MonoBehaviour
                 }
                 else if(Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.WindowsPlayer)
             {
-                Vector2 mouse_offset= (Vector2)(Camera.main.ScreenToWorldPoint(Input.mousePosition) -
-                            transform.position);
+                Vector2 mouse_offset= Camera.main.ScreenToWorldPoint(Input.mousePosition) -
+                            transform.position;
                 fly_direction_x = mouse_offset.x;
                 fly_direction_y = mouse_offset.y;
             }
             }
             else//自动锁怪就不用判定了
             {
-                float angle = 0;
                 // Vector2.Angle is unsigned (0..180), so the sign is flipped when the enemy is
                 // below to get a full −180..180 angle.
-                angle = Vector2.Angle(player_s.instance.near_enemy.transform.position -
+                float angle = Vector2.Angle(player_s.instance.near_enemy.transform.position -
                                       player_s.instance.transform.position, Vector2.right);
                 if (player_s.instance.near_enemy.transform.position.y -
                     player_s.instance.transform.position.y < 0)
