@@ -326,10 +326,10 @@ public class arm_object:ScriptableObject
                     y = 0;
                 }
                 
-                Vector2 temp = new Vector2(x, y);
-                temp.Normalize();
-                x = temp.x;
-                y = temp.y;
+                Vector2 aim = new Vector2(x, y);
+                aim.Normalize();
+                x = aim.x;
+                y = aim.y;
                 this_armobject.last_handle_direction = new Vector2(x, y);
             }
             else
@@ -375,11 +375,11 @@ public class arm_object:ScriptableObject
                             // (none once the stick is let go) is replaced by the charged shot's.
                             var list = magic_plant_attack(this_armobject, launcher_create_point, this_zengyi, handle,
                                 crit, crit_probability, 1);
-                            float fff =UnityEngine.Random.Range(-30f,30f);
+                            float turn_angle =UnityEngine.Random.Range(-30f,30f);
                         list[0].GetComponent<launcher>().this_launcher.direction =
                             gameobjects.my_create_function.vector_rotate(launch_script.this_launcher.direction,
-                                fff);
-                        list[0].transform.eulerAngles = new Vector3(0,0, angle + fff);
+                                turn_angle);
+                        list[0].transform.eulerAngles = new Vector3(0,0, angle + turn_angle);
                         list[0].GetComponent<launcher>().this_launcher.attack =
                             launch_script.this_launcher.attack;
                         list[0].GetComponent<launcher>().this_launcher.speed =
