@@ -122,7 +122,7 @@ public class boomerang_blade_object : MonoBehaviour
                         // Dividing by |x|+|y| makes the L1 length 1, not the Euclidean length, so
                         // diagonal throws move slower than axis throws: (1,1) moves 0.707 of
                         // move_speed. A zero fly_direction gives 0/0 and a NaN position.
-                        transform.Translate(((float)(x / (Mathf.Abs(x) + Mathf.Abs(y))) * move_speed), ((float)(y / (Mathf.Abs(x) + Mathf.Abs(y))) * move_speed), 0, Space.World);
+                        transform.Translate(x / (Mathf.Abs(x) + Mathf.Abs(y)) * move_speed, y / (Mathf.Abs(x) + Mathf.Abs(y)) * move_speed, 0, Space.World);
                         // With no target the seeking blade's duringtime is forced to 1.5 every
                         // tick.
                         duringtime = 1.5f;
@@ -135,7 +135,7 @@ public class boomerang_blade_object : MonoBehaviour
                 }
                 else
                 {
-                    transform.Translate(((float)(x / (Mathf.Abs(x) + Mathf.Abs(y))) * move_speed), ((float)(y / (Mathf.Abs(x) + Mathf.Abs(y))) * move_speed), 0, Space.World);
+                    transform.Translate(x / (Mathf.Abs(x) + Mathf.Abs(y)) * move_speed, y / (Mathf.Abs(x) + Mathf.Abs(y)) * move_speed, 0, Space.World);
                 }
 
 
@@ -200,17 +200,17 @@ public class boomerang_blade_object : MonoBehaviour
                     if (i == 0)
                     {
                         bullet_obj.transform.eulerAngles = new Vector3(0, 0, all_angle);
-                        bullet.this_launcher.direction = gameobjects.my_create_function.vector_rotate(new Vector2(1, 0), (float)all_angle);
+                        bullet.this_launcher.direction = gameobjects.my_create_function.vector_rotate(new Vector2(1, 0), all_angle);
                     }
                     if (i == 1)
                     {
                         bullet_obj.transform.eulerAngles = new Vector3(0, 0, all_angle - 120);
-                        bullet.this_launcher.direction = gameobjects.my_create_function.vector_rotate(new Vector2(1, 0), (float)(all_angle - 120));
+                        bullet.this_launcher.direction = gameobjects.my_create_function.vector_rotate(new Vector2(1, 0), all_angle - 120);
                     }
                     if (i == 2)
                     {
                         bullet_obj.transform.eulerAngles = new Vector3(0, 0, all_angle + 120);
-                        bullet.this_launcher.direction = gameobjects.my_create_function.vector_rotate(new Vector2(1, 0), (float)(all_angle + 120));
+                        bullet.this_launcher.direction = gameobjects.my_create_function.vector_rotate(new Vector2(1, 0), all_angle + 120);
                     }
                     bullet.this_launcher.attacker = play_s_script.gameObject;
                     // Each shot carries a third of the arm's scaled attack.
