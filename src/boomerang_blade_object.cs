@@ -184,10 +184,9 @@ public class boomerang_blade_object : MonoBehaviour
         if (skill.instance.select_deskills.Contains(69))
         {
             boomerang_blade_about_arm_right4_times++;
-            int attack_time = 25;
             // The interval in ticks shrinks with attack speed: a 0.2 bonus gives 25 - 5 = 20. A
             // bonus near 1 or more would give 0 or less, so the interval stays at least 1 tick.
-            attack_time = Mathf.Max(1, 25 - (int)(25 * (arm_script.this_zengyi.attackspeed)));
+            int attack_time = Mathf.Max(1, 25 - (int)(25 * (arm_script.this_zengyi.attackspeed)));
             if (boomerang_blade_about_arm_right4_times % attack_time == 0)
             {
                 float all_angle = transform.eulerAngles.z;
