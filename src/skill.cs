@@ -359,22 +359,22 @@ public class skill : MonoBehaviour
                     // no healing is applied on that path.
                     if (select_deskills.Contains(75))
                     {
-                        int random1 = UnityEngine.Random.Range(0, all_enemy_array.Length);
-                        gameobjects.launcherclass.all_pain(all_enemy_array[random1], wanhua_skill_attack, gameobjects.elements.wood);
-                        Instantiate(wanhua_jingjikillheart_effect, all_enemy_array[random1].transform.position,
+                        int random_index = UnityEngine.Random.Range(0, all_enemy_array.Length);
+                        gameobjects.launcherclass.all_pain(all_enemy_array[random_index], wanhua_skill_attack, gameobjects.elements.wood);
+                        Instantiate(wanhua_jingjikillheart_effect, all_enemy_array[random_index].transform.position,
                             Quaternion.identity).GetComponent<skill_object>().id = 2;
                         if (select_deskills.Contains(103))
                         {
                             // Talent 103 adds slow on the single-target path, while talent 73 does
                             // so on the all-enemies path.
-                            gameobjects.buff.add_buff(all_enemy_array[random1].GetComponentInParent<enemy>().this_enemy.buff_list, gameobjects.buff_type.slow, gameobjects.launcher_form.player);
+                            gameobjects.buff.add_buff(all_enemy_array[random_index].GetComponentInParent<enemy>().this_enemy.buff_list, gameobjects.buff_type.slow, gameobjects.launcher_form.player);
                         }
 
                         if (select_deskills.Contains(78))
                         {
                             // Poison is added twice, giving two stacks on the same enemy.
-                            gameobjects.buff.add_buff(all_enemy_array[random1].GetComponentInParent<enemy>().this_enemy.buff_list, gameobjects.buff_type.poison, gameobjects.launcher_form.player);
-                            gameobjects.buff.add_buff(all_enemy_array[random1].GetComponentInParent<enemy>().this_enemy.buff_list, gameobjects.buff_type.poison, gameobjects.launcher_form.player);
+                            gameobjects.buff.add_buff(all_enemy_array[random_index].GetComponentInParent<enemy>().this_enemy.buff_list, gameobjects.buff_type.poison, gameobjects.launcher_form.player);
+                            gameobjects.buff.add_buff(all_enemy_array[random_index].GetComponentInParent<enemy>().this_enemy.buff_list, gameobjects.buff_type.poison, gameobjects.launcher_form.player);
                         }
                     }
                     else
@@ -750,10 +750,10 @@ public class skill : MonoBehaviour
             length++;
         }
 
-        int a = return_array.Length-length;
+        int shared_count = return_array.Length-length;
         // Drawn entries are removed from always_id, so one offer never shows the same shared id
         // twice.
-        for (int i = 0; i < a; i++)
+        for (int i = 0; i < shared_count; i++)
         {
             int index = UnityEngine.Random.Range(0, always_id.Count);
             return_array[length+i] = always_id[index];
@@ -979,10 +979,10 @@ public class skill : MonoBehaviour
             List<int>have_skill_deskills = new List<int>();
             // Line 0 holds the ids of skill talents, line 1 player talents and line 2 weapon
             // talents, each as a JSON int list.
-            string[] mess = all_deskill_type.text.Split('\n');
-            have_skill_deskills = JsonConvert.DeserializeObject<List<int>>(mess[0]);
-            have_player_deskills = JsonConvert.DeserializeObject<List<int>>(mess[1]);
-            have_arm_deskills = JsonConvert.DeserializeObject<List<int>>(mess[2]);
+            string[] type_lines = all_deskill_type.text.Split('\n');
+            have_skill_deskills = JsonConvert.DeserializeObject<List<int>>(type_lines[0]);
+            have_player_deskills = JsonConvert.DeserializeObject<List<int>>(type_lines[1]);
+            have_arm_deskills = JsonConvert.DeserializeObject<List<int>>(type_lines[2]);
             //生成所有技能天赋使用过的图标
             int skill_i = 0;
             int player_i = 0;
@@ -1215,10 +1215,10 @@ public class skill : MonoBehaviour
                 wanhua_skill_getblood += 0.1f;
                 break;
             case 74:
-                // Turns lifesteal into flat attack at 1 attack per 0.05 getblood. Example: 0.2 → y
-                // 20 → +4 attack, and lifesteal drops to 0.
-                float y = 100 * wanhua_skill_getblood;
-                wanhua_skill_attack += (int)(y / 5);
+                // Turns lifesteal into flat attack at 1 attack per 0.05 getblood. Example: 0.2 →
+                // getblood_percent 20 → +4 attack, and lifesteal drops to 0.
+                float getblood_percent = 100 * wanhua_skill_getblood;
+                wanhua_skill_attack += (int)(getblood_percent / 5);
                 wanhua_skill_getblood = 0;
                 break;
             case 75:
