@@ -142,11 +142,11 @@ public class skill_object : MonoBehaviour
                     // kill logic on the enemies it hits.
                     skilobj.GetComponent<skill_object>().fengu_skill_zhanfu_speed = 30;
 
-                    Vector2 v = enemys[min_index].transform.position - collision.gameObject.transform.position;
-                    // Vector2.Angle is unsigned (0 to 180); negating it when v points down gives a
-                    // full signed z rotation.
-                    float angle = Vector2.Angle(v, Vector2.right);
-                    if (v.y < 0)
+                    Vector2 direction = enemys[min_index].transform.position - collision.gameObject.transform.position;
+                    // Vector2.Angle is unsigned (0 to 180); negating it when direction points down
+                    // gives a full signed z rotation.
+                    float angle = Vector2.Angle(direction, Vector2.right);
+                    if (direction.y < 0)
                     {
                         angle = -angle;
                     }
@@ -167,7 +167,7 @@ public class skill_object : MonoBehaviour
     {
         // Only id 15 uses the three waits; for other ids all are 0 and the later steps are skipped
         // by their id checks.
-        float f1 = 0, f2 = 0, f3 = 0;
+        float wait_delay = 0, attack_delay = 0, thorn_delay = 0;
         switch (this.id)
         {
             case 2:
@@ -190,33 +190,33 @@ public class skill_object : MonoBehaviour
             case 15:
                 // Later thorns wait 0.5 s longer each, e.g. creat_id 2 starts its attack 1 s after
                 // the wait phase, staggering a volley.
-                f1 = 0.8f;f2 = 0.5f * creat_id;f3 = 1f;
+                wait_delay = 0.8f;attack_delay = 0.5f * creat_id;thorn_delay = 1f;
                 break;
         }
 
 
-        yield return new WaitForSeconds(f1);
+        yield return new WaitForSeconds(wait_delay);
         if(id == 15)
         {
             this.GetComponent<Animator>().SetBool("wait_bool", true);
         }
 
-        yield return new WaitForSeconds(f2);
+        yield return new WaitForSeconds(attack_delay);
         if(id == 15)
         {
             jingji_skill_attack_bool = true;
             this.GetComponent<Animator>().SetBool("attack_bool", true);
         }
 
-        yield return new WaitForSeconds(f3);
+        yield return new WaitForSeconds(thorn_delay);
         if (id == 15)
         {
             // Spawns the id 14 thorn 1.6 units below the player, then removes itself; the thorn
             // lives 3 seconds and shackles the player on contact.
-            GameObject skill = Instantiate(jingji_skill_attack_object, new Vector2(GameObject.Find("player").transform.position.x , GameObject.Find("player").transform.position.y - 1.6f), Quaternion.identity);
+            GameObject thorn = Instantiate(jingji_skill_attack_object, new Vector2(GameObject.Find("player").transform.position.x , GameObject.Find("player").transform.position.y - 1.6f), Quaternion.identity);
             Destroy(this.gameObject);
-            skill.GetComponent<skill_object>().id = 14;
-            Destroy(skill, 3);
+            thorn.GetComponent<skill_object>().id = 14;
+            Destroy(thorn, 3);
         }
     }
 }
