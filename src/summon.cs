@@ -223,10 +223,9 @@ public class summon : MonoBehaviour
         Vector3 play_position = GameObject.Find("player").transform.position;
         //确实生成位置
         Vector3 creat_position = play_position;
-        RaycastHit2D hit = new RaycastHit2D();
         // Spawn 3.2 units right if the map wall is farther than that, else try the left, else on
         // the player; a ray that hits nothing (point (0,0)) means no wall on that side.
-        hit = Physics2D.Raycast(play_position, new Vector3(1,0,0),100, skill.instance.map_layer);//右
+        RaycastHit2D hit = Physics2D.Raycast(play_position, new Vector3(1,0,0),100, skill.instance.map_layer);//右
         if(!hit || (hit.point.x - play_position.x) > 3.2f)
         {
             creat_position = play_position + new Vector3(3.2f,0,0);
