@@ -152,17 +152,17 @@ public class water : MonoBehaviour
                     InvokeRepeating("color_a_remove", 0.02f, 0.02f);
                     for (int i = 0; i < 6; i++)
                     {
-                        GameObject this_launcher = Instantiate(ice_box_break_launcher, transform.position, Quaternion.identity);
+                        GameObject shard = Instantiate(ice_box_break_launcher, transform.position, Quaternion.identity);
                         // Six shards, one every 60 degrees, make a full ring.
-                        this_launcher.transform.eulerAngles = new Vector3(0, 0, i * 60);
-                        launcher this_launchercs = this_launcher.GetComponent<launcher>();
-                        this_launchercs.this_launcher.attacker = null;
-                        this_launchercs.this_launcher.direction = my_create_function.vector_rotate(new Vector2(1, 0), i * 60);
-                        this_launchercs.this_launcher.attack = 5;
-                        this_launchercs.this_launcher.speed = 50;
-                        this_launchercs.this_launcher.id = 999;
-                        this_launchercs.this_launcher.this_extra_attack = new extra_attack();
-                        this_launchercs.this_launcher.duringtime = 3;
+                        shard.transform.eulerAngles = new Vector3(0, 0, i * 60);
+                        launcher shard_launcher = shard.GetComponent<launcher>();
+                        shard_launcher.this_launcher.attacker = null;
+                        shard_launcher.this_launcher.direction = my_create_function.vector_rotate(new Vector2(1, 0), i * 60);
+                        shard_launcher.this_launcher.attack = 5;
+                        shard_launcher.this_launcher.speed = 50;
+                        shard_launcher.this_launcher.id = 999;
+                        shard_launcher.this_launcher.this_extra_attack = new extra_attack();
+                        shard_launcher.this_launcher.duringtime = 3;
                     }
                     Destroy(gameObject,1f);
                 }
@@ -394,9 +394,9 @@ public class water : MonoBehaviour
 
     private void huoshantuteng_creat()
     {
-        GameObject i_h_t = Instantiate(huoshantuteng_create_gameobject, transform.position, Quaternion.identity);
+        GameObject eruption = Instantiate(huoshantuteng_create_gameobject, transform.position, Quaternion.identity);
         huoshantuteng_attack_bool = true;
-        Destroy(i_h_t, 1f);
+        Destroy(eruption, 1f);
     }
 
     private void create_thunder()
@@ -408,21 +408,21 @@ public class water : MonoBehaviour
             if (now_creat_thunder_time == 0f)
             {
                 creat_thunder_time = Random.Range(1f, 2.5f);
-                float temp_f_1 = 0;
-                float temp_f_2 = 0;
-                temp_f_1 = Random.Range(0.5f, 1.5f);
-                temp_f_2 = Random.Range(0.5f, 1.5f);
+                float offset_x = 0;
+                float offset_y = 0;
+                offset_x = Random.Range(0.5f, 1.5f);
+                offset_y = Random.Range(0.5f, 1.5f);
                 if (Random.Range(0, 2) == 0)
                 {
-                    temp_f_1 = -temp_f_1;
+                    offset_x = -offset_x;
                 }
                 if (Random.Range(0, 2) == 0)
                 {
-                    temp_f_2 = -temp_f_2;
+                    offset_y = -offset_y;
                 }
 
 
-                Instantiate(duanjianshanzhuang_thunder, new Vector3(transform.position.x + temp_f_1, transform.position.y + temp_f_2, transform.position.z), Quaternion.identity);
+                Instantiate(duanjianshanzhuang_thunder, new Vector3(transform.position.x + offset_x, transform.position.y + offset_y, transform.position.z), Quaternion.identity);
             }
             now_creat_thunder_time += 0.02f;
             if (now_creat_thunder_time > creat_thunder_time)
