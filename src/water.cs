@@ -408,10 +408,8 @@ public class water : MonoBehaviour
             if (now_creat_thunder_time == 0f)
             {
                 creat_thunder_time = Random.Range(1f, 2.5f);
-                float offset_x = 0;
-                float offset_y = 0;
-                offset_x = Random.Range(0.5f, 1.5f);
-                offset_y = Random.Range(0.5f, 1.5f);
+                float offset_x = Random.Range(0.5f, 1.5f);
+                float offset_y = Random.Range(0.5f, 1.5f);
                 if (Random.Range(0, 2) == 0)
                 {
                     offset_x = -offset_x;
