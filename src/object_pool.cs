@@ -86,9 +86,9 @@ public class object_perfab : MonoBehaviour
                         this.end_point= end_point_transform.position;
                         
                     }
-                    Vector2 v2 = end_point - start_point;
+                    Vector2 beam = end_point - start_point;
                     
-                    float angle = Vector2.Angle(v2, new Vector2(1, 0));
+                    float angle = Vector2.Angle(beam, new Vector2(1, 0));
 
                     // Vector2.Angle is unsigned (0 to 180), so the sign is set here from which end
                     // is higher.
@@ -99,20 +99,20 @@ public class object_perfab : MonoBehaviour
                     this.transform.eulerAngles = new Vector3(0, 0, angle);
                     if (laser_is_fixed_length)
                     {
-                        v2.Normalize();
+                        beam.Normalize();
                         // Dividing by 1.6 assumes one unit of x scale spans 1.6 world units of
                         // sprite, e.g. length 3.2 gives scale 2.
                         float halflength = length / 1.6f;
                         this.transform.localScale = new Vector3(halflength, 1, 1);
                         // The sprite is centered, so it is placed halfway along the beam from
                         // start_point.
-                        this.transform.position = start_point + new Vector2(v2.x * length / 2, v2.y * length / 2);
+                        this.transform.position = start_point + new Vector2(beam.x * length / 2, beam.y * length / 2);
                     }
                     else
                     {
-                        float halflength = (v2).magnitude / 1.6f;
+                        float halflength = beam.magnitude / 1.6f;
                         this.transform.localScale = new Vector3(halflength, 1, 1);
-                        this.transform.position = start_point + new Vector2(v2.x / 2, v2.y / 2);
+                        this.transform.position = start_point + new Vector2(beam.x / 2, beam.y / 2);
                     }
                     if (pain_list.Count > 0)
                     {
@@ -214,10 +214,10 @@ public class object_pool : MonoBehaviour
         phantom_object_pool.Clear();
         for (int i = 0; i < 30; i++)
         {
-            GameObject ss = Instantiate(phantom_object_perfab);
+            GameObject new_object = Instantiate(phantom_object_perfab);
             // Pooled objects survive scene loads, because the pool lists outlive a single room.
-            DontDestroyOnLoad(ss);
-            return_phantom_object(ss);
+            DontDestroyOnLoad(new_object);
+            return_phantom_object(new_object);
         }
     }
     //消融对象池初始化
@@ -226,9 +226,9 @@ public class object_pool : MonoBehaviour
         melt_object_pool.Clear();
         for (int i = 0; i < 10; i++)
         {
-            GameObject ss = Instantiate(melt_object_perfab);
-            DontDestroyOnLoad(ss);
-            return_melt_object(ss);
+            GameObject new_object = Instantiate(melt_object_perfab);
+            DontDestroyOnLoad(new_object);
+            return_melt_object(new_object);
         }
     }
     //激光对象池初始化
@@ -237,23 +237,23 @@ public class object_pool : MonoBehaviour
         laser_object_pool.Clear();
         for (int i = 0; i < 10; i++)
         {
-            GameObject ss = Instantiate(laser_object_perfab);
-            DontDestroyOnLoad(ss);
-            return_laser_object(ss);
+            GameObject new_object = Instantiate(laser_object_perfab);
+            DontDestroyOnLoad(new_object);
+            return_laser_object(new_object);
         }
     }
 
 
     //幻影对象池
     //归还  
-    public static void return_phantom_object(GameObject ss)
+    public static void return_phantom_object(GameObject pooled_object)
     {
         // Returned objects are parked far off screen before being deactivated.
-        ss.transform.position = new Vector3(10000, 10000, 0);
+        pooled_object.transform.position = new Vector3(10000, 10000, 0);
         // Every pool call looks the owner up by the name data_transf; that object must exist and
         // hold this component, or these calls throw.
-        GameObject.Find("data_transf").GetComponent<object_pool>().phantom_object_pool.Add(ss);
-        ss.SetActive(false);
+        GameObject.Find("data_transf").GetComponent<object_pool>().phantom_object_pool.Add(pooled_object);
+        pooled_object.SetActive(false);
     }
     //使用
     public static GameObject use_phantom_object(Sprite _sprite, Vector3 _position, float _hide_time,int director=1,float angle=0,float _animatpr_speed=1)
@@ -263,12 +263,12 @@ public class object_pool : MonoBehaviour
         // bound.
         if (object_pool.Count == 0)
         {
-            GameObject ss = Instantiate(GameObject.Find("data_transf").GetComponent<object_pool>().phantom_object_perfab);
-            DontDestroyOnLoad(ss);
-            return_phantom_object(ss);
+            GameObject new_object = Instantiate(GameObject.Find("data_transf").GetComponent<object_pool>().phantom_object_perfab);
+            DontDestroyOnLoad(new_object);
+            return_phantom_object(new_object);
         }
 
-        GameObject property = object_pool[0];
+        GameObject used_object = object_pool[0];
         object_pool[0].SetActive(true);
         object_pool[0].transform.position = _position;
         object_pool[0].GetComponent<object_perfab>().hide_time = _hide_time;
@@ -279,7 +279,7 @@ public class object_pool : MonoBehaviour
         object_pool[0].transform.eulerAngles = new Vector3(0, 0, angle);
         // The object leaves the pool when used and comes back only through a return call.
         object_pool.RemoveAt(0);
-        return property;
+        return used_object;
     }
 
     //消融对象池
@@ -290,9 +290,9 @@ public class object_pool : MonoBehaviour
         var object_pool = GameObject.Find("data_transf").GetComponent<object_pool>().melt_object_pool;
         if (object_pool.Count == 0)
         {
-            GameObject ss = Instantiate(GameObject.Find("data_transf").GetComponent<object_pool>().melt_object_perfab);
-            DontDestroyOnLoad(ss);
-            return_melt_object(ss);
+            GameObject new_object = Instantiate(GameObject.Find("data_transf").GetComponent<object_pool>().melt_object_perfab);
+            DontDestroyOnLoad(new_object);
+            return_melt_object(new_object);
         }
         object_pool[0].SetActive(true);
         object_pool[0].transform.position = _position;
@@ -308,21 +308,21 @@ public class object_pool : MonoBehaviour
 
     }
     //归还  
-    public static void return_melt_object(GameObject ss)
+    public static void return_melt_object(GameObject pooled_object)
     {
-        ss.transform.position = new Vector3(10000, 10000, 0);
-        GameObject.Find("data_transf").GetComponent<object_pool>().melt_object_pool.Add(ss);
-        ss.SetActive(false);
+        pooled_object.transform.position = new Vector3(10000, 10000, 0);
+        GameObject.Find("data_transf").GetComponent<object_pool>().melt_object_pool.Add(pooled_object);
+        pooled_object.SetActive(false);
     }
     //归还  
-    public static void return_laser_object(GameObject ss)
+    public static void return_laser_object(GameObject pooled_object)
     {
-        ss.transform.position = new Vector3(10000, 10000, 0);
+        pooled_object.transform.position = new Vector3(10000, 10000, 0);
         // Turning the laser off on return stops its aiming and damage logic until it is used
         // again.
-        ss.GetComponent<object_perfab>().laser_is_on = false;
-        GameObject.Find("data_transf").GetComponent<object_pool>().laser_object_pool.Add(ss);
-        ss.SetActive(false);
+        pooled_object.GetComponent<object_perfab>().laser_is_on = false;
+        GameObject.Find("data_transf").GetComponent<object_pool>().laser_object_pool.Add(pooled_object);
+        pooled_object.SetActive(false);
     }
     //使用
     public static GameObject use_laser_object(Vector2 _start_point, Vector2 _end_point, float _hide_time, gameobjects.launcher_form _launcherform, float _attack, gameobjects.elements _element,bool is_fixed_length,Color this_color,float _length=0)
@@ -330,9 +330,9 @@ public class object_pool : MonoBehaviour
         var object_pool = GameObject.Find("data_transf").GetComponent<object_pool>().laser_object_pool;
         if (object_pool.Count == 0)
         {
-            GameObject ss = Instantiate(GameObject.Find("data_transf").GetComponent<object_pool>().laser_object_perfab);
-            DontDestroyOnLoad(ss);
-            return_laser_object(ss);
+            GameObject new_object = Instantiate(GameObject.Find("data_transf").GetComponent<object_pool>().laser_object_perfab);
+            DontDestroyOnLoad(new_object);
+            return_laser_object(new_object);
         }
         object_pool[0].SetActive(true);
         object_pool[0].GetComponent<object_perfab>().start_point=_start_point;
@@ -347,9 +347,9 @@ public class object_pool : MonoBehaviour
         object_pool[0].GetComponent<object_perfab>().set_laser_attack_element(_attack, _element);
         // Clears the targets and tick counter left over from the previous use.
         object_pool[0].GetComponent<object_perfab>().reset_laser();
-        GameObject property=object_pool[0];
+        GameObject used_object=object_pool[0];
         object_pool.RemoveAt(0);
-        return property;
+        return used_object;
 
     }
     /// <summary>
@@ -360,9 +360,9 @@ public class object_pool : MonoBehaviour
         var object_pool = GameObject.Find("data_transf").GetComponent<object_pool>().laser_object_pool;
         if (object_pool.Count == 0)
         {
-            GameObject ss = Instantiate(GameObject.Find("data_transf").GetComponent<object_pool>().laser_object_perfab);
-            DontDestroyOnLoad(ss);
-            return_laser_object(ss);
+            GameObject new_object = Instantiate(GameObject.Find("data_transf").GetComponent<object_pool>().laser_object_perfab);
+            DontDestroyOnLoad(new_object);
+            return_laser_object(new_object);
         }
         object_pool[0].SetActive(true);
         object_pool[0].GetComponent<object_perfab>().start_point_transform = _start_point;
@@ -376,8 +376,8 @@ public class object_pool : MonoBehaviour
         object_pool[0].GetComponent<object_perfab>().this_launcher_form = _launcherform;
         object_pool[0].GetComponent<object_perfab>().set_laser_attack_element(_attack, _element);
         object_pool[0].GetComponent<object_perfab>().reset_laser();
-        GameObject property = object_pool[0];
+        GameObject used_object = object_pool[0];
         object_pool.RemoveAt(0);
-        return property;
+        return used_object;
     }
 }
