@@ -33,9 +33,9 @@ public class fllower_pet_script : MonoBehaviour
     private void Start()
     {
         player = GameObject.FindGameObjectWithTag("Player");
-        int tmp = datatransf_script.instance.follower_pet_id;
+        int pet_id = datatransf_script.instance.follower_pet_id;
         // Pets 2, 3 and 5 sit 1 unit above the player; all others sit 1 unit below.
-        if((tmp == 2 || tmp == 3 || tmp == 5) == true)
+        if((pet_id == 2 || pet_id == 3 || pet_id == 5) == true)
         {
             follower_pet_position_off = new Vector3(2,1,0);
         }

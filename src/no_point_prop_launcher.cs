@@ -66,9 +66,9 @@ public class no_point_prop_launcher : MonoBehaviour
             no_point_prop_run(collision);
         }
 
-        foreach (string ss in gameobjects.launcherclass.no_collision_tag_list)
+        foreach (string no_collision_tag in gameobjects.launcherclass.no_collision_tag_list)
         {
-            if (collision.CompareTag(ss))
+            if (collision.CompareTag(no_collision_tag))
             {
                 return;
             }
