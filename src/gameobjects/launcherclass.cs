@@ -207,9 +207,9 @@ namespace gameobjects
                         // spawned object is destroyed after 0.45 seconds.
                         if(id== 78)
                         {
-                            GameObject tempgame = Object.Instantiate(arm.instance.baoyan_attack_bomb_perfab, collision.transform.position, Quaternion.identity);
-                            tempgame.GetComponent<water>().this_special_map_tag = special_map_tag.baoyan_attack_bomb;
-                            Object.Destroy(tempgame, 0.45f);
+                            GameObject bomb = Object.Instantiate(arm.instance.baoyan_attack_bomb_perfab, collision.transform.position, Quaternion.identity);
+                            bomb.GetComponent<water>().this_special_map_tag = special_map_tag.baoyan_attack_bomb;
+                            Object.Destroy(bomb, 0.45f);
                         }
                     }
                 }
@@ -254,13 +254,13 @@ namespace gameobjects
                 // HP subtraction. Life steal, element procs and the normal return value below all
                 // use the restored value. Example: 40 damage on an ordinary enemy removes 999 HP,
                 // heals from 40, and the method returns 999.
-                float temp = attack;
+                float real_damage = attack;
                 if (collision.gameObject.GetComponentInParent<enemy>().this_enemy.enemy_type == enemy_types.ordinary && is_must_kill)
                 {
                     attack = 999;
                 }
                 collision.gameObject.GetComponentInParent<enemy>().this_enemy.hp -= attack;
-                attack = temp;
+                attack = real_damage;
                 // The kill check only sees HP at or below 0 after this hit. The rest of the hit,
                 // including debuffs and procs, still runs on the enemy afterwards.
                 if (collision.gameObject.GetComponentInParent<enemy>().this_enemy.hp <= 0f)
@@ -384,7 +384,7 @@ namespace gameobjects
             // Index into extra_pain_UI_position. It only advances for elements that deal damage,
             // so up to six positions are used, in a fixed order: physical, fire, water, ice,
             // thunder, wood.
-            int num = 0;
+            int pain_ui_index = 0;
             // Works on a fresh copy, so gang_air and shield adjustments never change the
             // extra_attack passed in.
             extra_attack real_attack = new extra_attack();
@@ -472,47 +472,47 @@ namespace gameobjects
                     {
                         real_attack.physical_attack = shield.shield_removeattack(player_s.instance.this_player.shield_list, real_attack.physical_attack, elements.physical, launcher_form.enemy);//伤害结算，盾牌结算
                         player_s.instance.this_player.hp -= real_attack.physical_attack;
-                        launcher.pain_UI(player_s.instance.extra_pain_UI_position[num], real_attack.physical_attack, elements.physical);
-                        num += 1;
+                        launcher.pain_UI(player_s.instance.extra_pain_UI_position[pain_ui_index], real_attack.physical_attack, elements.physical);
+                        pain_ui_index += 1;
                     }
                     if (real_attack.fire_attack > 0)
                     {
                         real_attack.fire_attack = shield.shield_removeattack(player_s.instance.this_player.shield_list, real_attack.fire_attack, elements.fire, launcher_form.enemy);//伤害结算，盾牌结算
                         player_s.instance.this_player.hp -= real_attack.fire_attack;
-                        launcher.pain_UI(player_s.instance.extra_pain_UI_position[num], real_attack.fire_attack, elements.fire);
-                        num += 1;
+                        launcher.pain_UI(player_s.instance.extra_pain_UI_position[pain_ui_index], real_attack.fire_attack, elements.fire);
+                        pain_ui_index += 1;
                         my_create_function.element_buff_detection(gameObject, real_attack.fire_attack, elements.fire, 0.2f);
                     }
                     if (real_attack.water_attack > 0)
                     {
                         real_attack.water_attack = shield.shield_removeattack(player_s.instance.this_player.shield_list, real_attack.water_attack, elements.water, launcher_form.enemy);//伤害结算，盾牌结算
                         player_s.instance.this_player.hp -= real_attack.water_attack;
-                        launcher.pain_UI(player_s.instance.extra_pain_UI_position[num], real_attack.water_attack, elements.water);
-                        num += 1;
+                        launcher.pain_UI(player_s.instance.extra_pain_UI_position[pain_ui_index], real_attack.water_attack, elements.water);
+                        pain_ui_index += 1;
                         my_create_function.element_buff_detection(gameObject, real_attack.water_attack, elements.water, 0.2f);
                     }
                     if (real_attack.ice_attack > 0)
                     {
                         real_attack.ice_attack = shield.shield_removeattack(player_s.instance.this_player.shield_list, real_attack.ice_attack, elements.ice, launcher_form.enemy);//伤害结算，盾牌结算
                         player_s.instance.this_player.hp -= real_attack.ice_attack;
-                        launcher.pain_UI(player_s.instance.extra_pain_UI_position[num], real_attack.ice_attack, elements.ice);
-                        num += 1;
+                        launcher.pain_UI(player_s.instance.extra_pain_UI_position[pain_ui_index], real_attack.ice_attack, elements.ice);
+                        pain_ui_index += 1;
                         my_create_function.element_buff_detection(gameObject, real_attack.ice_attack, elements.ice, 0.2f);
                     }
                     if (real_attack.thunder_attack > 0)
                     {
                         real_attack.thunder_attack = shield.shield_removeattack(player_s.instance.this_player.shield_list, real_attack.thunder_attack, elements.thunder, launcher_form.enemy);//伤害结算，盾牌结算
                         player_s.instance.this_player.hp -= real_attack.thunder_attack;
-                        launcher.pain_UI(player_s.instance.extra_pain_UI_position[num], real_attack.thunder_attack, elements.thunder);
-                        num += 1;
+                        launcher.pain_UI(player_s.instance.extra_pain_UI_position[pain_ui_index], real_attack.thunder_attack, elements.thunder);
+                        pain_ui_index += 1;
                         my_create_function.element_buff_detection(gameObject, real_attack.thunder_attack, elements.thunder, 0.2f);
                     }
                     if (real_attack.wood_attack > 0)
                     {
                         real_attack.wood_attack = shield.shield_removeattack(player_s.instance.this_player.shield_list, real_attack.wood_attack, elements.wood, launcher_form.enemy);//伤害结算，盾牌结算
                         player_s.instance.this_player.hp -= real_attack.wood_attack;
-                        launcher.pain_UI(player_s.instance.extra_pain_UI_position[num], real_attack.wood_attack, elements.wood);
-                        num += 1;
+                        launcher.pain_UI(player_s.instance.extra_pain_UI_position[pain_ui_index], real_attack.wood_attack, elements.wood);
+                        pain_ui_index += 1;
                     }
                     // On the player, the wood proc needs debuffs and poison both enabled. On
                     // enemies, the wood proc below has no such gate.
@@ -539,47 +539,47 @@ namespace gameobjects
                     {
                         real_attack.physical_attack = shield.shield_removeattack(gameObject.GetComponentInParent<enemy>().this_enemy.shield_list, real_attack.physical_attack, elements.physical, launcher_form.player);//伤害结算，盾牌结算
                         gameObject.GetComponentInParent<enemy>().this_enemy.hp -= real_attack.physical_attack;
-                        launcher.pain_UI(gameObject.GetComponentInParent<enemy>().extra_pain_UI_position[num], real_attack.physical_attack, elements.physical);
-                        num += 1;
+                        launcher.pain_UI(gameObject.GetComponentInParent<enemy>().extra_pain_UI_position[pain_ui_index], real_attack.physical_attack, elements.physical);
+                        pain_ui_index += 1;
                     }
                     if (real_attack.fire_attack > 0)
                     {
                         real_attack.fire_attack = shield.shield_removeattack(gameObject.GetComponentInParent<enemy>().this_enemy.shield_list, real_attack.fire_attack, elements.fire, launcher_form.player);//伤害结算，盾牌结算
                         gameObject.GetComponentInParent<enemy>().this_enemy.hp -= real_attack.fire_attack;
-                        launcher.pain_UI(gameObject.GetComponentInParent<enemy>().extra_pain_UI_position[num], real_attack.fire_attack, elements.fire);
-                        num += 1;
+                        launcher.pain_UI(gameObject.GetComponentInParent<enemy>().extra_pain_UI_position[pain_ui_index], real_attack.fire_attack, elements.fire);
+                        pain_ui_index += 1;
                         my_create_function.element_buff_detection(gameObject, real_attack.fire_attack, elements.fire, 0.2f);
                     }
                     if (real_attack.water_attack > 0)
                     {
                         real_attack.water_attack = shield.shield_removeattack(gameObject.GetComponentInParent<enemy>().this_enemy.shield_list, real_attack.water_attack, elements.water, launcher_form.player);//伤害结算，盾牌结算
                         gameObject.GetComponentInParent<enemy>().this_enemy.hp -= real_attack.water_attack;
-                        launcher.pain_UI(gameObject.GetComponentInParent<enemy>().extra_pain_UI_position[num], real_attack.water_attack, elements.water);
-                        num += 1;
+                        launcher.pain_UI(gameObject.GetComponentInParent<enemy>().extra_pain_UI_position[pain_ui_index], real_attack.water_attack, elements.water);
+                        pain_ui_index += 1;
                         my_create_function.element_buff_detection(gameObject, real_attack.water_attack, elements.water, 0.2f);
                     }
                     if (real_attack.ice_attack > 0)
                     {
                         real_attack.ice_attack = shield.shield_removeattack(gameObject.GetComponentInParent<enemy>().this_enemy.shield_list, real_attack.ice_attack, elements.ice, launcher_form.player);//伤害结算，盾牌结算
                         gameObject.GetComponentInParent<enemy>().this_enemy.hp -= real_attack.ice_attack;
-                        launcher.pain_UI(gameObject.GetComponentInParent<enemy>().extra_pain_UI_position[num], real_attack.ice_attack, elements.ice);
-                        num += 1;
+                        launcher.pain_UI(gameObject.GetComponentInParent<enemy>().extra_pain_UI_position[pain_ui_index], real_attack.ice_attack, elements.ice);
+                        pain_ui_index += 1;
                         my_create_function.element_buff_detection(gameObject, real_attack.ice_attack, elements.ice, 0.2f);
                     }
                     if (real_attack.thunder_attack > 0)
                     {
                         real_attack.thunder_attack = shield.shield_removeattack(gameObject.GetComponentInParent<enemy>().this_enemy.shield_list, real_attack.thunder_attack, elements.thunder, launcher_form.player);//伤害结算，盾牌结算
                         gameObject.GetComponentInParent<enemy>().this_enemy.hp -= real_attack.thunder_attack;
-                        launcher.pain_UI(gameObject.GetComponentInParent<enemy>().extra_pain_UI_position[num], real_attack.thunder_attack, elements.thunder);
-                        num += 1;
+                        launcher.pain_UI(gameObject.GetComponentInParent<enemy>().extra_pain_UI_position[pain_ui_index], real_attack.thunder_attack, elements.thunder);
+                        pain_ui_index += 1;
                         my_create_function.element_buff_detection(gameObject, real_attack.thunder_attack, elements.thunder, 0.2f);
                     }
                     if (real_attack.wood_attack > 0)
                     {
                         real_attack.wood_attack = shield.shield_removeattack(gameObject.GetComponentInParent<enemy>().this_enemy.shield_list, real_attack.wood_attack, elements.wood, launcher_form.player);//伤害结算，盾牌结算
                         gameObject.GetComponentInParent<enemy>().this_enemy.hp -= real_attack.wood_attack;
-                        launcher.pain_UI(gameObject.GetComponentInParent<enemy>().extra_pain_UI_position[num], real_attack.wood_attack, elements.wood);
-                        num += 1;
+                        launcher.pain_UI(gameObject.GetComponentInParent<enemy>().extra_pain_UI_position[pain_ui_index], real_attack.wood_attack, elements.wood);
+                        pain_ui_index += 1;
                     }
                     if (real_attack.wood_attack > 0)
                     {
@@ -628,17 +628,17 @@ namespace gameobjects
                 }
                 // The damage number and element proc use the shield-adjusted value, and HP is
                 // reduced last.
-                float temp = shield.shield_removeattack(player_s.instance.this_player.shield_list, attack, element, launcher_form.enemy);//伤害结算，盾牌结算
-                launcher.pain_UI(deattacker, temp, element);
-                my_create_function.element_buff_detection(player_s.instance.this_player.creature_gameobject, temp, element, 0.2f);
-                player_s.instance.this_player.hp -= temp;
+                float shielded_attack = shield.shield_removeattack(player_s.instance.this_player.shield_list, attack, element, launcher_form.enemy);//伤害结算，盾牌结算
+                launcher.pain_UI(deattacker, shielded_attack, element);
+                my_create_function.element_buff_detection(player_s.instance.this_player.creature_gameobject, shielded_attack, element, 0.2f);
+                player_s.instance.this_player.hp -= shielded_attack;
             }//攻击主角
             else if (deattacker.GetComponentInParent<enemy>())
             {
-                float temp = shield.shield_removeattack(deattacker.GetComponentInParent<enemy>().this_enemy.shield_list, attack, element, launcher_form.player);//伤害结算，盾牌结算
-                launcher.pain_UI(deattacker, temp, element);
-                my_create_function.element_buff_detection(deattacker.GetComponentInParent<enemy>().this_enemy.creature_gameobject, temp, element, 0.2f);
-                deattacker.GetComponentInParent<enemy>().this_enemy.hp -= temp;
+                float shielded_attack = shield.shield_removeattack(deattacker.GetComponentInParent<enemy>().this_enemy.shield_list, attack, element, launcher_form.player);//伤害结算，盾牌结算
+                launcher.pain_UI(deattacker, shielded_attack, element);
+                my_create_function.element_buff_detection(deattacker.GetComponentInParent<enemy>().this_enemy.creature_gameobject, shielded_attack, element, 0.2f);
+                deattacker.GetComponentInParent<enemy>().this_enemy.hp -= shielded_attack;
             }
             else
             {
@@ -720,16 +720,16 @@ namespace gameobjects
         /// </summary>
         public static void change_shield(List<shield> shield_list, float change_shield_num, elements _shield_type)//改变护盾属性
         {
-            bool have_repit = true;
+            bool need_new_shield = true;
             foreach (shield var in shield_list)
             {
                 if (_shield_type == var.shield_type)
                 {
                     var.shield_num += change_shield_num;
-                    have_repit = false;
+                    need_new_shield = false;
                 }
             }
-            if (have_repit)
+            if (need_new_shield)
             {
                 shield_list.Add(new shield(1f + change_shield_num, _shield_type));
             }
