@@ -238,7 +238,7 @@ namespace gameobjects
                 // by 1 anyway.
                 if (player_s.instance.kill_elite_num != 0 && skill.instance.select_deskills.Contains(25))//每击败精英，伤害+5%
                 {
-                    attack = ((float)player_s.instance.kill_elite_num * 0.05f + 1) * attack;
+                    attack = (player_s.instance.kill_elite_num * 0.05f + 1) * attack;
                 }
                 if (collision.gameObject.GetComponentInParent<enemy>().this_enemy.enemy_type == enemy_types.things && skill.instance.select_deskills.Contains(127))//特殊机制+10%
                 {
