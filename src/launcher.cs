@@ -566,14 +566,14 @@ public class launcher : MonoBehaviour
         yield return new WaitForSeconds(2.5f);
         // A random start angle from 0 to 90 degrees, then four shots 90 degrees apart. Example: 20
         // gives 20, 110, 200 and 290.
-        float value = Random.Range(0f, 90f);
+        float angle = Random.Range(0f, 90f);
         for (int i = 0; i < 4; i++)
         {
             GameObject gameObject = Object.Instantiate(GameObject.FindGameObjectWithTag("Enemy").GetComponentInParent<enemy>().ordinary_launcher_red[1], base.transform.position, Quaternion.identity);
             launcher component = gameObject.GetComponent<launcher>();
             gameObject.GetComponent<SpriteRenderer>().material = GetComponent<SpriteRenderer>().material;
-            gameObject.transform.eulerAngles = new Vector3(0f, 0f, value);
-            component.this_launcher.direction = gameobjects.my_create_function.vector_rotate(new Vector2(1f, 0f), value);
+            gameObject.transform.eulerAngles = new Vector3(0f, 0f, angle);
+            component.this_launcher.direction = gameobjects.my_create_function.vector_rotate(new Vector2(1f, 0f), angle);
             component.this_launcher.attacker = attacker;
             component.this_launcher.attack = 15f;
             component.this_launcher.speed = 20f;
@@ -584,7 +584,7 @@ public class launcher : MonoBehaviour
             component.this_launcher.is_derivative = true;
             component.this_launcher.this_extra_attack = null;
             component.this_launcher.element = gameobjects.elements.physical;
-            value += 90f;
+            angle += 90f;
         }
     }
 
