@@ -27,7 +27,7 @@ public class launcher : MonoBehaviour
         {
             this_launcher.can_attack = false;
         }
-        if ((bool)GetComponent<Rigidbody2D>())
+        if (GetComponent<Rigidbody2D>())
         {
             this_rig2d = GetComponent<Rigidbody2D>();
         }
