@@ -186,7 +186,7 @@ public class UI_script : MonoBehaviour
         base_get();
 
         //依照耐久度显示信息
-        durability_slider.value = (float)user_player_data.fengu_durability;
+        durability_slider.value = user_player_data.fengu_durability;
         // Durability 0 means the character is broken: weapon icons turn transparent and the id is
         // cleared, so a previously chosen character can't be confirmed in its place.
         if (durability_slider.value == 0)//耐久为0时代表破损
@@ -234,7 +234,7 @@ public class UI_script : MonoBehaviour
     {
         base_get();
 
-        durability_slider.value = (float)user_player_data.wanhua_durability;
+        durability_slider.value = user_player_data.wanhua_durability;
         if (durability_slider.value == 0)
         {
             datatransf_script.instance.id = 0;
@@ -274,7 +274,7 @@ public class UI_script : MonoBehaviour
     {
         base_get();
 
-        durability_slider.value = (float)user_player_data.shenji_durability;
+        durability_slider.value = user_player_data.shenji_durability;
         if (durability_slider.value == 0)
         {
             datatransf_script.instance.id = 0;
@@ -315,7 +315,7 @@ public class UI_script : MonoBehaviour
     {
         base_get();
 
-        durability_slider.value = (float)user_player_data.kui_durability;
+        durability_slider.value = user_player_data.kui_durability;
         if (durability_slider.value == 0)
         {
             datatransf_script.instance.id = 0;

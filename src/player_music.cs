@@ -125,7 +125,7 @@ public class player_music : MonoBehaviour
         gameobjects.user_settings_data this_data= gameobjects.user_settings_data.load_user_settings_data();
         // The stored volume goes straight to the exposed mixer parameter main_volume, so it is in
         // the mixer's own units.
-        global_mixer.SetFloat("main_volume",(float)this_data.music_volume);
+        global_mixer.SetFloat("main_volume",this_data.music_volume);
     }
 
     public void boss_music_deplayer()
