@@ -316,27 +316,27 @@ public class blacksmith_item : Button
     /// </summary>
     private void display_info(int type)
     {
-        string temp = null;
+        string info_text = null;
         switch (type)
         {
             case 0:
-                temp = this_item.infomation;
+                info_text = this_item.infomation;
                 break;
             case 1:
                 if (blacksmith_tag == 3)
                 {
-                    temp = this_armobject.update_text + "\n" + this_armobject.infomation;
+                    info_text = this_armobject.update_text + "\n" + this_armobject.infomation;
                 }
                 else
                 {
-                    temp = this_armobject.infomation;
+                    info_text = this_armobject.infomation;
                 }
                 break;
             case 2:
-                temp = this_accessory.infomation;
+                info_text = this_accessory.infomation;
                 break;
         }
-        player_s.instance.black_smith_info.text = temp;
+        player_s.instance.black_smith_info.text = info_text;
     }
 
     /// <summary>
@@ -344,54 +344,55 @@ public class blacksmith_item : Button
     /// </summary>
     private void display_name(int type)
     {
-        gameobjects.ranks temp1 = gameobjects.ranks.white;
+        gameobjects.ranks name_rank = gameobjects.ranks.white;
         switch (type)
         {
             case 0:
-                temp1 = this_item.item_rank;
+                name_rank = this_item.item_rank;
                 break;
             case 1:
-                temp1 = this_armobject.rank;
+                name_rank = this_armobject.rank;
                 break;
             case 2:
-                temp1 = this_accessory.item_rank;
+                name_rank = this_accessory.item_rank;
                 break;
         }
-        player_s.instance.black_smith_name.color = gameobjects.rank_color.get_rank_color(temp1);
+        player_s.instance.black_smith_name.color = gameobjects.rank_color.get_rank_color(name_rank);
 
-        string temp2 = null;
+        string name_text = null;
         switch (type)
         {
             case 0:
-                temp2 = this_item.itemname;
+                name_text = this_item.itemname;
                 break;
             case 1:
-                temp2 = this_armobject.arm_name;
+                name_text = this_armobject.arm_name;
                 break;
             case 2:
-                temp2 = this_accessory.itemname;
+                name_text = this_accessory.itemname;
                 break;
         }
-        player_s.instance.black_smith_name.text = temp2;
+        player_s.instance.black_smith_name.text = name_text;
     }
 
     /// <summary>
-    /// Puts accessorys[a1] and accessorys[a2] into the two material slots. Each is shown as owned
-    /// over 1, and when a1 equals a2 both panels show the same stock.
+    /// Puts accessorys[accessory1_id] and accessorys[accessory2_id] into the two material slots.
+    /// Each is shown as owned over 1, and when the two ids are equal both panels show the same
+    /// stock.
     /// </summary>
-    private void display_update_arm_accessory(GameObject s1, GameObject s2, int a1, int a2)
+    private void display_update_arm_accessory(GameObject material1_slot, GameObject material2_slot, int accessory1_id, int accessory2_id)
     {
-        s1.GetComponent<blacksmith_item>().blacksmith_tag = 2;
-        s1.GetComponent<blacksmith_item>().item_image.color = new Color(1, 1, 1, 1);
-        s1.GetComponent<blacksmith_item>().this_accessory = this_playerscript.accessorys[a1];
-        s1.GetComponent<blacksmith_item>().item_image.sprite = s1.GetComponent<blacksmith_item>().this_accessory.item_image;
+        material1_slot.GetComponent<blacksmith_item>().blacksmith_tag = 2;
+        material1_slot.GetComponent<blacksmith_item>().item_image.color = new Color(1, 1, 1, 1);
+        material1_slot.GetComponent<blacksmith_item>().this_accessory = this_playerscript.accessorys[accessory1_id];
+        material1_slot.GetComponent<blacksmith_item>().item_image.sprite = material1_slot.GetComponent<blacksmith_item>().this_accessory.item_image;
 
-        s2.GetComponent<blacksmith_item>().blacksmith_tag = 2;
-        s2.GetComponent<blacksmith_item>().item_image.color = new Color(1, 1, 1, 1);
-        s2.GetComponent<blacksmith_item>().this_accessory = this_playerscript.accessorys[a2];
-        s2.GetComponent<blacksmith_item>().item_image.sprite = s2.GetComponent<blacksmith_item>().this_accessory.item_image;
+        material2_slot.GetComponent<blacksmith_item>().blacksmith_tag = 2;
+        material2_slot.GetComponent<blacksmith_item>().item_image.color = new Color(1, 1, 1, 1);
+        material2_slot.GetComponent<blacksmith_item>().this_accessory = this_playerscript.accessorys[accessory2_id];
+        material2_slot.GetComponent<blacksmith_item>().item_image.sprite = material2_slot.GetComponent<blacksmith_item>().this_accessory.item_image;
 
-        this_playerscript.material1_num_text.text = s1.GetComponent<blacksmith_item>().this_accessory.num.ToString() + "\n/\n" + (1).ToString();
-        this_playerscript.material2_num_text.text = s2.GetComponent<blacksmith_item>().this_accessory.num.ToString() + "\n/\n" + (1).ToString();
+        this_playerscript.material1_num_text.text = material1_slot.GetComponent<blacksmith_item>().this_accessory.num.ToString() + "\n/\n" + (1).ToString();
+        this_playerscript.material2_num_text.text = material2_slot.GetComponent<blacksmith_item>().this_accessory.num.ToString() + "\n/\n" + (1).ToString();
     }
 }
