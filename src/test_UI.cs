@@ -60,10 +60,10 @@ public class test_UI : MonoBehaviour
         // Toggles the panel; six buttons are assumed, one per possible upgrade, with the extras
         // hidden.
         select_update_arm_plan.SetActive(!select_update_arm_plan.activeSelf);
-        int a = arm.instance.this_armobject.next_arms.Length;
+        int next_arm_count = arm.instance.this_armobject.next_arms.Length;
         for(int i = 0;i<6;i++)
         {
-            if(i<a)
+            if(i<next_arm_count)
             {
                 update_arm_buttons[i].SetActive(true);
                 update_arm_buttons[i].transform.GetChild(0).GetComponent<Text>().text = arm.instance.this_armobject.next_arms[i].name;
@@ -75,9 +75,9 @@ public class test_UI : MonoBehaviour
             
         }
     }
-    public void update_arm_button(int a)//升级武器
+    public void update_arm_button(int next_arm_index)//升级武器
     {
-        arm.instance.this_armobject = arm.instance.this_armobject.next_arms[a];
+        arm.instance.this_armobject = arm.instance.this_armobject.next_arms[next_arm_index];
         Destroy(arm.instance.this_arm_create_object);
         arm.instance.this_arm_create_object = Instantiate(arm.instance.this_armobject.arm_gameobject, GameObject.Find("arm").transform.position, Quaternion.identity, GameObject.Find("arm").transform);
         // The launch point is the first child of the new weapon object, so every weapon prefab
@@ -212,8 +212,8 @@ public class test_UI : MonoBehaviour
         }
 
         // Slider value is truncated, spawning that many copies at the player.
-        int num = (int)add_item_num_slider.value;
-        for (int i = 0; i < num; i++)
+        int copy_count = (int)add_item_num_slider.value;
+        for (int i = 0; i < copy_count; i++)
         {
             switch (item_type)
             {
