@@ -146,8 +146,8 @@ public class datatransf_script : MonoBehaviour
         // Shows the name-entry panel under "Canvas" only when no player name is saved yet.
         if(gameobjects.global_data.load_global_data().player_name == null || gameobjects.global_data.load_global_data().player_name == "")
         {//检查玩家名字
-            for(int a = 0; a < GameObject.Find("Canvas").transform.childCount; a++)
-                if (GameObject.Find("Canvas").transform.GetChild(a).gameObject.name == "自定义名称") GameObject.Find("Canvas").transform.GetChild(a).gameObject.SetActive(true);
+            for(int i = 0; i < GameObject.Find("Canvas").transform.childCount; i++)
+                if (GameObject.Find("Canvas").transform.GetChild(i).gameObject.name == "自定义名称") GameObject.Find("Canvas").transform.GetChild(i).gameObject.SetActive(true);
         }
     }
     #region 效果音播放器
@@ -156,12 +156,12 @@ public class datatransf_script : MonoBehaviour
     /// </summary>
     public static void effect_audio_play(AudioClip clip)
     {
-        for(int a =0;a<instance.effect_audios.Length;a++)
+        for(int i =0;i<instance.effect_audios.Length;i++)
         {
-            if (!instance.effect_audios[a].isPlaying)
+            if (!instance.effect_audios[i].isPlaying)
             {
-                instance.effect_audios[a].clip = clip;
-                instance.effect_audios[a].Play();
+                instance.effect_audios[i].clip = clip;
+                instance.effect_audios[i].Play();
                 return;
             }
         }
