@@ -974,37 +974,37 @@ public class player_role : MonoBehaviour
             gameobjects.player_data data = gameobjects.player_data.load_player_data();
             for (int i = 0; i < 6; i++)
             {
-                int a = 0;
+                int fish_count = 0;
                 switch (i+1)
                 {
                     case 1:
-                        a = data.lingli;
+                        fish_count = data.lingli;
                         break;
                     case 2:
-                        a = data.zhushayu;
+                        fish_count = data.zhushayu;
                         break;
                     case 3:
-                        a = data.heidaiyu;
+                        fish_count = data.heidaiyu;
                         break;
                     case 4:
-                        a = data.changyu;
+                        fish_count = data.changyu;
                         break;
                     case 5:
-                        a = data.mujingyu;
+                        fish_count = data.mujingyu;
                         break;
                     case 6:
-                        a = data.landianyu;
+                        fish_count = data.landianyu;
                         break;
                 }
-                if (a != 0)
+                if (fish_count != 0)
                 {
-                    var ed= Instantiate(ordinary_button_addimage, fish_reward_plane_transform.transform);
+                    var fish_entry= Instantiate(ordinary_button_addimage, fish_reward_plane_transform.transform);
                     int id = i+1;
-                    ed.transform.GetChild(0).GetComponent<Image>().sprite = all_fishs[i + 1];
+                    fish_entry.transform.GetChild(0).GetComponent<Image>().sprite = all_fishs[i + 1];
                     // The handler reads counts from the data captured when the list was built.
                     // sale_fish rebuilds the list afterwards, so the displayed counts stay
                     // current.
-                    ed.GetComponent<Button>().onClick.AddListener(delegate
+                    fish_entry.GetComponent<Button>().onClick.AddListener(delegate
                     {
                         get_fish_plane.SetActive(true);
                         get_fish_text.text = "";
@@ -1092,34 +1092,34 @@ public class player_role : MonoBehaviour
         //创建鱼列表
         for (int i = 0; i < 6; i++)
         {
-            int a = 0;
+            int fish_count = 0;
             switch (i+1)
             {
                 case 1:
-                    a = data.lingli;
+                    fish_count = data.lingli;
                     break;
                 case 2:
-                    a = data.zhushayu;
+                    fish_count = data.zhushayu;
                     break;
                 case 3:
-                    a = data.heidaiyu;
+                    fish_count = data.heidaiyu;
                     break;
                 case 4:
-                    a = data.changyu;
+                    fish_count = data.changyu;
                     break;
                 case 5:
-                    a = data.mujingyu;
+                    fish_count = data.mujingyu;
                     break;
                 case 6:
-                    a = data.landianyu;
+                    fish_count = data.landianyu;
                     break;
             }
-            if (a != 0)
+            if (fish_count != 0)
             {
-                var ed= Instantiate(ordinary_button_addimage, fish_reward_plane_transform.transform);
+                var fish_entry= Instantiate(ordinary_button_addimage, fish_reward_plane_transform.transform);
                 int other_id = i+1;
-                ed.transform.GetChild(0).GetComponent<Image>().sprite = all_fishs[i + 1];
-                ed.GetComponent<Button>().onClick.AddListener(delegate
+                fish_entry.transform.GetChild(0).GetComponent<Image>().sprite = all_fishs[i + 1];
+                fish_entry.GetComponent<Button>().onClick.AddListener(delegate
                 {
                     get_fish_plane.SetActive(true);
                     get_fish_text.text = "";
@@ -1430,13 +1430,13 @@ public class player_role : MonoBehaviour
                 Destroy(ob_button.gameObject);
             }
 
-            foreach (AudioClip i in all_music)
+            foreach (AudioClip music_clip in all_music)
             {
-                GameObject ject = Instantiate(ordinary_button_text, music_transform.transform);
-                ject.GetComponentInChildren<Text>().text = i.name;
-                ject.GetComponent<Button>().onClick.AddListener(delegate
+                GameObject music_entry = Instantiate(ordinary_button_text, music_transform.transform);
+                music_entry.GetComponentInChildren<Text>().text = music_clip.name;
+                music_entry.GetComponent<Button>().onClick.AddListener(delegate
                 {
-                    datatransf_script.instance.GetComponent<AudioSource>().clip = i;
+                    datatransf_script.instance.GetComponent<AudioSource>().clip = music_clip;
                     datatransf_script.instance.GetComponent<AudioSource>().Play();
                 });
             }
@@ -1657,10 +1657,10 @@ public class player_role : MonoBehaviour
     public void to_world_of_magic_sprite()
     {
         // Game mode is set before loading scene 5 so that scene starts in this mode.
-        GameObject factory = GameObject.FindGameObjectWithTag("MainCamera");
+        GameObject main_camera = GameObject.FindGameObjectWithTag("MainCamera");
         datatransf_script.instance.game_mode = gameobjects.game_modes.world_of_magic_sprite;
         SceneManager.LoadScene(5);
-        Destroy(factory);
+        Destroy(main_camera);
     }
 
     /// <summary>
@@ -2878,13 +2878,13 @@ public class player_role : MonoBehaviour
             // Entry 0 of each is skipped.
             for (int i = 1; i < gameobjects.achievements.achievement_num + 1; i++)
             {
-                var ejct = Instantiate(achievement_button_perfab, achievement_button_transform.transform);
+                var achievement_entry = Instantiate(achievement_button_perfab, achievement_button_transform.transform);
                 int id = i;
-                ejct.GetComponent<Button>().onClick.AddListener(delegate
+                achievement_entry.GetComponent<Button>().onClick.AddListener(delegate
                 {
                     click_achievement(id);
                 });
-                ejct.transform.GetChild(0).GetComponent<Text>().text = achievement_name_list[i];
+                achievement_entry.transform.GetChild(0).GetComponent<Text>().text = achievement_name_list[i];
             }
         }
         else
