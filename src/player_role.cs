@@ -2212,14 +2212,14 @@ public class player_role : MonoBehaviour
     /// </summary>
     void display_memory_card_plane_polt()
     {
-        foreach (Transform obj in polt_name_buttons_parent)
+        foreach (Transform child in polt_name_buttons_parent)
         {
-            Destroy(obj.gameObject);
+            Destroy(child.gameObject);
         }
 
-        foreach (Transform obj in polt_info_unlockbutton_parent)
+        foreach (Transform child in polt_info_unlockbutton_parent)
         {
-            Destroy(obj.gameObject);
+            Destroy(child.gameObject);
         }
         switch (now_select_plot_name)
         {
@@ -2464,12 +2464,12 @@ public class player_role : MonoBehaviour
     /// <summary>
     /// 记忆卡对话解锁按钮
     /// </summary>
-    /// <param name="o"></param>
-    void other_polt_button(int o)
+    /// <param name="chapter"></param>
+    void other_polt_button(int chapter)
     {
-        foreach (Transform obj in polt_info_unlockbutton_parent)
+        foreach (Transform child in polt_info_unlockbutton_parent)
         {
-            Destroy(obj.gameObject);
+            Destroy(child.gameObject);
         }
 
         switch (now_select_plot_name)
@@ -2477,51 +2477,51 @@ public class player_role : MonoBehaviour
             case "fengu":
                 // A polt_num value of 0 marks a chapter that has no sections yet, so a disabled
                 // placeholder is shown instead.
-                if (gameobjects.polt_class.fengu_polt_num[o] == 0)
+                if (gameobjects.polt_class.fengu_polt_num[chapter] == 0)
                 {
-                    var a = Instantiate(polt_info_unlock_button, polt_info_unlockbutton_parent);
-                    a.GetComponentInChildren<Text>().text = "暂未开启，敬请期待";
-                    a.GetComponent<Button>().interactable = false;
+                    var unlock_button = Instantiate(polt_info_unlock_button, polt_info_unlockbutton_parent);
+                    unlock_button.GetComponentInChildren<Text>().text = "暂未开启，敬请期待";
+                    unlock_button.GetComponent<Button>().interactable = false;
                     return;
                 }
 
                 break;
             case "wanhua":
-                if (gameobjects.polt_class.wanhua_polt_num[o] == 0)
+                if (gameobjects.polt_class.wanhua_polt_num[chapter] == 0)
                 {
-                    var a = Instantiate(polt_info_unlock_button, polt_info_unlockbutton_parent);
-                    a.GetComponentInChildren<Text>().text = "暂未开启，敬请期待";
-                    a.GetComponent<Button>().interactable = false;
+                    var unlock_button = Instantiate(polt_info_unlock_button, polt_info_unlockbutton_parent);
+                    unlock_button.GetComponentInChildren<Text>().text = "暂未开启，敬请期待";
+                    unlock_button.GetComponent<Button>().interactable = false;
                     return;
                 }
 
                 break;
             case "shenji":
-                if (gameobjects.polt_class.shenji_polt_num[o] == 0)
+                if (gameobjects.polt_class.shenji_polt_num[chapter] == 0)
                 {
-                    var a = Instantiate(polt_info_unlock_button, polt_info_unlockbutton_parent);
-                    a.GetComponentInChildren<Text>().text = "暂未开启，敬请期待";
-                    a.GetComponent<Button>().interactable = false;
+                    var unlock_button = Instantiate(polt_info_unlock_button, polt_info_unlockbutton_parent);
+                    unlock_button.GetComponentInChildren<Text>().text = "暂未开启，敬请期待";
+                    unlock_button.GetComponent<Button>().interactable = false;
                     return;
                 }
 
                 break;
             case "kui":
-                if (gameobjects.polt_class.kui_polt_num[o] == 0)
+                if (gameobjects.polt_class.kui_polt_num[chapter] == 0)
                 {
-                    var a = Instantiate(polt_info_unlock_button, polt_info_unlockbutton_parent);
-                    a.GetComponentInChildren<Text>().text = "暂未开启，敬请期待";
-                    a.GetComponent<Button>().interactable = false;
+                    var unlock_button = Instantiate(polt_info_unlock_button, polt_info_unlockbutton_parent);
+                    unlock_button.GetComponentInChildren<Text>().text = "暂未开启，敬请期待";
+                    unlock_button.GetComponent<Button>().interactable = false;
                     return;
                 }
 
                 break;
             case "zhujue":
-                if (gameobjects.polt_class.zhujue_polt_num[o] == 0)
+                if (gameobjects.polt_class.zhujue_polt_num[chapter] == 0)
                 {
-                    var a = Instantiate(polt_info_unlock_button, polt_info_unlockbutton_parent);
-                    a.GetComponentInChildren<Text>().text = "暂未开启，敬请期待";
-                    a.GetComponent<Button>().interactable = false;
+                    var unlock_button = Instantiate(polt_info_unlock_button, polt_info_unlockbutton_parent);
+                    unlock_button.GetComponentInChildren<Text>().text = "暂未开启，敬请期待";
+                    unlock_button.GetComponent<Button>().interactable = false;
                     return;
                 }
 
@@ -2550,27 +2550,27 @@ public class player_role : MonoBehaviour
         }
 
         List<string> polt_string_list = new List<string>();
-        // polt_textassets[o] must exist for every chapter that polt_num marks as open.
-        gameobjects.polt_class.dispose_polt_textasset_data(polt_string_list, polt_textassets[o]);
+        // polt_textassets[chapter] must exist for every chapter that polt_num marks as open.
+        gameobjects.polt_class.dispose_polt_textasset_data(polt_string_list, polt_textassets[chapter]);
 
         gameobjects.polt_data data = gameobjects.polt_data.load_polt_data();
         int now_lv = 0;
         switch (now_select_plot_name)
         {
             case "fengu":
-                now_lv = data.fengu_polt_process[o];
+                now_lv = data.fengu_polt_process[chapter];
                 break;
             case "wanhua":
-                now_lv = data.wanhua_polt_process[o];
+                now_lv = data.wanhua_polt_process[chapter];
                 break;
             case "shenji":
-                now_lv = data.shenji_polt_process[o];
+                now_lv = data.shenji_polt_process[chapter];
                 break;
             case "kui":
-                now_lv = data.kui_polt_process[o];
+                now_lv = data.kui_polt_process[chapter];
                 break;
             case "zhujue":
-                now_lv = data.zhujue_polt_process[o];
+                now_lv = data.zhujue_polt_process[chapter];
                 break;
         }
 
@@ -2578,27 +2578,27 @@ public class player_role : MonoBehaviour
         // as many lines as the section count.
         for (int i = 0; i < now_lv; i++)
         {
-            var a = Instantiate(polt_info_text, polt_info_unlockbutton_parent);
-            a.GetComponent<Text>().text = "　　" + polt_string_list[i];
+            var info_text = Instantiate(polt_info_text, polt_info_unlockbutton_parent);
+            info_text.GetComponent<Text>().text = "　　" + polt_string_list[i];
         }
 
         int max_unlock_num = 0;
         switch (now_select_plot_name)
         {
             case "fengu":
-                max_unlock_num = gameobjects.polt_class.fengu_polt_num[o];
+                max_unlock_num = gameobjects.polt_class.fengu_polt_num[chapter];
                 break;
             case "wanhua":
-                max_unlock_num = gameobjects.polt_class.wanhua_polt_num[o];
+                max_unlock_num = gameobjects.polt_class.wanhua_polt_num[chapter];
                 break;
             case "shenji":
-                max_unlock_num = gameobjects.polt_class.shenji_polt_num[o];
+                max_unlock_num = gameobjects.polt_class.shenji_polt_num[chapter];
                 break;
             case "kui":
-                max_unlock_num = gameobjects.polt_class.kui_polt_num[o];
+                max_unlock_num = gameobjects.polt_class.kui_polt_num[chapter];
                 break;
             case "zhujue":
-                max_unlock_num = gameobjects.polt_class.zhujue_polt_num[o];
+                max_unlock_num = gameobjects.polt_class.zhujue_polt_num[chapter];
                 break;
         }
 
@@ -2606,10 +2606,10 @@ public class player_role : MonoBehaviour
         // which forces sections to be unlocked in order.
         for (int i = 0; i < max_unlock_num - now_lv; i++)
         {
-            var a = Instantiate(polt_info_unlock_button, polt_info_unlockbutton_parent);
+            var unlock_button = Instantiate(polt_info_unlock_button, polt_info_unlockbutton_parent);
             int id = i;
-            int output_id = o;
-            a.GetComponent<Button>().onClick.AddListener(delegate { unlock_other_polt(id, output_id); });
+            int output_id = chapter;
+            unlock_button.GetComponent<Button>().onClick.AddListener(delegate { unlock_other_polt(id, output_id); });
         }
     }
 
@@ -2748,23 +2748,23 @@ public class player_role : MonoBehaviour
     /// <summary>
     /// Side stories unlock in any order. canzhang_polt_process stores the indices already unlocked.
     /// </summary>
-    void canzhang_polt_button(int o)
+    void canzhang_polt_button(int canzhang_index)
     {
-        foreach (Transform obj in polt_info_unlockbutton_parent)
+        foreach (Transform child in polt_info_unlockbutton_parent)
         {
-            Destroy(obj.gameObject);
+            Destroy(child.gameObject);
         }
 
-        if (!gameobjects.polt_data.load_polt_data().canzhang_polt_process.Contains(o))
+        if (!gameobjects.polt_data.load_polt_data().canzhang_polt_process.Contains(canzhang_index))
         {
-            var a = Instantiate(polt_info_unlock_button, polt_info_unlockbutton_parent);
-            int value = o;
-            a.GetComponent<Button>().onClick.AddListener(delegate { unlock_canzhang_polt(value); });
+            var unlock_button = Instantiate(polt_info_unlock_button, polt_info_unlockbutton_parent);
+            int value = canzhang_index;
+            unlock_button.GetComponent<Button>().onClick.AddListener(delegate { unlock_canzhang_polt(value); });
         }
         else
         {
-            var b = Instantiate(polt_info_text, polt_info_unlockbutton_parent);
-            b.GetComponent<Text>().text = "　　" + polt_canzhang_info_string_list[o];
+            var info_text = Instantiate(polt_info_text, polt_info_unlockbutton_parent);
+            info_text.GetComponent<Text>().text = "　　" + polt_canzhang_info_string_list[canzhang_index];
         }
     }
 
