@@ -99,7 +99,7 @@ namespace gameobjects
         /// Reads player_s, select_map and arm singletons, so it must run while a run scene is
         /// loaded and all three instances exist.
         /// </summary>
-        private static void process_lastgame_data(last_game_data ss)
+        private static void process_lastgame_data(last_game_data data)
         {
             player_s the_player = player_s.instance;//这是总体的玩家的背包信息
             skill sk = skill.instance;//以及技能
@@ -108,96 +108,96 @@ namespace gameobjects
             arm arm = arm.instance;//武器信息
 
             //玩家角色
-            ss.id = the_player.this_player.id;
+            data.id = the_player.this_player.id;
 
             //玩家位置
-            ss.now_guanqia = the_player.now_guanqia;
+            data.now_guanqia = the_player.now_guanqia;
 
             //数据传输
             //背包数据
-            ss.real_bag_id = new int[(the_player.real_bag.bag_item.Count)];
-            ss.real_bag_num = new int[(the_player.real_bag.bag_item.Count)];
-            ss.real_bag_type = new int[(the_player.real_bag.bag_item.Count)];
+            data.real_bag_id = new int[(the_player.real_bag.bag_item.Count)];
+            data.real_bag_num = new int[(the_player.real_bag.bag_item.Count)];
+            data.real_bag_type = new int[(the_player.real_bag.bag_item.Count)];
             for (int i = 0; i < the_player.real_bag.bag_item.Count; i++)
             {
-                ss.real_bag_id[i] = (the_player.real_bag.bag_item[i].id);
-                ss.real_bag_num[i] = the_player.real_bag.bag_item[i].num;
+                data.real_bag_id[i] = (the_player.real_bag.bag_item[i].id);
+                data.real_bag_num[i] = the_player.real_bag.bag_item[i].num;
                 // The item type enum is stored as its int value, so reordering item_type members
                 // would remap old saves.
-                ss.real_bag_type[i] = System.Convert.ToInt32(the_player.real_bag.bag_item[i].itemtype);
+                data.real_bag_type[i] = System.Convert.ToInt32(the_player.real_bag.bag_item[i].itemtype);
 
             }
-            ss.de_prop_bag_id = new int[(the_player.de_prop_bag.bag_item.Count)];
-            ss.de_prop_bag_num = new int[(the_player.de_prop_bag.bag_item.Count)];
+            data.de_prop_bag_id = new int[(the_player.de_prop_bag.bag_item.Count)];
+            data.de_prop_bag_num = new int[(the_player.de_prop_bag.bag_item.Count)];
 
             for (int i = 0; i < the_player.de_prop_bag.bag_item.Count; i++)
             {
-                ss.de_prop_bag_id[i] = (the_player.de_prop_bag.bag_item[i].id);
-                ss.de_prop_bag_num[i] = the_player.de_prop_bag.bag_item[i].num;
+                data.de_prop_bag_id[i] = (the_player.de_prop_bag.bag_item[i].id);
+                data.de_prop_bag_num[i] = the_player.de_prop_bag.bag_item[i].num;
             }
 
 
             //玩家的统计数据
 
-            ss.kill_elite_num = the_player.kill_elite_num;
-            ss.kill_boss_num = the_player.kill_boss_num;
-            ss.kill_ordinary_num = the_player.kill_ordinary_num;
-            ss.money = the_player.money;
+            data.kill_elite_num = the_player.kill_elite_num;
+            data.kill_boss_num = the_player.kill_boss_num;
+            data.kill_ordinary_num = the_player.kill_ordinary_num;
+            data.money = the_player.money;
 
             // An id of 0 marks "no turn-based prop"; load skips restoring the prop when it reads
             // 0.
             if (the_player.now_prop == null)
             {
-                ss.now_prop_id = 0;
-                ss.now_prop_point = 0;
+                data.now_prop_id = 0;
+                data.now_prop_point = 0;
             }
             else
             {
-                ss.now_prop_id = the_player.now_prop.id;
-                ss.now_prop_point = the_player.now_prop.charge_point;
+                data.now_prop_id = the_player.now_prop.id;
+                data.now_prop_point = the_player.now_prop.charge_point;
             }
 
 
             // Unlike now_prop, the no-point prop is read without a null check, so it must always
             // be set, with id 0 standing for none.
-            ss.now_np_point_prop_id = the_player.now_no_point_prop.id;
-            ss.now_np_point_prop_count = the_player.now_no_point_prop.now_count;
+            data.now_np_point_prop_id = the_player.now_no_point_prop.id;
+            data.now_np_point_prop_count = the_player.now_no_point_prop.now_count;
 
-            ss.boomergang_update_times = the_player.update_times;
-            ss.kill_power = the_player.kill_power;
+            data.boomergang_update_times = the_player.update_times;
+            data.kill_power = the_player.kill_power;
 
-            ss.de_prop_pool_id = new int[the_player.de_prop_pool.Count];
+            data.de_prop_pool_id = new int[the_player.de_prop_pool.Count];
             for (int i = 0; i < the_player.de_prop_pool.Count; i++)
             {
                 // The zero write is immediately overwritten by the real id on the next line.
-                ss.de_prop_pool_id[i] = 0;
+                data.de_prop_pool_id[i] = 0;
 
-                ss.de_prop_pool_id[i] = the_player.de_prop_pool[i].id;
+                data.de_prop_pool_id[i] = the_player.de_prop_pool[i].id;
 
             }
             //武器
-            ss.this_armobject_id = arm.this_armobject.id;
-            ss.accessory1 = arm.accessory1;
-            ss.accessory2 = arm.accessory2;
+            data.this_armobject_id = arm.this_armobject.id;
+            data.accessory1 = arm.accessory1;
+            data.accessory2 = arm.accessory2;
 
             //房间数据
-            ss.map_type = selectmap.map_type_read;
-            ss.boss_pool = selectmap.get_boss_pool();
-            ss.now_event = selectmap.now_event;
+            data.map_type = selectmap.map_type_read;
+            data.boss_pool = selectmap.get_boss_pool();
+            data.now_event = selectmap.now_event;
 
-            ss.map_rooms_name = new string[selectmap.map_rooms.Count];
-            ss.map_rooms_vector2 = new Vector2Int[selectmap.map_rooms.Count];
+            data.map_rooms_name = new string[selectmap.map_rooms.Count];
+            data.map_rooms_vector2 = new Vector2Int[selectmap.map_rooms.Count];
             // Room names and positions are parallel arrays; load rebuilds each room from the pair
             // at the same index.
             for (int i = 0; i < selectmap.map_rooms.Count; i++)
             {
-                ss.map_rooms_name[i] = selectmap.map_rooms[i].name;
-                ss.map_rooms_vector2[i] = selectmap.map_rooms[i].position;
+                data.map_rooms_name[i] = selectmap.map_rooms[i].name;
+                data.map_rooms_vector2[i] = selectmap.map_rooms[i].position;
             }
-            ss.event_progress = selectmap.event_progress;
+            data.event_progress = selectmap.event_progress;
 
             //文本
-            ss.stringlist_index = selectmap.stringlist_index;
+            data.stringlist_index = selectmap.stringlist_index;
         }
         #endregion
         #region 读取方法
@@ -215,19 +215,19 @@ namespace gameobjects
         /// <summary>
         /// 这个是负责将读取下来的数据录入玩家
         /// </summary>
-        /// <param name="ss"></param>
-        public static void load_data_to_player(last_game_data ss)
+        /// <param name="data"></param>
+        public static void load_data_to_player(last_game_data data)
         {
             List<rooms> all_rooms = new List<rooms>();//获取全体房间数据
             all_rooms.Clear();
-            for (int i = 0; i < ss.map_rooms_name.Length; i++)
+            for (int i = 0; i < data.map_rooms_name.Length; i++)
             {
                 // Rooms are rebuilt in saved order, pairing each name with the position at the
                 // same index.
-                all_rooms.Add(new rooms(ss.map_rooms_vector2[i], ss.map_rooms_name[i]));
+                all_rooms.Add(new rooms(data.map_rooms_vector2[i], data.map_rooms_name[i]));
             }
 
-            datatransf_script.instance.id = ss.id;
+            datatransf_script.instance.id = data.id;
 
             // Starts loading the room at grid (0,0); find_room must find it, otherwise .name
             // throws on a missing result.
@@ -243,89 +243,89 @@ namespace gameobjects
 
             selectmap.map_rooms = all_rooms;
             //1.角色传入
-            the_player.this_player.id = ss.id;
+            the_player.this_player.id = data.id;
 
             //玩家位置
-            the_player.now_guanqia = ss.now_guanqia;
+            the_player.now_guanqia = data.now_guanqia;
 
             //2.玩家的背包
             the_player.real_bag.bag_item.Clear();
-            for (int i = 0; i < ss.real_bag_id.Length; i++)
+            for (int i = 0; i < data.real_bag_id.Length; i++)
             {
                 // A type with no case adds nothing, so bag_item[i] below then points at the wrong
                 // slot or past the end.
-                switch ((item_type)ss.real_bag_type[i])
+                switch ((item_type)data.real_bag_type[i])
                 {
                     case item_type.accessory:
                         {
                             // Catalog entries are added directly, so the bag shares objects with
                             // the catalog and setting num changes the catalog entry too.
-                            the_player.real_bag.bag_item.Add(the_player.accessorys[ss.real_bag_id[i]]);
+                            the_player.real_bag.bag_item.Add(the_player.accessorys[data.real_bag_id[i]]);
                             break;
                         }
                     case item_type.prop:
                         {
-                            the_player.real_bag.bag_item.Add(the_player.props[ss.real_bag_id[i]]);
+                            the_player.real_bag.bag_item.Add(the_player.props[data.real_bag_id[i]]);
                             break;
 
                         }
                     case item_type.making:
                         {
-                            the_player.real_bag.bag_item.Add(the_player.makings[ss.real_bag_id[i]]);
+                            the_player.real_bag.bag_item.Add(the_player.makings[data.real_bag_id[i]]);
                             break;
                         }
                     case item_type.no_point_prop:
                         {
-                            the_player.real_bag.bag_item.Add(the_player.no_point_props[ss.real_bag_id[i]]);
+                            the_player.real_bag.bag_item.Add(the_player.no_point_props[data.real_bag_id[i]]);
                             break;
                         }
                 }
                 // Indexing by i assumes the bag was empty before the loop and every type matched a
                 // case, keeping bag index equal to save index.
-                the_player.real_bag.bag_item[i].num = ss.real_bag_num[i];
+                the_player.real_bag.bag_item[i].num = data.real_bag_num[i];
             }
             // The debuff bag is cleared first, like the real bag; each id is added once with its
             // saved count, then get_de_prop runs num times to reapply its stacks.
             the_player.de_prop_bag.bag_item.Clear();
-            for (int i = 0; i < ss.de_prop_bag_id.Length; i++)
+            for (int i = 0; i < data.de_prop_bag_id.Length; i++)
             {
-                the_player.de_prop_bag.bag_item.Add(the_player.de_props[ss.de_prop_bag_id[i]]);
-                the_player.de_prop_bag.bag_item[i].num = ss.de_prop_bag_num[i];
-                for (int ii = 0; ii < ss.de_prop_bag_num[i]; ii++)
+                the_player.de_prop_bag.bag_item.Add(the_player.de_props[data.de_prop_bag_id[i]]);
+                the_player.de_prop_bag.bag_item[i].num = data.de_prop_bag_num[i];
+                for (int ii = 0; ii < data.de_prop_bag_num[i]; ii++)
                 {
-                    de_prop.get_de_prop(ss.de_prop_bag_id[i]);
+                    de_prop.get_de_prop(data.de_prop_bag_id[i]);
 
                 }
             }
             //玩家的统计数据
 
-            the_player.kill_elite_num = ss.kill_elite_num;
-            the_player.kill_boss_num = ss.kill_boss_num;
-            the_player.kill_ordinary_num = ss.kill_ordinary_num;
-            the_player.money = ss.money;
+            the_player.kill_elite_num = data.kill_elite_num;
+            the_player.kill_boss_num = data.kill_boss_num;
+            the_player.kill_ordinary_num = data.kill_ordinary_num;
+            the_player.money = data.money;
 
             //载入玩家此时的回合制道具
-            if (ss.now_prop_id != 0)
+            if (data.now_prop_id != 0)
             {
-                the_player.now_prop = the_player.props[ss.now_prop_id];
-                the_player.now_prop.charge_point = ss.now_prop_point;
+                the_player.now_prop = the_player.props[data.now_prop_id];
+                the_player.now_prop.charge_point = data.now_prop_point;
                 // The sprite is picked by charge point, so charge_point must stay within the
                 // prop_image array length.
-                the_player.now_prop_image.sprite = the_player.props[ss.now_prop_id].prop_image[the_player.props[ss.now_prop_id].charge_point];
+                the_player.now_prop_image.sprite = the_player.props[data.now_prop_id].prop_image[the_player.props[data.now_prop_id].charge_point];
                 the_player.now_prop_image.color = new Color(1, 1, 1, 1);
 
             }
 
 
             //载入玩家的非回合制道具
-            the_player.update_times = ss.boomergang_update_times;
-            the_player.kill_power = ss.kill_power;
+            the_player.update_times = data.boomergang_update_times;
+            the_player.kill_power = data.kill_power;
 
 
 
             // Always restored, including id 0, which stands for the empty slot.
-            the_player.now_no_point_prop = (the_player.no_point_props[ss.now_np_point_prop_id]);
-            the_player.now_no_point_prop.now_count = (ss.now_np_point_prop_count);
+            the_player.now_no_point_prop = (the_player.no_point_props[data.now_np_point_prop_id]);
+            the_player.now_no_point_prop.now_count = (data.now_np_point_prop_count);
 
             // Only a real no-point prop gets an icon and a spawned object under "arm"; the old
             // object is destroyed first so only one stays.
@@ -346,33 +346,33 @@ namespace gameobjects
 
             // The pool is cleared first so loading twice does not stack duplicates.
             the_player.de_prop_pool.Clear();//代替原来的构造方法
-            for (int i = 0; i < ss.de_prop_pool_id.Length; i++)
+            for (int i = 0; i < data.de_prop_pool_id.Length; i++)
             {
-                the_player.de_prop_pool.Add(the_player.de_props[ss.de_prop_pool_id[i]]);
+                the_player.de_prop_pool.Add(the_player.de_props[data.de_prop_pool_id[i]]);
             }
 
 
             //载入武器
-            arm.this_armobject = arm.armobjects[ss.this_armobject_id];
-            arm.accessory1 = ss.accessory1;
-            arm.accessory2 = ss.accessory2;
+            arm.this_armobject = arm.armobjects[data.this_armobject_id];
+            arm.accessory1 = data.accessory1;
+            arm.accessory2 = data.accessory2;
 
 
             // Reapplies each accessory's bonus on top of this_zengyi as it is, so loading into a
             // weapon that already holds these bonuses adds them again.
             for (int i = 0; i < 2; i++)
             {
-                int accessory_method = 0;
+                int accessory_id = 0;
                 if (i == 0)
                 {
-                    accessory_method = ss.accessory1;
+                    accessory_id = data.accessory1;
                 }
                 else
                 {
-                    accessory_method = ss.accessory2;
+                    accessory_id = data.accessory2;
                 }
                 // Codes 5 and any other value have no case here and add nothing.
-                switch (accessory_method)
+                switch (accessory_id)
                 {
                     case 1:
                         {
@@ -411,20 +411,20 @@ namespace gameobjects
 
 
             //房间连接
-            selectmap.map_type_read = ss.map_type;
+            selectmap.map_type_read = data.map_type;
 
             // Goes through set_boss_pool so select_map takes the saved list through its own
             // setter.
-            selectmap.set_boss_pool(ss.boss_pool);
+            selectmap.set_boss_pool(data.boss_pool);
 
-            selectmap.now_event = ss.now_event;
+            selectmap.now_event = data.now_event;
 
-            selectmap.event_progress = ss.event_progress;
+            selectmap.event_progress = data.event_progress;
 
 
             //文本
 
-            selectmap.stringlist_index = ss.stringlist_index;
+            selectmap.stringlist_index = data.stringlist_index;
 
             // A restored run always enters ordinary mode, whatever mode it was saved in.
             datatransf_script.instance.game_mode = game_modes.ordinary;
