@@ -255,24 +255,24 @@ public class bag_item : Button
     /// <summary>
     /// The price is drawn as two digits, e.g. 37 gives 3 and 7, and 8 gives 0 and 8.
     /// </summary>
-    public static void display_name_info(item ss)
+    public static void display_name_info(item shown_item)
     {
-        GameObject.Find("介绍名称").GetComponent<Text>().text = ss.name;
-        GameObject.Find("介绍名称").GetComponent<Text>().color = gameobjects.rank_color.get_rank_color(ss.item_rank);
-        GameObject.Find("介绍").GetComponent<Text>().text = ss.infomation;
-        if(ss.itemtype == item_type.no_point_prop)
+        GameObject.Find("介绍名称").GetComponent<Text>().text = shown_item.name;
+        GameObject.Find("介绍名称").GetComponent<Text>().color = gameobjects.rank_color.get_rank_color(shown_item.item_rank);
+        GameObject.Find("介绍").GetComponent<Text>().text = shown_item.infomation;
+        if(shown_item.itemtype == item_type.no_point_prop)
         {
-            GameObject.Find("介绍").GetComponent<Text>().text = GameObject.Find("介绍").GetComponent<Text>().text + "当前数量:" + ((no_point_prop)ss).now_count.ToString();
+            GameObject.Find("介绍").GetComponent<Text>().text = GameObject.Find("介绍").GetComponent<Text>().text + "当前数量:" + ((no_point_prop)shown_item).now_count.ToString();
         }
 
         //显示出售的按钮
-        if(ss.itemtype!=item_type.de_prop && ss!=null)
+        if(shown_item.itemtype!=item_type.de_prop && shown_item!=null)
         {
             player_s.instance.salt_button.SetActive(true);//显示出售的按钮
             player_s.instance.item_price.SetActive(true);
             // Remembered for the sell button. Weapons and de_prop items clear it, so they cannot
             // be sold.
-            now_click_item = ss;
+            now_click_item = shown_item;
             int price = now_click_item.price;
             Image price1 = player_s.instance.item_price.transform.GetChild(0).GetComponent<Image>();
             Image price2 = player_s.instance.item_price.transform.GetChild(1).GetComponent<Image>();
@@ -295,15 +295,15 @@ public class bag_item : Button
         }
     }
 
-    public static void display_name_info(arm_object ss)
+    public static void display_name_info(arm_object shown_arm)
     {
         now_click_item = null;
         player_s.instance.salt_button.SetActive(false);//关闭出售的按钮
         player_s.instance.item_price.SetActive(false);
         //武器信息
-        GameObject.Find("介绍名称").GetComponent<Text>().text = ss.name;
-        GameObject.Find("介绍名称").GetComponent<Text>().color = gameobjects.rank_color.get_rank_color(ss.rank);
-        GameObject.Find("介绍").GetComponent<Text>().text = ss.infomation + "\n<color=#000000>升级武器额外效果:</color>\n";
+        GameObject.Find("介绍名称").GetComponent<Text>().text = shown_arm.name;
+        GameObject.Find("介绍名称").GetComponent<Text>().color = gameobjects.rank_color.get_rank_color(shown_arm.rank);
+        GameObject.Find("介绍").GetComponent<Text>().text = shown_arm.infomation + "\n<color=#000000>升级武器额外效果:</color>\n";
         // Lists the upgrade effect text of every material in add_red_material_list.
         foreach (var item in player_s.instance.add_red_material_list)
         {
