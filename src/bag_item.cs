@@ -320,7 +320,7 @@ public class bag_item : Button
         if(num-10<0)//小于十个
         {
             shi_num.color = new Color(1, 1, 1, 0);
-            ge_num.sprite = this_playerscript.blod_numbers[num-0];
+            ge_num.sprite = this_playerscript.blod_numbers[num];
         }
         else
         {
