@@ -115,12 +115,12 @@ public class baike_script : MonoBehaviour
                 "<size=25>" + test_enemy.enemy_gameobjects[i].name + "</size>";
             // The loop index is copied so each click handler keeps its own enemy index instead of
             // the final one.
-            var i1 = i;
+            var enemy_index = i;
             new_enemy.GetComponent<Button>().onClick.AddListener(delegate
             {
-                enemy_image.sprite = test_enemy.enemy_gameobjects[i1].GetComponent<SpriteRenderer>().sprite;
-                enemyclass enemyclass = this.test_enemy.object_set(i1);
-                enemy_info.text = test_enemy.enemy_gameobjects[i1].name;
+                enemy_image.sprite = test_enemy.enemy_gameobjects[enemy_index].GetComponent<SpriteRenderer>().sprite;
+                enemyclass enemyclass = this.test_enemy.object_set(enemy_index);
+                enemy_info.text = test_enemy.enemy_gameobjects[enemy_index].name;
                 if (enemyclass.enemy_type == enemy_types.ordinary)
                 {
                     enemy_info.text += "(小妖)";
@@ -133,7 +133,7 @@ public class baike_script : MonoBehaviour
                     enemy_info.text += "(大妖/妖王)";
                 }
                 // These enemy indexes show a sprite from special_sprite instead of their own.
-                switch (i1)
+                switch (enemy_index)
                 {
                     case 16:
                         enemy_image.sprite = special_sprite[0];
