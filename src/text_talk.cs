@@ -280,11 +280,11 @@ public class text_talk : MonoBehaviour
     /// Opens the shared dialogue box at the given text index. The default of 1 is the first text
     /// entry, with its speaker at 0.
     /// </summary>
-    public static void continue_talk(List<string> ts, int index = 1)
+    public static void continue_talk(List<string> talk_string_list, int index = 1)
     {
         select_map.instance.talk_text.GetComponent<text_talk>().this_talkmode = gameobjects.talk_mode.continue_string;
         select_map.instance.talk_text.SetActive(true);
-        select_map.instance.talk_text.GetComponent<text_talk>().now_talk_string = ts;
+        select_map.instance.talk_text.GetComponent<text_talk>().now_talk_string = talk_string_list;
         select_map.instance.talk_text.GetComponent<text_talk>().index = index;
         select_map.instance.talk_text.GetComponent<text_talk>().display_talkstring_button();
     }
