@@ -28,11 +28,11 @@ namespace gameobjects
             {
                 File.Delete(Application.persistentDataPath + "/game_data/" + filename);
             }
-            var str_player = JsonConvert.SerializeObject(data);
-            FileStream file_filename = File.Create(Application.persistentDataPath + "/game_data/" + filename);
-            BinaryFormatter bf_filename = new BinaryFormatter();
-            bf_filename.Serialize(file_filename, str_player);
-            file_filename.Close();
+            var json_text = JsonConvert.SerializeObject(data);
+            FileStream save_file = File.Create(Application.persistentDataPath + "/game_data/" + filename);
+            BinaryFormatter formatter = new BinaryFormatter();
+            formatter.Serialize(save_file, json_text);
+            save_file.Close();
         }
 
         /// <summary>
@@ -48,12 +48,12 @@ namespace gameobjects
             }
             if (File.Exists(Application.persistentDataPath + "/game_data/" + filename))
             {
-                using FileStream file_filename = File.Open(Application.persistentDataPath + "/game_data/" + filename, FileMode.Open);
+                using FileStream save_file = File.Open(Application.persistentDataPath + "/game_data/" + filename, FileMode.Open);
                 // The binder rejects every type lookup, so a file holding anything other than the
                 // plain string record fails with a SerializationException instead of building
                 // objects. The JSON inside is then mapped onto T.
-                data = (T)JsonConvert.DeserializeObject((string)new BinaryFormatter { Binder = new string_only_binder() }.Deserialize(file_filename), typeof(T));
-                file_filename.Close();
+                data = (T)JsonConvert.DeserializeObject((string)new BinaryFormatter { Binder = new string_only_binder() }.Deserialize(save_file), typeof(T));
+                save_file.Close();
             }
             else
             {
